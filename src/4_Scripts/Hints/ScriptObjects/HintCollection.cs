@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HintCollection : MonoBehaviour
+{
+    public GameplayHint[] hints;
+}

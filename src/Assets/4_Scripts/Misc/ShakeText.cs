@@ -1,0 +1,85 @@
+using UnityEngine;
+
+public class ShakeText : MonoBehaviour
+{
+    float MAX_SPEED = 40f; //Lower is slower
+    float MAX_AMOUNT = 1000f; //Lower is slower
+
+
+    private float currentLerpTime;
+    private float currentSpeed;
+
+    private float timeToShakeFor;
+    private float timeLeft;
+    private Vector3 originalTransform;
+
+    private bool isShaking;
+    private bool isMovingLeft;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        originalTransform = transform.position;
+        Reset();
+    }
+
+    private void Reset()
+    {
+        currentSpeed = timeToShakeFor = timeLeft = currentLerpTime = 0f;
+        transform.position = originalTransform;
+        isShaking = isMovingLeft = false;
+    }
+
+    public void Shake(float time) {
+        if(!isShaking) {
+            isShaking = true;
+            timeToShakeFor = timeLeft = time;
+        }
+    }
+
+    public void Cancel()
+    {
+        if (!isMovingLeft)
+            Reset();
+    }
+
+    public void MoveOut()
+    {
+        if (!isMovingLeft)
+        {
+            Reset();
+            isMovingLeft = true;
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (isShaking)
+        {
+            currentLerpTime += Time.deltaTime;
+
+            float lerpRate = currentLerpTime / timeToShakeFor;
+            lerpRate *= lerpRate;
+
+            currentSpeed = Mathf.Lerp(0f, 5f, lerpRate);
+
+            transform.position = new Vector3(originalTransform.x + (currentSpeed * Mathf.Sin(Time.time * MAX_SPEED)),
+                originalTransform.y + (currentSpeed * Mathf.Sin(Time.time * MAX_AMOUNT)), 0.0f);
+
+            timeLeft -= Time.deltaTime;
+
+            if (timeLeft < 0f)
+                isShaking = false;
+        }
+        else if (isMovingLeft)
+        {
+            transform.position = new Vector3(transform.position.x - (Time.deltaTime * 222.0f), transform.position.y, transform.position.z);
+
+            if (transform.position.x < originalTransform.x - 220f)
+            {
+                Reset();
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StringsForGUI : MonoBehaviour
+{
+    public static string MODE = "Mode";
+}

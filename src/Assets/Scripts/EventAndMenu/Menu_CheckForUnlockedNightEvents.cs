@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Menu_CheckForUnlockedNightEvents : MonoBehaviour {
+
+	void Awake () {
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+
+public class World3_Swag_Mission_1_Index_1 : SwagMissionChecker {
+	
+	// Use this for initialization
+	override public void Start () {
+
+		WORLD_CONSTANT = PlayerPrefsConstants.WORLD_3_CONST;
+		MISSION_CONSTANT = PlayerPrefsConstants .WORLD_3_MISSION_FIND_HIDDEN_SWAG;
+		SWAG_INDEX_CONSTANT = PlayerPrefsConstants .WORLD_3_MISSION_FIND_HIDDEN_SWAG_INDEX_1;
+		
+		base .Start ();
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class World4_Drift_Mission_5 : DriftMissionChecker {
+	
+	// Use this for initialization
+	override public void Start () {
+		
+		WORLD_CONSTANT = PlayerPrefsConstants.WORLD_4_CONST;
+		MISSION_CONSTANT = PlayerPrefsConstants.WORLD_4_MISSION_DRIFT_5;
+		
+		base.Start ();
+	}
+}

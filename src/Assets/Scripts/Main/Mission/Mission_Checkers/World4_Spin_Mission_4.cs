@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class World4_Spin_Mission_4 : SpinMissionChecker {
+	
+	// Use this for initialization
+	override public void Start () {
+		
+		WORLD_CONSTANT = PlayerPrefsConstants.WORLD_4_CONST;
+		MISSION_CONSTANT = PlayerPrefsConstants .WORLD_4_MISSION_SPIN_4;
+		
+		base .Start ();
+	}
+}

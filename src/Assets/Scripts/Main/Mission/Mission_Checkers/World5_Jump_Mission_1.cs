@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class World5_Jump_Mission_1 : JumpMissionChecker {
+
+	
+	// Use this for initialization
+	override public void Start () {
+		
+		WORLD_CONSTANT = PlayerPrefsConstants.WORLD_5_CONST;
+		MISSION_CONSTANT = PlayerPrefsConstants .WORLD_5_MISSION_JUMP_1;
+		
+		base .Start ();
+	}
+}

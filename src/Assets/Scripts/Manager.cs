@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public abstract class Manager
+{
+	#region Member Functions
+
+	public Manager()
+	{
+	}
+
+	#endregion
+}

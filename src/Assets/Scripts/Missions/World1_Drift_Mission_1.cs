@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class World1_Drift_Mission_1 : DriftMissionChecker
+{
+
+    // Use this for initialization
+    public override void Start()
+    {
+        WORLD_CONSTANT = 1;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_1_MISSION_DRIFT_BETWEEN_CONTAINERS;
+        base.Start();
+    }
+
+}

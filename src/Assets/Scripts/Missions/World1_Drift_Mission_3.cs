@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class World1_Drift_Mission_3 : DriftMissionChecker
+{
+
+    public override void Start()
+    {
+        WORLD_CONSTANT = 1;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_1_MISSION_DRIFT_BETWEEN_LAMPS;
+       base.Start();
+    }
+}

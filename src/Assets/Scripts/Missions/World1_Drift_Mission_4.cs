@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class World1_Drift_Mission_4 : DriftMissionChecker
+{
+
+    
+    public override void Start()
+    {
+        WORLD_CONSTANT = 1;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_1_MISSION_DRIFT_UNDER_DIGGER;
+        base.Start();
+    }
+}

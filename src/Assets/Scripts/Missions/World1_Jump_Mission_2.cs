@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class World1_Jump_Mission_2 : JumpMissionChecker
+{
+
+    // Use this for initialization
+    public override void Start()
+    {
+        WORLD_CONSTANT = 1;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_1_MISSION_JUMP_2;
+       base.Start();
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class World1_Swag_Mission_1_Index_5 : SwagMissionChecker
+{
+
+    public override void Start()
+    {
+        WORLD_CONSTANT = 1;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_1_MISSION_FIND_HIDDEN_SWAG;
+        SWAG_INDEX_CONSTANT = PlayerPrefsConstants.WORLD_1_MISSION_FIND_HIDDEN_SWAG_INDEX_5;
+        base.Start();
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class World2_Donut_Mission_1 : DonutMissionChecker
+{
+
+    // Use this for initialization
+    public override void Start()
+    {
+        WORLD_CONSTANT = 2;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_2_MISSION_DONUT_1;
+       base.Start();
+    }
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class World2_Donut_Mission_4 : DonutMissionChecker
+{
+    public override void Start()
+    {
+        WORLD_CONSTANT = 2;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_2_MISSION_DONUT_4;
+        
+        base.Start();
+    }
+}

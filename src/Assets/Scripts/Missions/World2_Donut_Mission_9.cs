@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class World2_Donut_Mission_9 : DonutMissionChecker
+{
+    public override void Start()
+    {
+        WORLD_CONSTANT = 2;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_2_MISSION_DONUT_9;
+        base.Start();
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class World2_Drift_Mission_2 : DriftMissionChecker
+{
+
+    
+    public override void Start()
+    {
+        WORLD_CONSTANT = 2;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_2_MISSION_DRIFT_2;
+       base.Start();
+    }
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class World2_Drift_Mission_3 : DriftMissionChecker
+{
+
+    public override void Start()
+    {
+        WORLD_CONSTANT = 2;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_2_MISSION_DRIFT_3;
+        base.Start();
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class World2_Drift_Mission_5 : DriftMissionChecker
+{
+    public override void Start()
+    {
+        WORLD_CONSTANT = 2;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_2_MISSION_DRIFT_5;
+        base.Start();
+    }
+
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class World2_Spin_Mission_1 : SpinMissionChecker
+{
+    public override void Start()
+    {
+        WORLD_CONSTANT = 2;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_2_MISSION_SPIN_1;
+       base.Start();
+    }
+}

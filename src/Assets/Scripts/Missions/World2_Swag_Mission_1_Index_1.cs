@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class World2_Swag_Mission_1_Index_1 : SwagMissionChecker
+{
+    public override void Start()
+    {
+        WORLD_CONSTANT = 2;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_2_MISSION_FIND_HIDDEN_SWAG;
+        SWAG_INDEX_CONSTANT = PlayerPrefsConstants.WORLD_2_MISSION_FIND_HIDDEN_SWAG_INDEX_1;
+        base.Start();
+
+    }
+}

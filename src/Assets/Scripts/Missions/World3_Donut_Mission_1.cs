@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class World3_Donut_Mission_1 : DonutMissionChecker
+{
+    public override void Start()
+    {
+        WORLD_CONSTANT = 3;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_3_MISSION_DONUT_1;
+        base.Start();
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class World3_Donut_Mission_4 : DonutMissionChecker
+{
+
+    public override void Start()
+    {
+        WORLD_CONSTANT = 3;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_3_MISSION_DONUT_4;
+        base.Start();
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class World3_Drift_Mission_2 : DriftMissionChecker
+{
+
+    
+    public override void Start()
+    {
+        WORLD_CONSTANT = 3;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_3_MISSION_DRIFT_2;
+        base.Start();
+    }
+
+}

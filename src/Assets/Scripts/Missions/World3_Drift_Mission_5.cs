@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class World3_Drift_Mission_5 : DriftMissionChecker
+{
+    public override void Start()
+    {
+        WORLD_CONSTANT = 3;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_3_MISSION_DRIFT_5;
+        base.Start();
+    }
+
+
+}

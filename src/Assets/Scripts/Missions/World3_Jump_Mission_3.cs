@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class World3_Jump_Mission_3 : JumpMissionChecker
+{
+
+    // Use this for initialization
+    public override void Start()
+    {
+        WORLD_CONSTANT = 3;
+        MISSION_CONSTANT = PlayerPrefsConstants.WORLD_3_MISSION_JUMP_3;
+        base.Start();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameOverOnOutOfBounds : MonoBehaviour {
+
+    void OnTriggerEnter(Collider other)
+    {
+        GameEntryPoint.levelManager.GameOver(false);
+    }
+}

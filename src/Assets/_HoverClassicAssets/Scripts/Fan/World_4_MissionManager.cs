@@ -1,0 +1,72 @@
+using UnityEngine;
+
+public class World_4_MissionManager : WorldMissionManager
+{
+	public World_4_MissionManager()
+	{
+		LoadMissions ();
+
+		TOTAL_NUMBER_OF_MISSIONS = getNumMissions ();
+
+		CURRENT_WORLD_CONSTANT = 4;
+
+		completedMissions = SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_COMPLETED_MISSIONS, 0);
+
+		missionDisplayText = GameObject.Find ("World4/MissionDisplay/Text").GetComponent<TextMesh> ();
+		missionDisplayText.text = "" + (TOTAL_NUMBER_OF_MISSIONS - completedMissions);
+
+		worldUnlockingAnimation = GameObject.Find ("World5/BridgeEntrance").GetComponent<WorldUnlockingAnimation> ();
+		CheckAllMissionsComplete ();
+	}
+
+	public override void UnlockWorldObstacle ()
+	{
+		SaveGame.SetInt (PlayerPrefsConstants.WORLD_5_IS_UNLOCKED, WorldUnlocker.UNLOCKED);
+		SaveGame.SetInt (PlayerPrefsConstants.WORLD_5_HAS_UNLOCKED_ANIMATION_PLAYED, WorldUnlocker.HAS_PLAYED);
+	}
+		
+	public override void SaveCompletedMissions ()
+	{
+		SaveGame.SetInt (PlayerPrefsConstants.WORLD_4_COMPLETED_MISSIONS, completedMissions);
+	}
+
+	public override void LoadDriftMissions () {
+
+		driftMissionList.Add (new DriftMission(PlayerPrefsConstants.WORLD_4_MISSION_DRIFT_1,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_DRIFT_1, 0)));
+		driftMissionList.Add (new DriftMission(PlayerPrefsConstants.WORLD_4_MISSION_DRIFT_2,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_DRIFT_2, 0)));
+		driftMissionList.Add (new DriftMission(PlayerPrefsConstants.WORLD_4_MISSION_DRIFT_3,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_DRIFT_3, 0)));
+		driftMissionList.Add (new DriftMission(PlayerPrefsConstants.WORLD_4_MISSION_DRIFT_4,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_DRIFT_4, 0)));
+		driftMissionList.Add (new DriftMission(PlayerPrefsConstants.WORLD_4_MISSION_DRIFT_5,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_DRIFT_5, 0)));
+	}
+
+	public override void LoadSpinMissions () {
+		spinMissionList.Add (new SpinMission(PlayerPrefsConstants.WORLD_4_MISSION_SPIN_1,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_SPIN_1, 0)));
+		spinMissionList.Add (new SpinMission(PlayerPrefsConstants.WORLD_4_MISSION_SPIN_2,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_SPIN_2, 0)));
+		spinMissionList.Add (new SpinMission(PlayerPrefsConstants.WORLD_4_MISSION_SPIN_3,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_SPIN_3, 0)));
+		spinMissionList.Add (new SpinMission(PlayerPrefsConstants.WORLD_4_MISSION_SPIN_4,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_SPIN_4, 0)));
+	}
+
+	public override void LoadDonutMissions () {
+		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_4_MISSION_DONUT_1,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_DONUT_1, 0)));
+		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_4_MISSION_DONUT_2,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_DONUT_2, 0)));
+		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_4_MISSION_DONUT_3,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_DONUT_3, 0)));
+		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_4_MISSION_DONUT_4,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_DONUT_4, 0)));
+		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_4_MISSION_DONUT_5,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_DONUT_5, 0)));
+	}
+
+	public override void LoadJumpMissions () {
+		jumpMissionList.Add (new JumpMission(PlayerPrefsConstants.WORLD_4_MISSION_JUMP_1,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_JUMP_1, 0)));
+		jumpMissionList.Add (new JumpMission(PlayerPrefsConstants.WORLD_4_MISSION_JUMP_2,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_JUMP_2, 0)));
+		jumpMissionList.Add (new JumpMission(PlayerPrefsConstants.WORLD_4_MISSION_JUMP_3,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_JUMP_3, 0)));
+		jumpMissionList.Add (new JumpMission(PlayerPrefsConstants.WORLD_4_MISSION_JUMP_4,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_JUMP_4, 0)));
+		jumpMissionList.Add (new JumpMission(PlayerPrefsConstants.WORLD_4_MISSION_JUMP_5,SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_JUMP_5, 0)));
+	}
+
+	public override void LoadSwagMissions () {
+
+		swagMissionList.Add (new SwagMission(PlayerPrefsConstants.WORLD_4_MISSION_FIND_HIDDEN_SWAG, SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_FIND_HIDDEN_SWAG, 0), PlayerPrefsConstants.WORLD_4_MISSION_FIND_HIDDEN_SWAG_PROGRESS, SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_MISSION_FIND_HIDDEN_SWAG_PROGRESS, 0)));
+
+	}
+
+
+}

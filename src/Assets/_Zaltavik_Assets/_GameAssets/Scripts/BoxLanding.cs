@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class BoxLanding : MonoBehaviour
+{
+    public int soundIndex = 1; // 1 = metal, 2 = wood, 3 = plastic
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (soundIndex == 1)
+        {
+            AudioSingleton.instance.PlaySoundEffect(4);
+        }
+        else if (soundIndex == 2)
+        {
+            AudioSingleton.instance.PlaySoundEffect(5);
+        }
+        else if (soundIndex == 3)
+        {
+            AudioSingleton.instance.PlaySoundEffect(6);
+        }
+    }
+}

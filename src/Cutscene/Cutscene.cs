@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Cutscene : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}

@@ -1,0 +1,7 @@
+public class PS4StatsAndAchievements : StatsAndAchievements
+{
+    public PS4StatsAndAchievements() :
+        base()
+    {
+    }
+}

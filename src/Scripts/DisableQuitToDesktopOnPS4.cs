@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DisableQuitToDesktopOnPS4 : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class World_3_Unlocker : WorldUnlocker {
+    public override void Start() {
+        this.UNLOCK_WORLD_CONSTANT = PlayerPrefsConstants.WORLD_3_IS_UNLOCKED;
+        this.WORLD_STRING = "World3";
+        base.Start();
+    }
+}

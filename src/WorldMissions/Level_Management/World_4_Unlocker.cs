@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class World_4_Unlocker : WorldUnlocker {
+    public override void Start() {
+        this.UNLOCK_WORLD_CONSTANT = PlayerPrefsConstants.WORLD_4_IS_UNLOCKED;
+        this.WORLD_STRING = "World4";
+        base.Start();
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DisableExitButtonOnConsole : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class MONO_Selection : CarSelection
+{
+	public override void Start ()
+	{
+		print ("NOT IMPLEMENTED");
+		base.Start ();
+	}
+}

@@ -1,0 +1,197 @@
+using System.Collections;
+using UnityEngine;
+
+public class SpinChallenge : MonoBehaviour
+{
+	private const float ONE_SPIN = 360.0f;
+	private const int POINTS = 100;
+	private Vector3 lastFwd;
+	private float curAngleY;
+	public TextMesh textDisplay;
+
+	public GameObject TargetGameObject;
+	public GameObject CurrentAngleGameObject;
+
+	public CURRENT_STATE currentState;
+
+	public float fadeWaitTime;
+	public float fadingDeltaTime;
+
+	private AngleVisualizer angleVisualizer;
+
+	public float timeSinceLastProgressSound;
+
+	public enum CURRENT_STATE
+	{
+		IDLE,
+		ACTIVE,
+		FADING,
+		COMPLETE
+	};
+
+	public void Start ()
+	{
+		angleVisualizer = new AngleVisualizer (TargetGameObject, CurrentAngleGameObject, ONE_SPIN);
+		SetState (CURRENT_STATE.IDLE);
+		fadingDeltaTime = 0f;
+		fadeWaitTime = 0;
+
+		
+	}
+
+	public void SetState (CURRENT_STATE newState)
+	{
+		currentState = newState;
+	}
+
+	public void Update ()
+	{
+		switch (currentState) {
+		case CURRENT_STATE.IDLE:
+			UpdateIdle ();
+			break;
+		case CURRENT_STATE.ACTIVE:
+			break;
+		case CURRENT_STATE.FADING:
+			UpdateFading();
+			break;
+		case CURRENT_STATE.COMPLETE:
+			UpdateComplete ();
+			break;
+		default:
+			break;
+		}
+	}
+
+	public void UpdateIdle ()
+	{
+
+	}
+
+	public void UpdateActive (Collider other)
+	{
+		Vector3 v = GameEntryPoint.levelManager.playerManager.PlayerObject.transform.InverseTransformDirection (GameEntryPoint.levelManager.playerManager.PlayerObject.GetComponent<Rigidbody> ().velocity);
+
+		float driftX = Mathf.Abs (v.x);
+		float fwd = v.z;
+
+		if (driftX < 12f && driftX > 5f && fwd > 0f && fwd < 25f) {
+			//DRIFT OK, BONUS ACTIVE;
+			float newAngle = 0.0f;
+			newAngle = ComputeRotation (other);
+
+			curAngleY += newAngle;
+			UpdateProgressAudio (newAngle);
+
+			if (hasCompletedOneSpin (curAngleY)) {
+				curAngleY = 0;
+				SetState (CURRENT_STATE.COMPLETE);
+				AudioSingleton.instance.PlaySoundEffect (6);
+				if (curAngleY < 0) {
+					Debug.Log ("error: curAngleY < 0.0f");
+				}
+			}
+		}
+
+		angleVisualizer.Update (curAngleY);
+		textDisplay.text = "" + (int)curAngleY + "°";
+	}
+
+	public void UpdateFading ()
+	{
+		if (fadeWaitTime > 5.0f) {
+			fadingDeltaTime += Time.deltaTime;
+			if (fadingDeltaTime > 0.5f) {
+				curAngleY -= 5f;
+				if (curAngleY <= 0) {
+					curAngleY = 0f;
+					SetState (CURRENT_STATE.IDLE);
+					Debug.Log ("idle");
+				}
+				fadingDeltaTime = 0;
+				angleVisualizer.Update (curAngleY);
+				textDisplay.text = "" + (int)curAngleY + "°";
+			}
+		} else {
+			fadeWaitTime += Time.deltaTime;
+		}
+	}
+
+	public void UpdateComplete ()
+	{
+		StartCoroutine (Wait (3.0f));
+		SetState (CURRENT_STATE.IDLE);
+		Debug.Log ("updating complete");
+	}
+
+	public void UpdateProgressAudio (float newAngle)
+	{
+		timeSinceLastProgressSound += Time.deltaTime;
+		if (newAngle > 0.0f && timeSinceLastProgressSound > 0.1f) {
+			timeSinceLastProgressSound = 0;
+			AudioSingleton.instance.PlaySoundEffect (9);
+		}
+	}
+	//USE THESE CALLS for detecting first hit , 
+	private void OnTriggerEnter (Collider other)
+	{
+		lastFwd = other.transform.forward;
+		currentState = CURRENT_STATE.ACTIVE;
+	}
+
+	private void OnTriggerStay (Collider other)
+	{
+		switch (currentState) {
+		case CURRENT_STATE.ACTIVE:
+			if (other.CompareTag ("Car")) {
+				UpdateActive (other);
+			}
+			break;
+		case CURRENT_STATE.COMPLETE:
+			UpdateComplete ();
+			break;
+		default:
+			break;
+		}
+	}
+
+	private void OnTriggerExit (Collider other)
+	{
+		if (other.CompareTag ("Car")) {
+			SetState (CURRENT_STATE.FADING);
+			fadeWaitTime = 0;
+			timeSinceLastProgressSound = 0.0f;
+		} else {
+			Debug.Log ("Non-Car object OnTriggerExit");
+		}
+	}
+
+	float ComputeRotation (Collider other)
+	{
+		Vector3 fwd = other.transform.forward;
+		float angle = Vector3.Angle (fwd, lastFwd);
+
+		if (angle > 0.001f) {
+			angle = Mathf.Abs (angle);
+			lastFwd = fwd;//update last
+		}
+		return angle;
+	}
+
+	bool hasCompletedOneSpin (float curAngleY)
+	{
+		if (curAngleY >= ONE_SPIN) {
+			Debug.Log ("One spin completed");
+			GameEntryPoint.levelManager.pointsManager.AddPoints (POINTS);
+			AudioSingleton.instance.PlaySoundEffect (3);
+			return true;
+		} else {
+			return false;
+		}
+	}
+
+	IEnumerator Wait (float duration)
+	{
+		yield return new WaitForSeconds (duration);
+	}
+}

@@ -10,6 +10,7 @@ public class GameStates
         PAUSED,
         GAME_OVER,
 		REPLAY,
+		LOADING,
     }
 	
     public static GameStates.CURRENT_STATE currentState = new GameStates.CURRENT_STATE();

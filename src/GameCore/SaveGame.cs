@@ -201,7 +201,7 @@ public class SaveGame : MonoBehaviour
         XmlSerializer serOut = new XmlSerializer(typeof(SaveGame.KeyValuePairSerializeable[]));
         serOut.Serialize(xmlOut, serArray);
 
-        return outStream.GetBuffer();
+        return outStream.ToArray();
     }
 
     public static Dictionary<string, object> ConvertByteArrayToDictionary(byte[] bytes)

@@ -41,7 +41,7 @@ public class DriftLineDot : MonoBehaviour
 
 		if (other.GetComponent<Collider> ().CompareTag ("Car")) {
 			//check direction
-			if (DirectionChecker.state != DirectionChecker.CheckResult.CorrectDirection) {
+			if (DirectionChecker.state != DirectionChecker.STATE.CORRECT_DIRECTION) {
 				return;
 			}
 

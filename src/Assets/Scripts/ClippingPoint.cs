@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using XInputDotNetPure;
 
-public class ClippingPoint : MonoBehaviour
+public class ClippingPointMono : MonoBehaviour // named apart from the Gymkhana obstacle base class ClippingPoint
 {
 
 

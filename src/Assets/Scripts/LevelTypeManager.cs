@@ -9,6 +9,8 @@ public class LevelTypeStates
         DRIFT,
         FREESTYLE,
         TUTORIAL,
+        NIGHT_EVENT = 5,      // the stored game mode indexes LevelData.Modes
+        DRIFT_MOUNTAIN = 2,   // (same value as TUTORIAL); CHALLENGE follows as 3
         CHALLENGE
     }
     #endregion

@@ -342,7 +342,7 @@ public class PreGameScreen : MonoBehaviour {
 	{
 		GameStates.CURRENT_STATE curState = GameStates.currentState;
 
-		if (curState == GameStates.CURRENT_STATE.PRE_GAME) {
+		if (curState == GameStates.CURRENT_STATE.PREGAME) {
 			Time.timeScale = 1.0f;
 
 			HasPlayedOneGame = true;

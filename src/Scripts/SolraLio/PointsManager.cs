@@ -50,7 +50,7 @@ public abstract class PointsManager : Manager
         currentBonus = 0;
         multiplier = 1;
 
-        GameEntryPoint.levelManager.GameOver(routineFinished: false);
+        GameEntryPoint.levelManager.GameOver(finishedEvent: false);
     }
 
     public abstract bool CheckCorrectDirection();
@@ -189,7 +189,7 @@ public abstract class PointsManager : Manager
         const float drift_shake_time = 1f;
         if (timeSinceLastDrift > drift_shake_time && currentNewDriftPoints > 0)
         {
-            GameEntryPoint.levelManager.scoreHUD.pointsToAddText.GetComponent<ShakeText>().Shake();
+            GameEntryPoint.levelManager.scoreHUD.pointsToAddText.GetComponent<ShakeText>().Shake(6.0f - drift_shake_time); // builds up until the combo expires (combo_expire_time)
         }
 
         const float combo_expire_time = 6.0f;

@@ -696,7 +696,7 @@ public class TutorialMenuItemDriftkhana1 : MonoBehaviour
 		{
 			LevelData.GymkhanaTracksPosition = 0;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)GameMode.DRIFTKHANA);
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Tutorial_3);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Track_1);
 			SaveGame.Save();
 			
 			VibrationSingleton.instance.ClearVibration();

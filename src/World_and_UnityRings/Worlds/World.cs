@@ -1,5 +1,4 @@
 using UnityEngine;
-using Obstacles;
 
 public abstract class World {
 

@@ -81,18 +81,18 @@ public class LeaderboardSelectOptions : Option
     {
         //tutorial track
         {
-            TutorialStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.TUT1]);
-            TutorialLeaderboardEnums.Add((int)Leaderboard.TUT1);
+            TutorialStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Drift_Tutorial_1]);
+            TutorialLeaderboardEnums.Add((int)Leaderboard.Drift_Tutorial_1);
             TutorialSceneList.Add((int)SceneIndexes.TUTORIAL_TRACK_1);
             TutorialImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/TUT1"));
 
-            TutorialStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.TUT2]);
-            TutorialLeaderboardEnums.Add((int)Leaderboard.TUT2);
+            TutorialStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Drift_Tutorial_2]);
+            TutorialLeaderboardEnums.Add((int)Leaderboard.Drift_Tutorial_2);
             TutorialSceneList.Add((int)SceneIndexes.TUTORIAL_TRACK_2);
             TutorialImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/TUT2"));
 
-            TutorialStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.TUT3]);
-            TutorialLeaderboardEnums.Add((int)Leaderboard.TUT3);
+            TutorialStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Drift_Tutorial_3]);
+            TutorialLeaderboardEnums.Add((int)Leaderboard.Drift_Tutorial_3);
             TutorialSceneList.Add((int)SceneIndexes.TUTORIAL_TRACK_3);
             TutorialImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/TUT3"));
         }
@@ -100,21 +100,21 @@ public class LeaderboardSelectOptions : Option
         //drift track 1
         {
             {
-                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DT1]);
-                DriftTrackLeaderboardEnums.Add((int)Leaderboard.DT1);
+                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Drift_Track_1]);
+                DriftTrackLeaderboardEnums.Add((int)Leaderboard.Drift_Track_1);
                 DriftTrackSceneList.Add((int)SceneIndexes.DRIFT_TRACK_WORLD_1);
                 DriftTrackImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DT1"));
 
-                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DT5]);
-                DriftTrackLeaderboardEnums.Add((int)Leaderboard.DT5);
+                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Drift_Track_5]);
+                DriftTrackLeaderboardEnums.Add((int)Leaderboard.Drift_Track_5);
                 DriftTrackSceneList.Add((int)SceneIndexes.DRIFT_TRACK_WORLD_5);
                 DriftTrackImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DT5"));
             }
 
             if (SaveGame.GetInt(PlayerPrefsConstants.WORLD_1_NIGHT_EVENT_UNLOCKED, 0) == 1)
             {
-                NightDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.ND1]);
-                NightDriftLeaderboardEnums.Add((int)Leaderboard.ND1);
+                NightDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Night_Drift_Track_1]);
+                NightDriftLeaderboardEnums.Add((int)Leaderboard.Night_Drift_Track_1);
                 NightDriftSceneList.Add((int)SceneIndexes.NEON_DRIFT_WORLD_1);
                 NightDriftImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/ND1"));
             }
@@ -123,38 +123,38 @@ public class LeaderboardSelectOptions : Option
         //world 2 unlocked
         if (SaveGame.GetInt(PlayerPrefsConstants.WORLD_2_IS_UNLOCKED, 0) == 1 || SaveGame.GetInt(PlayerPrefsConstants.HAS_COMPLETED_GAME, 0) == 1)
         {
-            TutorialStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DA2_1]);
-            TutorialLeaderboardEnums.Add((int)Leaderboard.DA2_1);
+            TutorialStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Driftkhana_Tutorial_1]);
+            TutorialLeaderboardEnums.Add((int)Leaderboard.Driftkhana_Tutorial_1);
             TutorialSceneList.Add((int)SceneIndexes.DRIFTKHANA_TUTORIAL_2_1);
             TutorialImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DA2"));
 
-            TutorialStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DA2_2]);
-            TutorialLeaderboardEnums.Add((int)Leaderboard.DA2_2);
+            TutorialStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Driftkhana_Tutorial_2]);
+            TutorialLeaderboardEnums.Add((int)Leaderboard.Driftkhana_Tutorial_2);
             TutorialSceneList.Add((int)SceneIndexes.DRIFTKHANA_TUTORIAL_2_2);
             TutorialImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DA2"));
 
             //drift track
             {
-                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DT4]);
-                DriftTrackLeaderboardEnums.Add((int)Leaderboard.DT4);
+                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Drift_Track_4]);
+                DriftTrackLeaderboardEnums.Add((int)Leaderboard.Drift_Track_4);
                 DriftTrackSceneList.Add((int)SceneIndexes.DRIFT_TRACK_WORLD_4);
                 DriftTrackImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DT4"));
 
-                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DT6]);
-                DriftTrackLeaderboardEnums.Add((int)Leaderboard.DT6);
+                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Drift_Track_6]);
+                DriftTrackLeaderboardEnums.Add((int)Leaderboard.Drift_Track_6);
                 DriftTrackSceneList.Add((int)SceneIndexes.DRIFT_TRACK_WORLD_6);
                 DriftTrackImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DT6"));
             }
 
             //drift khana
             {
-                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DA1]);
-                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.DA1);
+                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Driftkhana_Track_1]);
+                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.Driftkhana_Track_1);
                 DriftkhanaSceneList.Add((int)SceneIndexes.DRIFTKHANA_TRACK_1);
                 DriftkhanaImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DA1"));
 
-                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DA2]);
-                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.DA2);
+                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Driftkhana_Track_2]);
+                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.Driftkhana_Track_2);
                 DriftkhanaSceneList.Add((int)SceneIndexes.DRIFTKHANA_TRACK_2);
                 DriftkhanaImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DA2"));
             }
@@ -162,8 +162,8 @@ public class LeaderboardSelectOptions : Option
             //night event
             if (SaveGame.GetInt(PlayerPrefsConstants.WORLD_2_NIGHT_EVENT_UNLOCKED, 0) == 1)
             {
-                NightDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.ND2]);
-                NightDriftLeaderboardEnums.Add((int)Leaderboard.ND2);
+                NightDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Night_Drift_Track_2]);
+                NightDriftLeaderboardEnums.Add((int)Leaderboard.Night_Drift_Track_2);
                 NightDriftSceneList.Add((int)SceneIndexes.NEON_DRIFT_WORLD_2);
                 NightDriftImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/ND2"));
             }
@@ -174,26 +174,26 @@ public class LeaderboardSelectOptions : Option
         {
             //drift track
             {
-                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DT2]);
-                DriftTrackLeaderboardEnums.Add((int)Leaderboard.DT2);
+                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Drift_Track_2]);
+                DriftTrackLeaderboardEnums.Add((int)Leaderboard.Drift_Track_2);
                 DriftTrackSceneList.Add((int)SceneIndexes.DRIFT_TRACK_WORLD_2);
                 DriftTrackImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DT2"));
 
-                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DT3]);
-                DriftTrackLeaderboardEnums.Add((int)Leaderboard.DT3);
+                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Drift_Track_3]);
+                DriftTrackLeaderboardEnums.Add((int)Leaderboard.Drift_Track_3);
                 DriftTrackSceneList.Add((int)SceneIndexes.DRIFT_TRACK_WORLD_3);
                 DriftTrackImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DT3"));
             }
 
             //drift khana
             {
-                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DA3]);
-                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.DA3);
+                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Driftkhana_Track_3]);
+                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.Driftkhana_Track_3);
                 DriftkhanaSceneList.Add((int)SceneIndexes.DRIFTKHANA_TRACK_3);
                 DriftkhanaImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DA3"));
 
-                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DA4]);
-                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.DA4);
+                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Driftkhana_Track_4]);
+                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.Driftkhana_Track_4);
                 DriftkhanaSceneList.Add((int)SceneIndexes.DRIFTKHANA_TRACK_4);
                 DriftkhanaImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DA4"));
             }
@@ -201,8 +201,8 @@ public class LeaderboardSelectOptions : Option
              //night event
             if (SaveGame.GetInt(PlayerPrefsConstants.WORLD_3_NIGHT_EVENT_UNLOCKED, 0) == 1)
             {
-                NightDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.ND3]);
-                NightDriftLeaderboardEnums.Add((int)Leaderboard.ND3);
+                NightDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Night_Drift_Track_3]);
+                NightDriftLeaderboardEnums.Add((int)Leaderboard.Night_Drift_Track_3);
                 NightDriftSceneList.Add((int)SceneIndexes.NEON_DRIFT_WORLD_3);
                 NightDriftImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/ND3"));
             }
@@ -213,13 +213,13 @@ public class LeaderboardSelectOptions : Option
         {
             //drift track
             {
-                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DT7]);
-                DriftTrackLeaderboardEnums.Add((int)Leaderboard.DT7);
+                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Drift_Track_7]);
+                DriftTrackLeaderboardEnums.Add((int)Leaderboard.Drift_Track_7);
                 DriftTrackSceneList.Add((int)SceneIndexes.DRIFT_TRACK_WORLD_7);
                 DriftTrackImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DT7"));
 
-                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DT8]);
-                DriftTrackLeaderboardEnums.Add((int)Leaderboard.DT8);
+                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Drift_Track_8]);
+                DriftTrackLeaderboardEnums.Add((int)Leaderboard.Drift_Track_8);
                 DriftTrackSceneList.Add((int)SceneIndexes.DRIFT_TRACK_WORLD_8);
                 DriftTrackImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DT8"));
             }
@@ -228,13 +228,13 @@ public class LeaderboardSelectOptions : Option
 
             //driftkhana
             {
-                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DA5]);
-                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.DA5);
+                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Driftkhana_Track_5]);
+                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.Driftkhana_Track_5);
                 DriftkhanaSceneList.Add((int)SceneIndexes.DRIFTKHANA_TRACK_5);
                 DriftkhanaImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DA5"));
 
-                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DA6]);
-                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.DA6);
+                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Driftkhana_Track_6]);
+                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.Driftkhana_Track_6);
                 DriftkhanaSceneList.Add((int)SceneIndexes.DRIFTKHANA_TRACK_6);
                 DriftkhanaImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DA6"));
             }
@@ -242,19 +242,19 @@ public class LeaderboardSelectOptions : Option
             //mountain drift challenge
             {
                 {
-                    DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DA9]);
-                    DriftkhanaLeaderboardEnums.Add((int)Leaderboard.DA9);
+                    DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Driftkhana_Track_9]);
+                    DriftkhanaLeaderboardEnums.Add((int)Leaderboard.Driftkhana_Track_9);
                     DriftkhanaSceneList.Add((int)SceneIndexes.DRIFTKHANA_TRACK_9);
                     DriftkhanaImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DA9"));
                 }
 
-                MtnDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.MTND1]);
-                MtnDriftLeaderboardEnums.Add((int)Leaderboard.MTND1);
+                MtnDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Mountain_Drift_Track_1]);
+                MtnDriftLeaderboardEnums.Add((int)Leaderboard.Mountain_Drift_Track_1);
                 MtnDriftSceneList.Add((int)SceneIndexes.MTN_DRIFT_1);
                 MtnDriftImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/MTNDT1"));
 
-                MtnDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.MTND2]);
-                MtnDriftLeaderboardEnums.Add((int)Leaderboard.MTND2);
+                MtnDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Mountain_Drift_Track_2]);
+                MtnDriftLeaderboardEnums.Add((int)Leaderboard.Mountain_Drift_Track_2);
                 MtnDriftSceneList.Add((int)SceneIndexes.MTN_DRIFT_2);
                 MtnDriftImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/MTNDT2"));
             }
@@ -262,8 +262,8 @@ public class LeaderboardSelectOptions : Option
             //night event
             if (SaveGame.GetInt(PlayerPrefsConstants.WORLD_4_NIGHT_EVENT_UNLOCKED, 0) == 1)
             {
-                NightDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.ND4]);
-                NightDriftLeaderboardEnums.Add((int)Leaderboard.ND4);
+                NightDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Night_Drift_Track_4]);
+                NightDriftLeaderboardEnums.Add((int)Leaderboard.Night_Drift_Track_4);
                 NightDriftSceneList.Add((int)SceneIndexes.NEON_DRIFT_WORLD_4);
                 NightDriftImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/ND4"));
             }
@@ -274,13 +274,13 @@ public class LeaderboardSelectOptions : Option
         {
             //drift track
             {
-                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DT9]);
-                DriftTrackLeaderboardEnums.Add((int)Leaderboard.DT9);
+                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Drift_Track_9]);
+                DriftTrackLeaderboardEnums.Add((int)Leaderboard.Drift_Track_9);
                 DriftTrackSceneList.Add((int)SceneIndexes.DRIFT_TRACK_WORLD_9);
                 DriftTrackImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DT9"));
 
-                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DT10]);
-                DriftTrackLeaderboardEnums.Add((int)Leaderboard.DT10);
+                DriftTrackStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Drift_Track_10]);
+                DriftTrackLeaderboardEnums.Add((int)Leaderboard.Drift_Track_10);
                 DriftTrackSceneList.Add((int)SceneIndexes.DRIFT_TRACK_WORLD_10);
                 DriftTrackImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DT10"));
             }
@@ -288,13 +288,13 @@ public class LeaderboardSelectOptions : Option
 
             //driftkhana
             {
-                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DA7]);
-                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.DA7);
+                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Driftkhana_Track_7]);
+                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.Driftkhana_Track_7);
                 DriftkhanaSceneList.Add((int)SceneIndexes.DRIFTKHANA_TRACK_7);
                 DriftkhanaImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DA7"));
 
-                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.DA8]);
-                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.DA8);
+                DriftkhanaStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Driftkhana_Track_8]);
+                DriftkhanaLeaderboardEnums.Add((int)Leaderboard.Driftkhana_Track_8);
                 DriftkhanaSceneList.Add((int)SceneIndexes.DRIFTKHANA_TRACK_8);
                 DriftkhanaImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/DA8"));
             }
@@ -302,13 +302,13 @@ public class LeaderboardSelectOptions : Option
             //mountain drift challenge
             {
 
-                MtnDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.MTND3]);
-                MtnDriftLeaderboardEnums.Add((int)Leaderboard.MTND3);
+                MtnDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Mountain_Drift_Track_3]);
+                MtnDriftLeaderboardEnums.Add((int)Leaderboard.Mountain_Drift_Track_3);
                 MtnDriftSceneList.Add((int)SceneIndexes.MTN_DRIFT_3);
                 MtnDriftImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/MTNDT3"));
 
-                MtnDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.MTND4]);
-                MtnDriftLeaderboardEnums.Add((int)Leaderboard.MTND4);
+                MtnDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Mountain_Drift_Track_4]);
+                MtnDriftLeaderboardEnums.Add((int)Leaderboard.Mountain_Drift_Track_4);
                 MtnDriftSceneList.Add((int)SceneIndexes.MTN_DRIFT_4);
                 MtnDriftImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/MTNDT4"));
             }
@@ -316,8 +316,8 @@ public class LeaderboardSelectOptions : Option
             //night event
             if (SaveGame.GetInt(PlayerPrefsConstants.WORLD_5_NIGHT_EVENT_UNLOCKED, 0) == 1)
             {
-                NightDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.ND5]);
-                NightDriftLeaderboardEnums.Add((int)Leaderboard.ND5);
+                NightDriftStringList.Add(LeaderboardTypes.k_LeaderboardNamesForDisplay[(int)Leaderboard.Night_Drift_Track_5]);
+                NightDriftLeaderboardEnums.Add((int)Leaderboard.Night_Drift_Track_5);
                 NightDriftSceneList.Add((int)SceneIndexes.NEON_DRIFT_WORLD_5);
                 NightDriftImageList.Add(Resources.Load<Sprite>("Textures/TrackSilhouettes/ND5"));
             }

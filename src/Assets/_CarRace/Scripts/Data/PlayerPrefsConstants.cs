@@ -361,6 +361,14 @@ public class PlayerPrefsConstants
 
 	public static string WORLD_6_IS_UNLOCKED= "WORLD_6_IS_UNLOCKED";
 
+	public const int WORLD_1_CONST = 1;
+
+	public const int WORLD_3_CONST = 3;
+
+	public const int WORLD_4_CONST = 4;
+
+	public const int WORLD_5_CONST = 5;
+
 	private static void ConvertInt(string key)
 	{
 		if (UnityEngine.PlayerPrefs.HasKey(key))

@@ -1,0 +1,38 @@
+// Build indices of the event scenes: the Leaderboard number + 6.
+// Other scenes: 0 start, 1 splash, 2 loading, 3 main menu, 4 garage, 5 free roam, 39 GDPR.
+public enum SceneIndexes
+{
+    TUTORIAL_TRACK_1 = 6,
+    TUTORIAL_TRACK_2 = 7,
+    TUTORIAL_TRACK_3 = 8,
+    DRIFTKHANA_TUTORIAL_2_1 = 9,
+    DRIFTKHANA_TUTORIAL_2_2 = 10,
+    DRIFTKHANA_TRACK_1 = 11,
+    DRIFTKHANA_TRACK_2 = 12,
+    DRIFTKHANA_TRACK_3 = 13,
+    DRIFTKHANA_TRACK_4 = 14,
+    DRIFTKHANA_TRACK_5 = 15,
+    DRIFTKHANA_TRACK_6 = 16,
+    DRIFTKHANA_TRACK_7 = 17,
+    DRIFTKHANA_TRACK_8 = 18,
+    DRIFTKHANA_TRACK_9 = 19,
+    DRIFT_TRACK_WORLD_1 = 20,
+    DRIFT_TRACK_WORLD_2 = 21,
+    DRIFT_TRACK_WORLD_3 = 22,
+    DRIFT_TRACK_WORLD_4 = 23,
+    DRIFT_TRACK_WORLD_5 = 24,
+    DRIFT_TRACK_WORLD_6 = 25,
+    DRIFT_TRACK_WORLD_7 = 26,
+    DRIFT_TRACK_WORLD_8 = 27,
+    DRIFT_TRACK_WORLD_9 = 28,
+    DRIFT_TRACK_WORLD_10 = 29,
+    MTN_DRIFT_1 = 30,
+    MTN_DRIFT_2 = 31,
+    MTN_DRIFT_3 = 32,
+    MTN_DRIFT_4 = 33,
+    NEON_DRIFT_WORLD_1 = 34,
+    NEON_DRIFT_WORLD_2 = 35,
+    NEON_DRIFT_WORLD_3 = 36,
+    NEON_DRIFT_WORLD_4 = 37,
+    NEON_DRIFT_WORLD_5 = 38
+}

@@ -1,0 +1,40 @@
+public class LevelDataFile
+{
+    // Same numbers as Leaderboard (the board index of the level)
+    public enum LEADERBOARD_ENUM
+    {
+        Tutorial1,
+        Tutorial2,
+        Tutorial3,
+        GymkhanaTutorial1,
+        GymkhanaTutorial2,
+        Gymkhana1,
+        Gymkhana2,
+        Gymkhana3,
+        Gymkhana4,
+        Gymkhana5,
+        Gymkhana6,
+        Gymkhana7,
+        Gymkhana8,
+        Gymkhana9,
+        DriftTrack1,
+        DriftTrack2,
+        DriftTrack3,
+        DriftTrack4,
+        DriftTrack5,
+        DriftTrack6,
+        DriftTrack7,
+        DriftTrack8,
+        DriftTrack9,
+        DriftTrack10,
+        MtnDrift1,
+        MtnDrift2,
+        MtnDrift3,
+        MtnDrift4,
+        NightDrift1,
+        NightDrift2,
+        NightDrift3,
+        NightDrift4,
+        NightDrift5
+    }
+}

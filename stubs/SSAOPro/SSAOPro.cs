@@ -1,0 +1,26 @@
+// Stand-in for the SSAO Pro image effect: a camera component that holds its settings; it draws nothing.
+using UnityEngine;
+
+public class SSAOPro : MonoBehaviour
+{
+    public enum BlurMode
+    {
+        None,
+        Gaussian,
+        HighQualityBilateral
+    }
+
+    public enum SampleCount
+    {
+        VeryLow,
+        Low,
+        Medium,
+        High,
+        Ultra
+    }
+
+    public SampleCount Samples = SampleCount.Medium;
+    public BlurMode Blur = BlurMode.None;
+    public int Downsampling = 1;
+    public float CutoffDistance = 150f;
+}

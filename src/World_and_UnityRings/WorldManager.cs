@@ -10,6 +10,7 @@ using UnityEngine;
 public class WorldManager : MonoBehaviour {
     public static MissionManager missionManager;
     public static PlayerManager playerManager;
+    public static PointsManager pointsManager; // free roam keeps no score: stays null there
     TutorialCutscene tutorialCutscene;
     MenuPauseScreen menuPauseScreen;
 

@@ -198,6 +198,7 @@ namespace UnityEngine
 
         public static void OpenURL(string url) { openedURLs.Add(url); }
 
+        // As the player does on quitting: OnApplicationQuit to every script, then the preferences are written.
         public static void Quit()
         {
             quitRequested = true;
@@ -205,6 +206,7 @@ namespace UnityEngine
             {
                 Engine.Call(c, "OnApplicationQuit", null);
             }
+            PlayerPrefs.Save();
         }
 
         internal static void Reset()

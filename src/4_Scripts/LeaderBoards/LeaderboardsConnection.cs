@@ -126,6 +126,7 @@ public class LeaderboardsConnection : MonoBehaviour
     private static bool hasUploadedUserInfo = false;
 
     //Api urls
+    private static readonly string serverURL = System.Environment.GetEnvironmentVariable("DRIFT_LEADERBOARD_URL") ?? "https://leaderboards.example/game/"; // setting, read once (ends with '/')
     private string baseURL;
     private string getLeaderboard;
     private string getReplayData;
@@ -136,7 +137,7 @@ public class LeaderboardsConnection : MonoBehaviour
 
     private void OnEnable()
     {
-        baseURL = "https://leaderboards.example/game/";
+        baseURL = serverURL;
         getLeaderboard = baseURL + "leaderboard";
         getReplayData = baseURL + "replayData";
         postLeaderboardEntry = baseURL + "leaderboardEntry";
@@ -288,6 +289,8 @@ public class LeaderboardsConnection : MonoBehaviour
         if (req.isNetworkError || (req.responseCode >= 400 && req.responseCode <= 500))
         {
             Debug.LogError(req.error);
+            onFail("An error occurred");
+            yield break;
         }
         ProcessLeaderboardCount(boardID, req.downloadHandler.text, numEntries, onFail);
     }
@@ -327,6 +330,8 @@ public class LeaderboardsConnection : MonoBehaviour
         if (req.isNetworkError || (req.responseCode >= 400 && req.responseCode <= 500))
         {
             Debug.LogError(req.error);
+            onFail("An error occurred");
+            yield break;
         }
         ProcessPlayerRank(boardID, req.downloadHandler.text, numEntries, onFail);
     }
@@ -365,6 +370,8 @@ public class LeaderboardsConnection : MonoBehaviour
         if (req.isNetworkError ||  (req.responseCode >= 400 && req.responseCode <= 500))
         {
             Debug.LogError(req.error);
+            onFail("An error occurred");
+            yield break;
         }
         ProcessBestEntry(boardID, req.downloadHandler.text, numEntries, onFail);
     }
@@ -522,6 +529,7 @@ public class LeaderboardsConnection : MonoBehaviour
         if (req.isNetworkError || (req.responseCode >= 400 && req.responseCode <= 500))
         {
             Debug.LogError(req.error);
+            yield break;
         }
         ProcessUserInfo(req.downloadHandler.text);
     }
@@ -537,22 +545,23 @@ public class LeaderboardsConnection : MonoBehaviour
         }
     }
     
-    public void PostLeaderboardEntry (string leaderboardName, int score, int carID, PlatformType platformID, string userID, byte[] replayBlob = null)
+    public void PostLeaderboardEntry (string leaderboardName, int score, int carID, PlatformType platformID, string userID, byte[] replayBlob, PlatformAPISuccessWithResult<bool> onPosted, PlatformAPIFailed onFail)
     {
         Debug.Log("PostLeaderboardEntry");
-        StartCoroutine(PostLeaderboardEntryInternal(leaderboardName, score, carID, platformID, userID, replayBlob));
+        StartCoroutine(PostLeaderboardEntryInternal(leaderboardName, score, carID, platformID, userID, replayBlob, onPosted, onFail));
     }
 
-    public void PostLeaderboardReplayBlob(string leaderboardBlob, byte[] replayBlob = null)
+    public void PostLeaderboardReplayBlob(string leaderboardBlob, byte[] replayBlob, PlatformAPISuccessWithResult<bool> onPosted, PlatformAPIFailed onFail)
     {
         if(replayBlob == null)
         {
+            onPosted(false);
             return;
         }
-        StartCoroutine(PostLeaderboardReplayBlobInternal(leaderboardBlob, replayBlob));
+        StartCoroutine(PostLeaderboardReplayBlobInternal(leaderboardBlob, replayBlob, onPosted, onFail));
     }
 
-    private IEnumerator PostLeaderboardReplayBlobInternal(string leaderboardBlob, byte[] replayBlob)
+    private IEnumerator PostLeaderboardReplayBlobInternal(string leaderboardBlob, byte[] replayBlob, PlatformAPISuccessWithResult<bool> onPosted, PlatformAPIFailed onFail)
     {
         List<IMultipartFormSection> formData = new List<IMultipartFormSection>();
 
@@ -567,12 +576,14 @@ public class LeaderboardsConnection : MonoBehaviour
             if (www.isNetworkError || (www.responseCode >= 400 && www.responseCode <= 500))
             {
                 Debug.LogError(www.error);
+                onFail("An error occurred");
                 yield break;
             }
         }        
+        onPosted(true);
     }
 
-    private IEnumerator PostLeaderboardEntryInternal (string leaderboardName, int score, int carID, PlatformType platformID, string userID, byte[] replayBlob = null) {
+    private IEnumerator PostLeaderboardEntryInternal (string leaderboardName, int score, int carID, PlatformType platformID, string userID, byte[] replayBlob, PlatformAPISuccessWithResult<bool> onPosted, PlatformAPIFailed onFail) {
 
         Dictionary<string, string> leaderboardEntry = new Dictionary<string, string>();
         leaderboardEntry["leaderboardName"] = leaderboardName.ToLower();
@@ -589,11 +600,13 @@ public class LeaderboardsConnection : MonoBehaviour
         if (req.isNetworkError || (req.responseCode >= 400 && req.responseCode <= 500))
         {
             Debug.LogError(req.error);
+            onFail("An error occurred");
+            yield break;
         }
-        ProcessLeaderboardEntry(req.downloadHandler.text, replayBlob);
+        ProcessLeaderboardEntry(req.downloadHandler.text, replayBlob, onPosted, onFail);
     }
 
-    private void ProcessLeaderboardEntry(string data, byte[] replayBlob = null)
+    private void ProcessLeaderboardEntry(string data, byte[] replayBlob, PlatformAPISuccessWithResult<bool> onPosted, PlatformAPIFailed onFail)
     {
         Debug.Log(data);
         JSONNode resultJsonData = JSON.Parse(data);
@@ -604,8 +617,16 @@ public class LeaderboardsConnection : MonoBehaviour
             if(resultJsonData["needReplayBlob"].AsInt == ConvertLeaderboardResultCode(LeaderboardResultCode.Succes))
             {
                 Debug.Log("Replay Blob needed");
-                PostLeaderboardReplayBlob(resultJsonData["replayBlob"], replayBlob);
+                PostLeaderboardReplayBlob(resultJsonData["replayBlob"], replayBlob, onPosted, onFail);
             }
+            else
+            {
+                onPosted(false);
+            }
+        }
+        else
+        {
+            onFail("Leaderboard entry failed.");
         }
     }
 

@@ -101,6 +101,12 @@ public abstract class PointsManager : Manager
         }
     }
 
+    // A flat score from a level piece, counted like any other points of the combo.
+    public void Score(int points)
+    {
+        AddPoints(points);
+    }
+
     public virtual void Crash()
 	{
         if (currentNewDriftPoints > 0 && GetMultiplier() > 1) {

@@ -95,7 +95,7 @@ public class GOGLeaderboards : MonoBehaviour
 
         for(int i = startIndex; i < LeaderboardTypes.k_LeaderboardNames.Length; i++)
         {
-            FindOrCreateLeaderboard(LeaderboardTypes.k_LeaderboardNames[i], LeaderboardTypes.k_LeaderboardNames[i], LeaderboardSortMethod.LEADERBOARD_SORT_METHOD_ASCENDING, LeaderboardDisplayType.LEADERBOARD_DISPLAY_TYPE_TIME_MILLISECONDS, silent);
+            FindOrCreateLeaderboard(((Leaderboard)i).ToString(), LeaderboardTypes.k_LeaderboardNames[i], LeaderboardSortMethod.LEADERBOARD_SORT_METHOD_DESCENDING, LeaderboardDisplayType.LEADERBOARD_DISPLAY_TYPE_TIME_MILLISECONDS, silent);
         }
     }
 

@@ -13,11 +13,22 @@ namespace Host
             MenuScenes.Register();
         }
 
-        // Loads a scene as the player does at start (the first frame builds it).
+        // Starts the game at scene 0, as the player does, and runs until the entry point has handed on.
+        public static bool Boot()
+        {
+            SceneManager.LoadScene(0);
+            return Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex > 0, 600);
+        }
+
+        // Opens a scene directly, as the editor's play button would once the game has booted (the platform, the save
+        // and the singletons that scene 0 sets up): scene 0 first, then the scene asked for.
         public static void Open(int buildIndex)
         {
-            SceneManager.LoadScene(buildIndex);
-            Engine.RunFrames(1);
+            if (buildIndex == 0 || Boot())
+            {
+                SceneManager.LoadScene(buildIndex);
+                Engine.RunFrames(1);
+            }
         }
     }
 }

@@ -44,8 +44,7 @@ public abstract class GameTest : IDisposable
     // Starts at scene 0 and runs until the entry point has handed on to the first scene after it.
     protected void StartGame()
     {
-        GameHost.Open(0);
-        Assert.True(Engine.RunUntil(() => ActiveScene != 0, 600), "still in scene 0: " + string.Join("\n", Engine.Errors));
+        Assert.True(GameHost.Boot(), "still in scene 0: " + string.Join("\n", Engine.Errors));
     }
 
     protected void AssertNoErrors()

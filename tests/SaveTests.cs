@@ -51,7 +51,8 @@ public class SaveTests : GameTest
         SaveGame.SetInt(PlayerPrefsConstants.HAS_COMPLETED_GAME_ANIMATION, 1);
         SaveGame.Save();
 
-        Host.GameHost.Open(3);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(3);
+        UnityEngine.Engine.RunFrames(1);
 
         Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.HAS_COMPLETED_GAME, 0));
         Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.HAS_COMPLETED_GAME_ANIMATION_PLAYED, 0));

@@ -51,6 +51,11 @@ namespace Host
             messages.Panel.AddComponent<RectTransform>();
             messages.messageLabel = Build.Text("MessageDisplay/Panel/Label", singletons);
 
+            GameObject notifier = Build.At("EventNotifier/SafeRegionScale/Panel", singletons);
+            notifier.AddComponent<RectTransform>();
+            notifier.AddComponent<EventNotification>();
+            Build.Text("EventNotifier/SafeRegionScale/Panel/Label", singletons);
+
             Build.Add<EntryPoint>("EntryPoint").singletons = singletons;
         }
 

@@ -212,6 +212,7 @@ public class EventChallengeManager : MonoBehaviour
         if (currentEvent == null)
         {
             Debug.LogWarning("Couldn't find Challenge event definition for: " + eventID);
+            currentEventData = null;
             return;
         }
 

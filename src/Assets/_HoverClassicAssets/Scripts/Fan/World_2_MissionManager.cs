@@ -46,16 +46,19 @@ public class World_2_MissionManager : WorldMissionManager
 	public override void LoadSpinMissions () {
 		spinMissionList.Add (new SpinMission(PlayerPrefsConstants.WORLD_2_MISSION_SPIN_1,SaveGame.GetInt (PlayerPrefsConstants.WORLD_2_MISSION_SPIN_1, 0)));
 		spinMissionList.Add (new SpinMission(PlayerPrefsConstants.WORLD_2_MISSION_SPIN_2,SaveGame.GetInt (PlayerPrefsConstants.WORLD_2_MISSION_SPIN_2, 0)));
+		spinMissionList.Add (new SpinMission(PlayerPrefsConstants.WORLD_2_MISSION_SPIN_3,SaveGame.GetInt (PlayerPrefsConstants.WORLD_2_MISSION_SPIN_3, 0)));
 	}
 
 	public override void LoadDonutMissions () {
 		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_2_MISSION_DONUT_1,SaveGame.GetInt (PlayerPrefsConstants.WORLD_2_MISSION_DONUT_1, 0)));
 		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_2_MISSION_DONUT_2,SaveGame.GetInt (PlayerPrefsConstants.WORLD_2_MISSION_DONUT_2, 0)));
+		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_2_MISSION_DONUT_3,SaveGame.GetInt (PlayerPrefsConstants.WORLD_2_MISSION_DONUT_3, 0)));
 		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_2_MISSION_DONUT_4,SaveGame.GetInt (PlayerPrefsConstants.WORLD_2_MISSION_DONUT_4, 0)));
 		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_2_MISSION_DONUT_5,SaveGame.GetInt (PlayerPrefsConstants.WORLD_2_MISSION_DONUT_5, 0)));
 		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_2_MISSION_DONUT_6,SaveGame.GetInt (PlayerPrefsConstants.WORLD_2_MISSION_DONUT_6, 0)));
 		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_2_MISSION_DONUT_7,SaveGame.GetInt (PlayerPrefsConstants.WORLD_2_MISSION_DONUT_7, 0)));
 		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_2_MISSION_DONUT_8,SaveGame.GetInt (PlayerPrefsConstants.WORLD_2_MISSION_DONUT_8, 0)));
+		donutMissionList.Add (new DonutMission(PlayerPrefsConstants.WORLD_2_MISSION_DONUT_9,SaveGame.GetInt (PlayerPrefsConstants.WORLD_2_MISSION_DONUT_9, 0)));
 	}
 
 	public override void LoadJumpMissions () {

@@ -45,6 +45,10 @@ public class World_1_MissionManager: WorldMissionManager {
 			PlayerPrefsConstants.WORLD_1_MISSION_DRIFT_UNDER_DIGGER,
 			SaveGame.GetInt(PlayerPrefsConstants.WORLD_1_MISSION_DRIFT_UNDER_DIGGER, 0)
 		));
+		driftMissionList.Add (new DriftMission (
+			PlayerPrefsConstants.WORLD_1_MISSION_DRIFT_BETWEEN_CONTAINERS_JUMP,
+			SaveGame.GetInt(PlayerPrefsConstants.WORLD_1_MISSION_DRIFT_BETWEEN_CONTAINERS_JUMP, 0)
+		));
 	}
 	
 	public override void LoadSpinMissions(){
@@ -60,6 +64,10 @@ public class World_1_MissionManager: WorldMissionManager {
 		jumpMissionList.Add (new JumpMission (
 			PlayerPrefsConstants.WORLD_1_MISSION_JUMP_1,
 			SaveGame.GetInt(PlayerPrefsConstants.WORLD_1_MISSION_JUMP_1, 0)
+		));
+		jumpMissionList.Add (new JumpMission (
+			PlayerPrefsConstants.WORLD_1_MISSION_JUMP_2,
+			SaveGame.GetInt(PlayerPrefsConstants.WORLD_1_MISSION_JUMP_2, 0)
 		));
 	}
 	

@@ -1,0 +1,147 @@
+using System.Linq;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// J22–J25: free roam (scene 5): worlds and their missions, bridges, signs and gates, the overworld pause screen,
+// and the mission rules they rest on. The tests drive the car as the physics would: velocity, wheel slip,
+// rotation and trigger messages.
+public class FreeRoamTests : GameTest
+{
+    [Fact]
+    public void EnteringLoadsEveryWorldSpawnsInTheSavedWorldPlaysTheCutsceneOnceAndBoundariesFollowUnlocks()
+    {
+        Saved(PlayerPrefsConstants.WORLD_2_IS_UNLOCKED, 1, PlayerPrefsConstants.PLAYER_PREFS_CURRENT_WORLD_INDEX, 1,
+              PlayerPrefsConstants.WORLD_3_COMPLETED_MISSIONS, 1, PlayerPrefsConstants.WORLD_3_MISSION_SPIN_2, 1);
+        GameHost.Open(5);
+        Assert.Equal(GameObject.Find("SpawnLocations/World2Spawn").transform.position, Car.transform.position);
+        Assert.Equal(new[] { "8", "21", "22", "20", "24" }, new[] { 1, 2, 3, 4, 5 }.Select(w => Sign("World" + w + "/MissionDisplay/Text")));
+        Assert.Null(GameObject.Find("World3/Missions/World3_Spin_Mission_2/Trigger"));
+        Assert.NotNull(GameObject.Find("World3/Missions/World3_Spin_Mission_1/Trigger"));
+
+        // First visit: the master rises and talks until the player has read every line; the car waits.
+        Engine.RunSeconds(7f);
+        Text cutscene = GameObject.Find("CameraAnimationOverlay/SafeRegionScale/Text").GetComponent<Text>();
+        Assert.Equal("Hello my child...", cutscene.text);
+        Assert.True(Car.GetComponent<Rigidbody>().isKinematic);
+        for (int i = 0; i < 14; i++)
+        {
+            Press(KeyCode.Space);
+        }
+        Engine.RunSeconds(11f);
+        Assert.False(Object.FindObjectOfType<TutorialCutscene>().isAnimating);
+        Assert.False(Car.GetComponent<Rigidbody>().isKinematic);
+
+        // A world's boundary moves the saved world only once that world is unlocked.
+        Drive("WorldBoundaries/World3Boundary");
+        Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_WORLD_INDEX));
+        Drive("WorldBoundaries/World1Boundary");
+        Assert.Equal(0, SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_WORLD_INDEX));
+
+        Relaunch();
+        GameHost.Open(5);
+        Engine.RunSeconds(2f);
+        Assert.Equal(GameObject.Find("SpawnLocations/World1Spawn").transform.position, Car.transform.position);
+        Assert.False(Object.FindObjectOfType<TutorialCutscene>().isAnimating);
+        Assert.Equal("World 1", GameObject.Find("WorldInfo/WorldLabel").GetComponent<Text>().text);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void DriftJumpDonutSpinAndSwagMissionsCompleteSaveAndCount()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+
+        Slide(10f);
+        Drive("World1/Missions/World1_Drift_Mission_5/Trigger");
+        Engine.RunFrames(1);
+        Assert.Equal("7", Sign("World1/MissionDisplay/Text"));
+        Assert.Equal("missions 1|8", Sign("BonusDisplay/Trick"));
+        Drive("World1/Missions/World1_Jump_Mission_2/Trigger");
+        Slide(13f);
+        Circle("World2/Missions/World2_Donut_Mission_3/Trigger", 200, 2f);
+        Circle("World2/Missions/World2_Donut_Mission_9/Trigger", 200, 2f);
+        Circle("World2/Missions/World2_Spin_Mission_3/Trigger", 200, 2f);
+        for (int i = 1; i <= 5; i++)
+        {
+            Drive("World1/Missions/World1_Swag_Mission_1_Index_" + i + "/Trigger");
+            Engine.RunFrames(1);
+            Assert.Equal(i < 5 ? "found " + i + "|5" : "missions 3|8", Sign("BonusDisplay/Trick"));
+        }
+        Assert.Equal("5", Sign("World1/MissionDisplay/Text"));
+        Assert.Equal("18", Sign("World2/MissionDisplay/Text"));
+
+        Relaunch();
+        GameHost.Open(5);
+        Assert.Equal(3, SaveGame.GetInt(PlayerPrefsConstants.WORLD_1_COMPLETED_MISSIONS));
+        Assert.Equal(3, SaveGame.GetInt(PlayerPrefsConstants.WORLD_2_COMPLETED_MISSIONS));
+        Assert.Equal("5", Sign("World1/MissionDisplay/Text"));
+        Assert.Equal("18", Sign("World2/MissionDisplay/Text"));
+        Engine.RunFrames(1);
+        Assert.Null(GameObject.Find("World1/Missions/World1_Drift_Mission_5/Trigger"));
+        Assert.Null(GameObject.Find("World2/Missions/World2_Spin_Mission_3/Trigger"));
+        Assert.Null(GameObject.Find("World1/Missions/World1_Swag_Mission_1_Index_3/Trigger"));
+        AssertNoErrors();
+    }
+
+    static GameObject Car { get { return WorldManager.playerManager.PlayerObject; } }
+
+    static Collider CarBody { get { return Car.transform.Find("Body").GetComponent<Collider>(); } }
+
+    static string Sign(string path)
+    {
+        return GameObject.Find(path).GetComponent<TextMesh>().text;
+    }
+
+    static void Drive(string path, string message = "OnTriggerEnter")
+    {
+        GameObject.Find(path).SendMessage(message, CarBody);
+    }
+
+    // The car slides: sideways and forward speed (m/s) in its own frame, every wheel slipping.
+    static void Slide(float sideways, float forward = 0f, float slip = 5f)
+    {
+        Car.GetComponent<Rigidbody>().velocity = Car.transform.right * sideways + Car.transform.forward * forward;
+        foreach (Wheel wheel in Car.GetComponent<Axles>().allWheels)
+        {
+            wheel.slipVelo = slip;
+        }
+    }
+
+    // The car stays in a mission's zone for some frames, turning by the given degrees each frame, then leaves.
+    static void Circle(string path, int frames, float degreesPerFrame)
+    {
+        GameObject zone = GameObject.Find(path);
+        zone.SendMessage("OnTriggerEnter", CarBody);
+        for (int i = 0; i < frames; i++)
+        {
+            Car.transform.rotation = Quaternion.Euler(0f, degreesPerFrame, 0f) * Car.transform.rotation;
+            Engine.RunFrames(1);
+            zone.SendMessage("OnTriggerStay", CarBody);
+        }
+        zone.SendMessage("OnTriggerExit", CarBody);
+    }
+
+    static void Press(KeyCode key)
+    {
+        Input.SetKey(key, true);
+        Engine.RunFrames(1);
+        Input.SetKey(key, false);
+        Engine.RunFrames(1);
+    }
+
+    // Progress kept from an earlier session: key, value pairs saved, then a new launch.
+    void Saved(params object[] keysAndValues)
+    {
+        StartGame();
+        for (int i = 0; i < keysAndValues.Length; i += 2)
+        {
+            SaveGame.SetInt((string)keysAndValues[i], (int)keysAndValues[i + 1]);
+        }
+        SaveGame.Save();
+        Relaunch();
+    }
+}

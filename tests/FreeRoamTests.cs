@@ -87,6 +87,44 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
+    [Fact]
+    public void TheLastMissionOfAWorldUnlocksTheNextBehindItsBridgeAndTheBridgeStaysDownAfterAReload()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1, PlayerPrefsConstants.WORLD_1_COMPLETED_MISSIONS, 7,
+              PlayerPrefsConstants.WORLD_1_MISSION_DRIFT_BETWEEN_CONTAINERS, 1, PlayerPrefsConstants.WORLD_1_MISSION_DRIFT_UNDER_CRANE, 1,
+              PlayerPrefsConstants.WORLD_1_MISSION_DRIFT_BETWEEN_LAMPS, 1, PlayerPrefsConstants.WORLD_1_MISSION_DRIFT_UNDER_DIGGER, 1,
+              PlayerPrefsConstants.WORLD_1_MISSION_DRIFT_BETWEEN_CONTAINERS_JUMP, 1, PlayerPrefsConstants.WORLD_1_MISSION_JUMP_1, 1,
+              PlayerPrefsConstants.WORLD_1_MISSION_FIND_HIDDEN_SWAG, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        Animator bridge = GameObject.Find("DriftkhanaTutorial/BridgeEntrance/Bridge").GetComponent<Animator>();
+        Assert.NotNull(GameObject.Find("DriftkhanaTutorial/BridgeEntrance/Collider"));
+
+        Drive("World1/Missions/World1_Jump_Mission_2/Trigger");
+        Engine.RunFrames(1);
+        Assert.Equal("WORLD 1 MISSIONS COMPLETE", Sign("BonusDisplay/Trick"));
+        Assert.Equal("0", Sign("World1/MissionDisplay/Text"));
+        Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.WORLD_2_IS_UNLOCKED));
+
+        // The camera flies to the bridge, the bridge comes down, the camera flies back; the car waits meanwhile.
+        Engine.RunSeconds(5f);
+        Assert.True(WorldManager.isAnimationOrCutsceneRunning);
+        Assert.True(Car.GetComponent<Rigidbody>().isKinematic);
+        Assert.Equal(new[] { "Go" }, bridge.triggers);
+        Assert.Null(GameObject.Find("DriftkhanaTutorial/BridgeEntrance/Collider"));
+        Engine.RunSeconds(5f);
+        Assert.False(WorldManager.isAnimationOrCutsceneRunning);
+        Assert.Equal("new car unlocked!", GameObject.Find("EventNotifier/SafeRegionScale/Panel/Label").GetComponent<Text>().text);
+
+        Relaunch();
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        Assert.Equal(Animator.StringToHash("BridgeDown"), GameObject.Find("DriftkhanaTutorial/BridgeEntrance/Bridge").GetComponent<Animator>().playedStateHash);
+        Assert.Null(GameObject.Find("DriftkhanaTutorial/BridgeEntrance/Collider"));
+        Assert.NotNull(GameObject.Find("World3/BridgeEntrance/Collider"));
+        AssertNoErrors();
+    }
+
     static GameObject Car { get { return WorldManager.playerManager.PlayerObject; } }
 
     static Collider CarBody { get { return Car.transform.Find("Body").GetComponent<Collider>(); } }

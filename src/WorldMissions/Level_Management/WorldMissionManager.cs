@@ -150,7 +150,6 @@ public abstract class WorldMissionManager {
     			if (driftMission.playerPrefsValue == LOCKED) {
     				driftMission.playerPrefsValue = UNLOCKED;
     				incrementMissionsComplete();
-                    BonusDisplay.MissionComplete("missions " + completedMissions + "|" + TOTAL_NUMBER_OF_MISSIONS);
     			} else {
     				Debug.Log ("Warning: Attempted to Unlock an already Unlocked mission.");
     			}
@@ -165,7 +164,6 @@ public abstract class WorldMissionManager {
     			if (spinMission.playerPrefsValue == LOCKED) {
     				spinMission.playerPrefsValue = UNLOCKED;
     				incrementMissionsComplete();
-                    BonusDisplay.MissionComplete("missions " + completedMissions + "|" + TOTAL_NUMBER_OF_MISSIONS);
     			} else {
     				Debug.Log ("Warning: Attempted to Unlock an already Unlocked mission.");
     			}
@@ -179,7 +177,6 @@ public abstract class WorldMissionManager {
     			if (donutMission.playerPrefsValue == LOCKED) {
     				donutMission.playerPrefsValue = UNLOCKED;
     				incrementMissionsComplete();
-                    BonusDisplay.MissionComplete("missions " + completedMissions + "|" + TOTAL_NUMBER_OF_MISSIONS);
     			} else {
     				Debug.Log ("Warning: Attempted to Unlock an already Unlocked mission.");
     			}
@@ -193,7 +190,6 @@ public abstract class WorldMissionManager {
                 if (jumpMission.playerPrefsValue == LOCKED) {
                     jumpMission.playerPrefsValue = UNLOCKED;
                     incrementMissionsComplete();
-                    BonusDisplay.MissionComplete("missions " + completedMissions + "|" + TOTAL_NUMBER_OF_MISSIONS);
                 } else {
                     Debug.Log ("Warning: Attempted to Unlock an already Unlocked mission.");
                 }

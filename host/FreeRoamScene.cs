@@ -71,9 +71,10 @@ namespace Host
                     ((DonutMissionChecker)checker).textDisplay = Label(sign + "/Progress");
                 }
             }
-            foreach (Type type in GameTypes<LevelMenuItem>().Where(t => t != typeof(NightLevelMenuItem)))
+            Type[] signs = GameTypes<LevelMenuItem>().Where(t => t != typeof(NightLevelMenuItem)).ToArray();
+            for (int i = 0; i < signs.Length; i++)
             {
-                EventSign(type);
+                EventSign(signs[i], new Vector3(100f * i, 0f, 1000f));
             }
             Build.At("Garage/PlayerSpawnPosition").transform.position = new Vector3(0f, 0f, 300f);
             Trigger(typeof(MenuItem_Garage), "Garage/Trigger");
@@ -146,11 +147,12 @@ namespace Host
 
         // An event sign: its trigger with the challenge count beside it and the place the car comes back to;
         // a night event's sign also has its locked and unlocked faces.
-        static void EventSign(Type type)
+        static void EventSign(Type type, Vector3 at)
         {
             GameObject sign = Build.At("EventSigns/" + type.Name);
+            sign.transform.position = at;
             Label("Challengedisplay", sign);
-            Build.At("PlayerSpawnPosition", sign).transform.position = new Vector3(0f, 0f, 100f);
+            Build.At("PlayerSpawnPosition", sign).transform.position = at + new Vector3(0f, 0f, -20f);
             if (typeof(NightLevelMenuItem).IsAssignableFrom(type))
             {
                 Build.At("Unlocked", sign);

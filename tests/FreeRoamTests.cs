@@ -125,6 +125,60 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
+    [Fact]
+    public void SignsShowChallengesAndNightLocksAGateOpensAfterOneChallengeAndASignTakesTheCarToItsEventAndBack()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1, "Drift_Track_1c1", 1, "Drift_Track_1c4", 1, "Drift_Tutorial_1c2", 1,
+              PlayerPrefsConstants.WORLD_2_NIGHT_EVENT_UNLOCKED, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        Assert.Equal("2|5", Sign("EventSigns/MenuItemDriftTrack1/Challengedisplay"));
+        Assert.Null(GameObject.Find("EventSigns/MenuItemMountainDriftTrackNight1/Unlocked"));
+        Assert.Equal("3", Sign("EventSigns/MenuItemMountainDriftTrackNight1/Locked/ProgressDisplay"));
+        Assert.NotNull(GameObject.Find("EventSigns/MenuItemMountainDriftTrackNight2/Unlocked"));
+        Assert.Null(GameObject.Find("EventSigns/MenuItemMountainDriftTrackNight2/Locked"));
+        Assert.Equal("0|5", Sign("EventSigns/MenuItemMountainDriftTrackNight2/Challengedisplay"));
+
+        Engine.RunSeconds(3f);
+        Assert.Equal(new[] { "Go" }, GameObject.Find("TutorialGates/TutorialObstacleDriftEvent1/Gate").GetComponent<Animator>().triggers);
+        Assert.Empty(GameObject.Find("TutorialGates/TutorialObstacleDriftEvent2/Gate").GetComponent<Animator>().triggers);
+        Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.NEW_TUTORIAL_DRIFT_EVENT_1_ANIMATION_PLAYED));
+
+        Drive("EventSigns/MenuItemDriftTrack1/Trigger");
+        Assert.True(Engine.RunUntil(() => ActiveScene == 20, 300));
+        Assert.Equal(new[] { 5, 2, 20 }, ScenesLoaded.Skip(ScenesLoaded.Count - 3));
+        Assert.Equal((int)GameMode.DRIFT_TRACK, SaveGame.GetInt(PlayerPrefsConstants.GAME_MODE));
+        Assert.Equal((int)Leaderboard.Drift_Track_1, SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM));
+
+        // Back in free roam the car stands at the sign it left by.
+        UnityEngine.SceneManagement.SceneManager.LoadScene(5);
+        Engine.RunFrames(1);
+        Assert.Equal(GameObject.Find("EventSigns/MenuItemDriftTrack1/PlayerSpawnPosition").transform.position, Car.transform.position);
+        AssertNoErrors();
+    }
+
+    [Theory]
+    [InlineData("EventSigns/MenuItemDriftTutorial/Trigger", 6, (int)GameMode.TUTORIAL_DRIFT_TRACK, (int)Leaderboard.Drift_Tutorial_1)]
+    [InlineData("EventSigns/MenuItemSpinTutorial/Trigger", 10, (int)GameMode.TUTORIAL_DRIFT_TRACK, (int)Leaderboard.Driftkhana_Tutorial_2)]
+    [InlineData("EventSigns/MenuItem_Gymkhana1/Trigger", 11, (int)GameModeEnum.Gymkhana, (int)Leaderboard.Driftkhana_Track_1)]
+    [InlineData("EventSigns/MenuItem_Gymkhana9/Trigger", 19, (int)GameMode.DRIFTKHANA, (int)Leaderboard.Driftkhana_Track_9)]
+    [InlineData("EventSigns/MenuItemDriftTrack10/Trigger", 29, (int)GameMode.DRIFT_TRACK, (int)Leaderboard.Drift_Track_10)]
+    [InlineData("EventSigns/MenuItemMountainDriftTrack2/Trigger", 31, (int)GameMode.DRIFT_TRACK, (int)Leaderboard.Mountain_Drift_Track_2)]
+    [InlineData("EventSigns/MenuItemMountainDriftTrackNight5/Trigger", 38, (int)GameMode.DRIFT_TRACK, (int)Leaderboard.Night_Drift_Track_5)]
+    [InlineData("Garage/Trigger", 4, -1, -1)]
+    public void EachSignLoadsItsSceneWithItsModeAndBoard(string sign, int scene, int mode, int board)
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1, PlayerPrefsConstants.WORLD_5_NIGHT_EVENT_UNLOCKED, 1,
+              PlayerPrefsConstants.GAME_MODE, -1, PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, -1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+
+        Drive(sign);
+        Assert.True(Engine.RunUntil(() => ActiveScene == scene, 300));
+        Assert.Equal(mode, SaveGame.GetInt(PlayerPrefsConstants.GAME_MODE));
+        Assert.Equal(board, SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM));
+    }
+
     static GameObject Car { get { return WorldManager.playerManager.PlayerObject; } }
 
     static Collider CarBody { get { return Car.transform.Find("Body").GetComponent<Collider>(); } }

@@ -179,6 +179,66 @@ public class FreeRoamTests : GameTest
         Assert.Equal(board, SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM));
     }
 
+    // J19, free roam: the overworld pause screen.
+    [Fact]
+    public void PauseShowsTheWorldsProgressPutsTheCarBackAtTheWorldsStartAndGoesToTheMainMenu()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1, PlayerPrefsConstants.WORLD_2_IS_UNLOCKED, 1,
+              PlayerPrefsConstants.PLAYER_PREFS_CURRENT_WORLD_INDEX, 1, PlayerPrefsConstants.WORLD_2_COMPLETED_MISSIONS, 3, "Drift_Track_4c1", 1);
+        GameHost.Open(5);
+        Engine.RunSeconds(5f);
+        Car.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 20f);
+        Engine.RunSeconds(1f);
+
+        Press(KeyCode.Escape);
+        Engine.RunSeconds(1f);
+        Assert.Equal("World 2", PauseText("WorldLabel"));
+        Assert.Equal("3 | 21 missions complete", PauseText("MissionsComplete"));
+        Assert.Equal("1 | 25 event challenges complete", PauseText("EventChallengesComplete"));
+        Assert.Equal(0.001f, Time.timeScale);
+
+        MenuPauseScreen pause = Object.FindObjectOfType<MenuPauseScreen>();
+        pause.ResetCar();
+        Engine.RunSeconds(2f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(GameObject.Find("SpawnLocations/World2Spawn").transform.position, Car.transform.position);
+        Assert.Equal(Vector3.zero, Car.GetComponent<Rigidbody>().velocity);
+
+        Press(KeyCode.Escape);
+        Engine.RunSeconds(1f);
+        pause.NavigateToMenu();
+        Assert.True(Engine.RunUntil(() => ActiveScene == 3, 300));
+        Assert.Equal(1f, Time.timeScale);
+        AssertNoErrors();
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void LeavingThePauseScreenByEscOrContinueLetsTheRumbleBack(bool byEscape)
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        Rewired.Joystick pad = new Rewired.Joystick(1, "pad");
+        Rewired.ReInput.ConnectJoystick(pad);
+        GameHost.Open(5);
+        Engine.RunSeconds(5f);
+        Press(KeyCode.Escape);
+        Engine.RunSeconds(1f);
+        if (byEscape)
+        {
+            Press(KeyCode.Escape);
+        }
+        else
+        {
+            Object.FindObjectOfType<MenuPauseScreen>().Continue();
+        }
+        Engine.RunSeconds(1f);
+
+        VibrationSingleton.instance.VibrateRightMotor(1f, 0.5f);
+        Engine.RunFrames(2);
+        Assert.Equal(0.5f, pad.rightMotorLevel);
+    }
+
     static GameObject Car { get { return WorldManager.playerManager.PlayerObject; } }
 
     static Collider CarBody { get { return Car.transform.Find("Body").GetComponent<Collider>(); } }
@@ -186,6 +246,11 @@ public class FreeRoamTests : GameTest
     static string Sign(string path)
     {
         return GameObject.Find(path).GetComponent<TextMesh>().text;
+    }
+
+    static string PauseText(string name)
+    {
+        return GameObject.Find("OverworldPauseOverlay/Canvas/SafeRegionScale/WorldInfo/" + name).GetComponent<Text>().text;
     }
 
     static void Drive(string path, string message = "OnTriggerEnter")

@@ -11,7 +11,10 @@ namespace Host
     // garage signs, the tutorial gates, the pause overlay, the tutorial cutscene and the camera.
     public static class FreeRoamScene
     {
-        public static readonly string[] Spawns = { "World1Spawn", "World2Spawn", "World3Spawn", "World4Spawn", "World5Spawn", "World6Spawn", "Tutorial1Spawn", "Tutorial2Spawn" };
+        static readonly string[] spawns =
+        {
+            "World1Spawn", "World2Spawn", "World3Spawn", "World4Spawn", "World5Spawn", "World6Spawn", "Tutorial1Spawn", "Tutorial2Spawn"
+        };
 
         public static void Register()
         {
@@ -37,9 +40,9 @@ namespace Host
             CameraAnimationOverlay();
             TutorialManager();
 
-            for (int i = 0; i < Spawns.Length; i++)
+            for (int i = 0; i < spawns.Length; i++)
             {
-                Build.At("SpawnLocations/" + Spawns[i]).transform.position = new Vector3(i * 500f, 0f, 0f);
+                Build.At("SpawnLocations/" + spawns[i]).transform.position = new Vector3(i * 500f, 0f, 0f);
             }
             for (int world = 1; world <= 5; world++)
             {
@@ -100,10 +103,7 @@ namespace Host
             Build.Text("Canvas/SafeRegionScale/WorldInfo/WorldLabel", overlay);
             Build.Text("Canvas/SafeRegionScale/WorldInfo/MissionsComplete", overlay);
             Build.Text("Canvas/SafeRegionScale/WorldInfo/EventChallengesComplete", overlay);
-            foreach (string button in new[] { "Continue", "ResetCar", "MainMenu", "ExitToDesktop" })
-            {
-                Build.Add<Button>("Canvas/SafeRegionScale/Screens/SelectionOptions/" + button, overlay);
-            }
+            Build.Add<Button>("Canvas/SafeRegionScale/Screens/SelectionOptions/Continue", overlay);
             overlay.AddComponent<PauseAnimation>();
             overlay.AddComponent<MenuPauseScreen>();
         }
@@ -179,7 +179,8 @@ namespace Host
 
         static Type[] GameTypes<T>()
         {
-            return typeof(T).Assembly.GetTypes().Where(t => typeof(T).IsAssignableFrom(t) && !t.IsAbstract).OrderBy(t => t.Name).ToArray();
+            return typeof(T).Assembly.GetTypes().Where(t => typeof(T).IsAssignableFrom(t) && !t.IsAbstract)
+                .OrderBy(t => t.Name).ToArray();
         }
     }
 }

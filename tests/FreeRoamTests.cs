@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -9,6 +10,7 @@ using Xunit;
 // rotation and trigger messages.
 public class FreeRoamTests : GameTest
 {
+    // J22: every world's missions and signs loaded, the car in the saved world, the cutscene on the first visit only.
     [Fact]
     public void EnteringLoadsEveryWorldSpawnsInTheSavedWorldPlaysTheCutsceneOnceAndBoundariesFollowUnlocks()
     {
@@ -44,10 +46,12 @@ public class FreeRoamTests : GameTest
         Engine.RunSeconds(2f);
         Assert.Equal(GameObject.Find("SpawnLocations/World1Spawn").transform.position, Car.transform.position);
         Assert.False(Object.FindObjectOfType<TutorialCutscene>().isAnimating);
-        Assert.Equal("World 1", GameObject.Find("WorldInfo/WorldLabel").GetComponent<Text>().text);
+        Assert.Equal("World 1", PauseText("WorldLabel"));
         AssertNoErrors();
     }
 
+    // J23, with the five missions nothing registered (GAPS.md section 3): drift 5 and jump 2 of world 1, spin 3
+    // and donuts 3 and 9 of world 2.
     [Fact]
     public void DriftJumpDonutSpinAndSwagMissionsCompleteSaveAndCount()
     {
@@ -87,6 +91,7 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
+    // J24: the world's message kept (GAPS.md section 3), the bridge comes down, a new car is announced.
     [Fact]
     public void TheLastMissionOfAWorldUnlocksTheNextBehindItsBridgeAndTheBridgeStaysDownAfterAReload()
     {
@@ -119,12 +124,14 @@ public class FreeRoamTests : GameTest
         Relaunch();
         GameHost.Open(5);
         Engine.RunFrames(1);
-        Assert.Equal(Animator.StringToHash("BridgeDown"), GameObject.Find("DriftkhanaTutorial/BridgeEntrance/Bridge").GetComponent<Animator>().playedStateHash);
+        bridge = GameObject.Find("DriftkhanaTutorial/BridgeEntrance/Bridge").GetComponent<Animator>();
+        Assert.Equal(Animator.StringToHash("BridgeDown"), bridge.playedStateHash);
         Assert.Null(GameObject.Find("DriftkhanaTutorial/BridgeEntrance/Collider"));
         Assert.NotNull(GameObject.Find("World3/BridgeEntrance/Collider"));
         AssertNoErrors();
     }
 
+    // J25.
     [Fact]
     public void SignsShowChallengesAndNightLocksAGateOpensAfterOneChallengeAndASignTakesTheCarToItsEventAndBack()
     {
@@ -157,6 +164,7 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
+    // Each kind of sign, from the tutorials to the night events and the garage, with its scene, mode and board.
     [Theory]
     [InlineData("EventSigns/MenuItemDriftTutorial/Trigger", 6, (int)GameMode.TUTORIAL_DRIFT_TRACK, (int)Leaderboard.Drift_Tutorial_1)]
     [InlineData("EventSigns/MenuItemSpinTutorial/Trigger", 10, (int)GameMode.TUTORIAL_DRIFT_TRACK, (int)Leaderboard.Driftkhana_Tutorial_2)]
@@ -237,6 +245,196 @@ public class FreeRoamTests : GameTest
         VibrationSingleton.instance.VibrateRightMotor(1f, 0.5f);
         Engine.RunFrames(2);
         Assert.Equal(0.5f, pad.rightMotorLevel);
+        AssertNoErrors();
+    }
+
+    // Mission rules: a drift sign wants more than 8 m/s sideways; a finished mission counts once.
+    [Theory]
+    [InlineData(9f, 0f, 1)]
+    [InlineData(-9f, 5f, 1)]
+    [InlineData(7f, 0f, 0)]
+    [InlineData(0f, 30f, 0)]
+    public void ADriftSignCountsOnlyASidewaysPass(float sideways, float forward, int counted)
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+
+        Slide(sideways, forward);
+        Drive("World1/Missions/World1_Drift_Mission_1/Trigger");
+        Drive("World1/Missions/World1_Jump_Mission_1/Trigger");
+        Drive("World1/Missions/World1_Jump_Mission_1/Trigger");
+        Assert.Equal(counted + 1, SaveGame.GetInt(PlayerPrefsConstants.WORLD_1_COMPLETED_MISSIONS));
+        Assert.Equal(counted, SaveGame.GetInt(PlayerPrefsConstants.WORLD_1_MISSION_DRIFT_BETWEEN_CONTAINERS));
+        AssertNoErrors();
+    }
+
+    // Donut and spin zones turn their progress (1 to 2 degrees a frame) only while the car slides: a wheel slipping
+    // over 3 m/s at over 12 m/s (|sideways| + |forward|; 8 m/s stays under it at any heading) for a donut, a wheel
+    // slipping over 2 m/s at any speed for a spin.
+    [Theory]
+    [InlineData("World2/Missions/World2_Donut_Mission_1", 5f, 13f, "49%")]
+    [InlineData("World2/Missions/World2_Donut_Mission_1", 3f, 13f, "0%")]
+    [InlineData("World2/Missions/World2_Donut_Mission_1", 5f, 8f, "0%")]
+    [InlineData("World2/Missions/World2_Spin_Mission_1", 3f, 0f, "49%")]
+    [InlineData("World2/Missions/World2_Spin_Mission_1", 2f, 0f, "0%")]
+    public void AZoneTurnsItsProgressOnlyWhileTheCarSlides(string zone, float slip, float speed, string progress)
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+
+        Slide(speed, 0f, slip);
+        Circle(zone + "/Trigger", 90, 2f);
+        Assert.Equal(progress, Sign(zone + "/Progress"));
+        AssertNoErrors();
+    }
+
+    // A donut's progress waits for the car to come back, and is lost in a crash over 7 m/s.
+    [Fact]
+    public void DonutProgressIsKeptBetweenVisitsAndLostInAHardCrash()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        const string zone = "World2/Missions/World2_Donut_Mission_1";
+
+        Slide(13f);
+        Circle(zone + "/Trigger", 90, 2f);
+        Engine.RunSeconds(2f);
+        Circle(zone + "/Trigger", 30, 2f);
+        Assert.Equal("66%", Sign(zone + "/Progress"));
+
+        GameObject trigger = GameObject.Find(zone + "/Trigger");
+        trigger.SendMessage("OnCollisionEnter", new Collision { collider = CarBody, relativeVelocity = new Vector3(6f, 0f, 0f) });
+        Circle(zone + "/Trigger", 10, 2f);
+        Assert.Equal("71%", Sign(zone + "/Progress"));
+        trigger.SendMessage("OnCollisionEnter", new Collision { collider = CarBody, relativeVelocity = new Vector3(8f, 0f, 0f) });
+        Circle(zone + "/Trigger", 1, 2f);
+        Assert.Equal("0%", Sign(zone + "/Progress"));
+        AssertNoErrors();
+    }
+
+    // Swag: each find hides that piece for good; the count is kept across sessions; the fifth find is the mission.
+    [Fact]
+    public void SwagFoundStaysFoundAndTheFifthCompletesTheMission()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        Drive("World3/Missions/World3_Swag_Mission_1_Index_2/Trigger");
+        Drive("World3/Missions/World3_Swag_Mission_1_Index_4/Trigger");
+
+        Relaunch();
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        Assert.Null(GameObject.Find("World3/Missions/World3_Swag_Mission_1_Index_2/Trigger"));
+        Assert.Equal(2, SaveGame.GetInt(PlayerPrefsConstants.WORLD_3_MISSION_FIND_HIDDEN_SWAG_PROGRESS));
+        Assert.Equal(0, SaveGame.GetInt(PlayerPrefsConstants.WORLD_3_COMPLETED_MISSIONS));
+        foreach (int piece in new[] { 1, 3, 5 })
+        {
+            Drive("World3/Missions/World3_Swag_Mission_1_Index_" + piece + "/Trigger");
+        }
+        Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.WORLD_3_MISSION_FIND_HIDDEN_SWAG));
+        Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.WORLD_3_COMPLETED_MISSIONS));
+        Assert.Equal("22", Sign("World3/MissionDisplay/Text"));
+        AssertNoErrors();
+    }
+
+    // The car starts in the saved world if it is unlocked, else in world 1; a new player starts at the drift tutorial.
+    [Theory]
+    [InlineData(3, 1, "World4Spawn", "World 4")]
+    [InlineData(3, 0, "World1Spawn", "World 1")]
+    [InlineData(-1, 0, "Tutorial1Spawn", "Drift Tutorial")]
+    [InlineData(7, 0, "Tutorial2Spawn", "Driftkhana Tutorial")]
+    public void TheCarStartsInTheSavedWorldOnlyIfItIsUnlocked(int savedWorld, int unlocked, string spawn, string label)
+    {
+        object[] progress = { PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1, PlayerPrefsConstants.WORLD_4_IS_UNLOCKED, unlocked,
+                              PlayerPrefsConstants.PLAYER_PREFS_CURRENT_WORLD_INDEX, savedWorld };
+        Saved(savedWorld >= 0 ? progress : progress.Take(4).ToArray());
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        Assert.Equal(GameObject.Find("SpawnLocations/" + spawn).transform.position, Car.transform.position);
+        Assert.Equal(label, PauseText("WorldLabel"));
+        AssertNoErrors();
+    }
+
+    [Theory]
+    [InlineData(8, 0, "all missions complete", "0 | 15 event challenges complete")]
+    [InlineData(2, 15, "2 | 8 missions complete", "all event challenges complete")]
+    public void TheWorldInfoSaysWhenEverythingIsComplete(int missions, int challenges, string missionText, string challengeText)
+    {
+        List<object> progress = new List<object> { PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1,
+            PlayerPrefsConstants.PLAYER_PREFS_CURRENT_WORLD_INDEX, 0, PlayerPrefsConstants.WORLD_1_COMPLETED_MISSIONS, missions };
+        foreach (string board in new[] { "Drift_Track_1", "Drift_Track_5", "Night_Drift_Track_1" }.Take(challenges / 5))
+        {
+            progress.AddRange(new object[] { board + "c1", 1, board + "c2", 1, board + "c3", 1, board + "c4", 1, board + "c5", 1 });
+        }
+        Saved(progress.ToArray());
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        Assert.Equal(missionText, PauseText("MissionsComplete"));
+        Assert.Equal(challengeText, PauseText("EventChallengesComplete"));
+        AssertNoErrors();
+    }
+
+    // A locked night event's sign counts the world's event challenges still needed.
+    [Theory]
+    [InlineData(4, "1", "challenge")]
+    [InlineData(0, "5", "challenges")]
+    public void ALockedNightSignCountsTheChallengesLeft(int complete, string left, string word)
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1, "Drift_Track_5c1", complete > 0 ? 1 : 0, "Drift_Track_5c2", complete > 1 ? 1 : 0,
+              "Drift_Track_5c3", complete > 2 ? 1 : 0, "Drift_Track_5c4", complete > 3 ? 1 : 0);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        string nl = System.Environment.NewLine;
+        Assert.Equal(left, Sign("EventSigns/MenuItemMountainDriftTrackNight1/Locked/ProgressDisplay"));
+        Assert.Equal("event" + nl + word + nl + "left", Sign("EventSigns/MenuItemMountainDriftTrackNight1/Locked/Label"));
+        Assert.Null(GameObject.Find("EventSigns/MenuItemMountainDriftTrackNight1/Challengedisplay"));
+        AssertNoErrors();
+    }
+
+    // A gate goes up as the car comes and down once it has gone, each move finishing before the next.
+    [Fact]
+    public void AGateRisesForTheCarAndFallsAfterItOnceRisen()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        Animation gate = GameObject.Find("Garage/Gate").GetComponent<Animation>();
+
+        Drive("Garage/Gate");
+        Engine.RunFrames(1);
+        Drive("Garage/Gate", "OnTriggerExit");
+        Engine.RunFrames(1);
+        Assert.True(gate.isPlaying);
+        Assert.Equal(1f, gate["Default Take"].speed);
+        Engine.RunSeconds(1f);
+        Assert.True(gate.isPlaying);
+        Assert.Equal(-1f, gate["Default Take"].speed);
+        Engine.RunSeconds(1f);
+        Assert.False(gate.isPlaying);
+        AssertNoErrors();
+    }
+
+    // A tutorial gate opened once stands open at the next visit without playing again.
+    [Fact]
+    public void AnOpenedTutorialGateStandsOpenAfterAReload()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1, "Driftkhana_Tutorial_1c1", 1);
+        GameHost.Open(5);
+        Engine.RunSeconds(4f);
+        Assert.Equal(new[] { "Go" }, GameObject.Find("TutorialGates/TutorialObstacleDriftkhanaEvent1/Gate").GetComponent<Animator>().triggers);
+
+        Relaunch();
+        GameHost.Open(5);
+        Engine.RunSeconds(4f);
+        Animator gate = GameObject.Find("TutorialGates/TutorialObstacleDriftkhanaEvent1/Gate").GetComponent<Animator>();
+        Assert.Empty(gate.triggers);
+        Assert.Equal(Animator.StringToHash("TutorialObstacle"), gate.playedStateHash);
+        Assert.Equal("1", Sign("TutorialGates/TutorialObstacleDriftkhanaEvent1/NumberCompleted"));
+        AssertNoErrors();
     }
 
     static GameObject Car { get { return WorldManager.playerManager.PlayerObject; } }

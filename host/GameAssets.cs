@@ -30,6 +30,8 @@ namespace Host
                     Engine.RegisterResource("Prefabs/Cars/" + name, Car(name));
                 }
                 Engine.RegisterResource("EventChallenges/EventChallengeManager", EventChallengeManagerPrefab());
+                // PlayerCollider puts the sparks of a scrape where the car hits.
+                Engine.RegisterResource("Prefabs/CarEffects/ScrapeSparks", Particles("ScrapeSparks"));
             });
             foreach (string path in soundEffects)
             {
@@ -48,9 +50,16 @@ namespace Host
             car.AddComponent<AxisCarController>();
             Axles axles = car.AddComponent<Axles>();
 
+            car.AddComponent<PlayerCollider>();
+
             GameObject body = Build.At("Body", car);
             body.tag = "Car";
             body.AddComponent<BoxCollider>();
+            // The car's colliders as PlayerCollider and the obstacles tell them apart: the body and the side walls.
+            foreach (string collider in new[] { "Collider", "ColliderWall" })
+            {
+                Build.Add<BoxCollider>("Body/" + collider, car).tag = "Car";
+            }
             string[] wheels = { "WheelFL", "WheelFR", "WheelRL", "WheelRR" };
             axles.allWheels = new Wheel[wheels.Length];
             for (int i = 0; i < wheels.Length; i++)
@@ -73,6 +82,13 @@ namespace Host
             Build.Add<Light>("Headlights/Left", car);
             Build.Add<Light>("Headlights/Right", car);
             return car;
+        }
+
+        static GameObject Particles(string name)
+        {
+            GameObject particles = new GameObject(name);
+            particles.AddComponent<ParticleSystem>();
+            return particles;
         }
 
         static GameObject EventChallengeManagerPrefab()

@@ -11,6 +11,7 @@ namespace Host
             GameAssets.Register();
             StartScenes.Register();
             MenuScenes.Register();
+            EventScenes.Register();
         }
 
         // Starts the game at scene 0, as the player does, and runs until the entry point has handed on.

@@ -36,6 +36,32 @@ public class EventTests : GameTest
         Car.GetComponent<Rigidbody>().velocity = Car.transform.TransformDirection(new Vector3(sideways, 0f, forward));
     }
 
+    // A hit on the car's body collider, as the physics reports it.
+    static Collision Hit(float speed, string carCollider = "Collider")
+    {
+        Collider wall = new GameObject("Wall").AddComponent<BoxCollider>();
+        ContactPoint contact = new ContactPoint { point = Car.transform.position, thisCollider = Car.transform.Find("Body/" + carCollider).GetComponent<Collider>() };
+        return new Collision { collider = wall, relativeVelocity = new Vector3(speed, 0f, 0f), contacts = new[] { contact } };
+    }
+
+    // Puts the car at each waypoint in turn, one frame each, as driving the track would.
+    static void DriveTo(params int[] waypoints)
+    {
+        foreach (int i in waypoints)
+        {
+            Car.transform.position = EventScenes.WaypointPosition(i);
+            Engine.RunFrames(1);
+        }
+    }
+
+    static void CrossFinishLine()
+    {
+        GameObject.Find("FinishLine").SendMessage("OnTriggerEnter", CarBody);
+        Engine.RunFrames(1);
+    }
+
+    static int Banked(float combo, int multiplier) { return (int)Mathf.Round(combo * multiplier / 10f) * 10; }
+
     [Theory]
     [InlineData(6, typeof(GymkhanaLevelManager), 0, "tutorial", "Drifting", null)]
     [InlineData(11, typeof(GymkhanaLevelManager), 0, "driftkhana", "Nagano", "DriftkhanasPlayed")]
@@ -88,6 +114,75 @@ public class EventTests : GameTest
         Assert.NotNull(GameObject.Find("InGameOverlay/Canvas/SafeRegionScale/Score"));
         Assert.Null(GameObject.Find("PreGameScreens/Camera"));
         Assert.False(Car.GetComponent<Rigidbody>().isKinematic);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void J15_ADriftBuildsACombo_BankedAfterSixSecondsWithoutPointsAndOnACrash()
+    {
+        StartRun(11);
+        Slide(20f, 10f);
+        Engine.RunSeconds(2f);
+        float combo = Points.currentNewDriftPoints;
+        Assert.InRange(combo, 3000f, 6000f);
+        Assert.Equal(2, Points.GetMultiplier());
+        Assert.Equal("x2", TextAt("InGameOverlay/Canvas/SafeRegionScale/Multiplier"));
+        Assert.StartsWith("+", TextAt("InGameOverlay/Canvas/SafeRegionScale/PointsToAdd"));
+
+        Slide(0f, 0f);
+        Engine.RunSeconds(5.9f);
+        Assert.Equal(0, (int)Points.totalPoints);
+        Engine.RunSeconds(0.2f);
+        int banked = Banked(combo, 2);
+        Assert.Equal(banked, (int)Points.totalPoints);
+        Assert.Equal(banked.ToString(), TextAt("InGameOverlay/Canvas/SafeRegionScale/Score"));
+
+        Slide(20f, 10f);
+        Engine.RunSeconds(3.5f);
+        combo = Points.currentNewDriftPoints;
+        Car.SendMessage("OnCollisionEnter", Hit(25f));
+        Assert.Equal(banked + Banked(combo, 2), (int)Points.totalPoints);
+        Assert.Equal(0f, (float)Points.currentNewDriftPoints);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void J16_LapsCountAtTheFinishLineAfterAllWaypointsAndTheLastLapEndsTheEvent()
+    {
+        StartRun(20);
+        CrossFinishLine();
+        DriveTo(1, 2, 3, 4);
+        CrossFinishLine();
+        Assert.Equal(1, (int)Level.currentLap);
+
+        DriveTo(5, 0);
+        CrossFinishLine();
+        Assert.Equal(2, (int)Level.currentLap);
+        Assert.Equal("2|3", Level.scoreHUD.lapsAndTimeLabelText.transform.parent.Find("Value").GetComponent<Text>().text);
+        DriveTo(1, 2, 3, 4, 5, 0);
+        CrossFinishLine();
+        Assert.Equal(GameStates.CURRENT_STATE.RUNNING, State);
+        DriveTo(1, 2, 3, 4, 5, 0);
+        CrossFinishLine();
+
+        Assert.Equal(3, (int)Level.currentLap);
+        Assert.Equal(GameStates.CURRENT_STATE.GAME_OVER, State);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void J16_DrivingTheWrongWayShowsATimerThatEndsTheEvent()
+    {
+        StartRun(20);
+        DriveTo(1, 0);
+        Assert.Equal(DirectionChecker.STATE.WRONG_DIRECTION, DirectionChecker.state);
+        Assert.NotNull(GameObject.Find("WarningGameHUD/Warning"));
+
+        Engine.RunSeconds(4.5f);
+        Assert.Equal("1", TextAt("WarningGameHUD/Warning/WrongDirection/timer"));
+        Assert.Equal(GameStates.CURRENT_STATE.RUNNING, State);
+        Engine.RunSeconds(0.6f);
+        Assert.Equal(GameStates.CURRENT_STATE.GAME_OVER, State);
         AssertNoErrors();
     }
 }

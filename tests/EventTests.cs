@@ -185,4 +185,72 @@ public class EventTests : GameTest
         Assert.Equal(GameStates.CURRENT_STATE.GAME_OVER, State);
         AssertNoErrors();
     }
+
+    // Drives the car through one obstacle of the driftkhana scene the way each one scores.
+    static void DriveThrough(string obstacle)
+    {
+        GameObject piece = GameObject.Find(obstacle);
+        Car.transform.position = piece.transform.position;
+        foreach (Wheel wheel in Car.GetComponent<Axles>().allWheels)
+        {
+            wheel.slipVelo = 4f;
+        }
+        switch (obstacle)
+        {
+            case "Obstacles/Gong":
+            case "ChallengePack/Bell":
+                piece.SendMessage("OnCollisionEnter", new Collision { collider = CarBody, relativeVelocity = new Vector3(5f, 0f, 0f) });
+                break;
+            case "Obstacles/SpeedTrap":
+                Car.GetComponent<Rigidbody>().velocity = new Vector3(20f, 0f, 0f);
+                piece.SendMessage("OnTriggerEnter", CarBody);
+                break;
+            case "ChallengePack/DriftLine":
+                Slide(8f, 5f);
+                foreach (DriftLineDot dot in piece.GetComponentsInChildren<DriftLineDot>())
+                {
+                    dot.gameObject.SendMessage("OnTriggerEnter", CarBody);
+                }
+                break;
+            default:
+                // A slide through the trigger, turning round (donuts and spins) as it goes.
+                piece.SendMessage("OnTriggerEnter", CarBody);
+                for (int angle = 0; angle <= 720; angle += 2)
+                {
+                    Car.transform.rotation = Quaternion.Euler(0f, angle, 0f);
+                    Slide(obstacle == "ChallengePack/Donut" ? 17f : 8f, 5f);
+                    piece.SendMessage("OnTriggerStay", CarBody);
+                }
+                piece.SendMessage("OnTriggerExit", CarBody);
+                break;
+        }
+        Slide(0f, 0f);
+    }
+
+    [Theory]
+    [InlineData("Obstacles/BonusBlock", 100, "BlocksSmashedCount")]
+    [InlineData("Obstacles/Gong", 10, null)]
+    [InlineData("Obstacles/SpeedTrap", 25, null)]
+    [InlineData("Obstacles/ClippingPoint/Trigger", 600, null)]
+    [InlineData("Obstacles/Donut/Trigger", 5000, "DonutCount")]
+    [InlineData("Obstacles/SpinZone/Trigger", 3000, "SpinZoneCount")]
+    [InlineData("ChallengePack/DriftLine", 1400, "PerfectDriftLineCount")]
+    [InlineData("ChallengePack/Bell", 10, null)]
+    [InlineData("ChallengePack/Block", 1, null)]
+    [InlineData("ChallengePack/Donut", 100, null)]
+    [InlineData("ChallengePack/Spin", 100, null)]
+    public void J17_EachObstacleScoresAsItsCodeSays(string obstacle, int points, string stat)
+    {
+        StartRun(11);
+
+        DriveThrough(obstacle);
+        Engine.RunFrames(1);
+
+        Assert.Equal(points, (int)Points.totalPoints + (int)Points.currentNewDriftPoints);
+        if (stat != null)
+        {
+            Assert.Equal(1, GalaxyInstance.Stats().GetStatInt(stat));
+        }
+        AssertNoErrors();
+    }
 }

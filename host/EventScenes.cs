@@ -124,9 +124,11 @@ namespace Host
             Build.Text("GearDisplay/label", hud);
         }
 
-        // The pre-game camera with its two targets, and the night scenes' pre-game lights (TheDarkKnightManager).
+        // The pre-game navigation, its camera with two targets, and the night scenes' pre-game lights (TheDarkKnightManager).
         static void PreGameScreens(bool night)
         {
+            // Its Start finds the camera before a reloaded event's PreGameScreen.Start plays at once and hides it.
+            Build.Add<PreGameNavigation>("PreGameScreens");
             GameObject guiCamera = Build.At("PreGameScreens/Camera");
             guiCamera.transform.position = new Vector3(0f, 1000f, 0f);
             guiCamera.AddComponent<Camera>();
@@ -144,12 +146,11 @@ namespace Host
             }
         }
 
-        // PreGameScreen.Start and EventChallengeDisplayer; the buttons' handlers are PreGameScreen.Play and PreGameNavigation.
+        // PreGameScreen.Start and EventChallengeDisplayer; the buttons' handlers are PreGameScreen.Play and PreGameNavigation's.
         static void PreGame()
         {
             GameObject preGame = Build.At("PreGame");
             PreGameScreen screen = preGame.AddComponent<PreGameScreen>();
-            preGame.AddComponent<PreGameNavigation>();
             Build.At("Navigation/Play", preGame);
             Build.At("Navigation/Leaderboard", preGame);
             Build.At("PostGameNavigation/Retry", preGame);

@@ -253,4 +253,33 @@ public class EventTests : GameTest
         }
         AssertNoErrors();
     }
+
+    [Fact]
+    public void J18_GameOverBanksTheComboSavesTheBestUploadsAndShowsThePostGameScreen_RetryReloads()
+    {
+        StartRun(30);
+        Slide(20f, 10f);
+        Engine.RunSeconds(2f);
+        int score = Banked(Points.currentNewDriftPoints, Points.GetMultiplier());
+        Slide(0f, 0f);
+
+        CrossFinishLine();
+        Assert.Equal(GameStates.CURRENT_STATE.GAME_OVER, State);
+        Assert.Equal(score, (int)Points.totalPoints);
+        Assert.Equal(score, SaveGame.GetInt("Mountain_Drift_Track_1_PB"));
+        Assert.Equal(score.ToString("#,#") + " pts", TextAt("GameOverOverlay/Canvas/GameOverOverlayGroup/Text/PointsLabel"));
+
+        Assert.True(Engine.RunUntil(() => GameObject.Find("PreGame/PostGameNavigation/Retry") != null, 300));
+        Engine.RunSeconds(1f);
+        Assert.Equal(score.ToString("#,#") + " pts", TextAt("PreGame/ScoreInfo/Score/Value"));
+        Assert.Equal(score.ToString("#,#") + " pts", TextAt("PreGame/ScoreInfo/PersonalBest/Value"));
+        Assert.Equal("# 1", TextAt("PreGame/ScoreInfo/Rank/Value"));
+        Assert.NotNull(ReplayManager.Instance().GetlastReplayDataCompressed());
+
+        Level.screenManager.pregameScreen.Play();
+        Assert.True(Engine.RunUntil(() => ActiveScene == 30 && State == GameStates.CURRENT_STATE.RUNNING, 600));
+        Assert.Equal(new[] { 2, 30 }, ScenesLoaded.GetRange(ScenesLoaded.Count - 2, 2));
+        Assert.Equal(0, (int)Points.totalPoints);
+        AssertNoErrors();
+    }
 }

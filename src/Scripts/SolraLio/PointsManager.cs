@@ -380,7 +380,7 @@ public abstract class PointsManager : Manager
         Leaderboard challengeEnum = (Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0);
         int dbBestScore = 0;
 
-        int cachedBestScore = totalPoints;
+        int cachedBestScore = SaveGame.GetInt(pbString, 0);
 
         if (LeaderboardScreenUpdater.Instance())
         {

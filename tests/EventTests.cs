@@ -30,6 +30,27 @@ public class EventTests : GameTest
         Assert.True(Engine.RunUntil(() => State == GameStates.CURRENT_STATE.RUNNING, 600));
     }
 
+    static void PressKey(KeyCode key)
+    {
+        Input.SetKey(key, true);
+        Engine.RunFrames(1);
+        Input.SetKey(key, false);
+    }
+
+    static void PressButton(string action)
+    {
+        Rewired.ReInput.players.GetPlayer(0).SetButton(action, true);
+        Engine.RunFrames(2);
+        Rewired.ReInput.players.GetPlayer(0).SetButton(action, false);
+    }
+
+    static Rewired.Joystick ConnectPad()
+    {
+        Rewired.Joystick pad = new Rewired.Joystick(1, "Pad");
+        Rewired.ReInput.ConnectJoystick(pad);
+        return pad;
+    }
+
     // The car slides sideways (local x) while moving forward (local z).
     static void Slide(float sideways, float forward)
     {
@@ -280,6 +301,53 @@ public class EventTests : GameTest
         Assert.True(Engine.RunUntil(() => ActiveScene == 30 && State == GameStates.CURRENT_STATE.RUNNING, 600));
         Assert.Equal(new[] { 2, 30 }, ScenesLoaded.GetRange(ScenesLoaded.Count - 2, 2));
         Assert.Equal(0, (int)Points.totalPoints);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void J19_EscPausesTheEventAndStartResumesItWithTheRumble()
+    {
+        Rewired.Joystick pad = ConnectPad();
+        StartRun(20);
+        Slide(6f, 3f);
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(0.1f, pad.rightMotorLevel, 3);
+
+        PressKey(KeyCode.Escape);
+        Engine.RunSeconds(1f);
+        Assert.Equal(GameStates.CURRENT_STATE.PAUSED, State);
+        Assert.NotNull(GameObject.Find("LevelPauseOverlay/Canvas"));
+        Assert.True(Time.timeScale < 0.01f);
+        Assert.Equal(0f, pad.rightMotorLevel);
+
+        PressButton("Start");
+        Engine.RunSeconds(1f);
+        Assert.Equal(GameStates.CURRENT_STATE.RUNNING, State);
+        Assert.Null(GameObject.Find("LevelPauseOverlay/Canvas"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0.1f, pad.rightMotorLevel, 3);
+        AssertNoErrors();
+    }
+
+    [Theory]
+    [InlineData("Continue", GameStates.CURRENT_STATE.RUNNING, 0)]
+    [InlineData("Restart", GameStates.CURRENT_STATE.RUNNING, 2)]
+    [InlineData("Finish", GameStates.CURRENT_STATE.GAME_OVER, 0)]
+    public void J19_PauseScreenButtons(string button, GameStates.CURRENT_STATE after, int scenesLoaded)
+    {
+        StartRun(20);
+        int loaded = ScenesLoaded.Count;
+        Engine.RunSeconds(0.5f);
+        PressKey(KeyCode.Escape);
+        Engine.RunSeconds(1f);
+
+        GameObject.Find("LevelPauseOverlay").SendMessage(button);
+        Engine.RunSeconds(3f);
+
+        Assert.Equal(after, State);
+        Assert.Equal(scenesLoaded, ScenesLoaded.Count - loaded);
+        Assert.Null(GameObject.Find("LevelPauseOverlay/Canvas"));
+        Assert.Equal(1f, Time.timeScale);
         AssertNoErrors();
     }
 }

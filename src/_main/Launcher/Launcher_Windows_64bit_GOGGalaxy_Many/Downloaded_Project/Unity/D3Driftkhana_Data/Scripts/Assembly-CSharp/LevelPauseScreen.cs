@@ -93,6 +93,7 @@ public class LevelPauseScreen : MonoBehaviour
 			ControlSchemeManager.EnableDefaultMap(true);
 			this.pauseScreenAnimation.DisableBlur();
 			Time.timeScale = 1f;
+			VibrationSingleton.instance.UnPause();
 			this.isActive = false;
 		}
 		yield break;

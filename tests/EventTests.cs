@@ -22,12 +22,13 @@ public class EventTests : GameTest
         Engine.RunFrames(2);
     }
 
-    // Opens the event, presses Play and runs the countdown.
+    // Opens the event, presses Play and runs the countdown and the first frame of the run.
     void StartRun(int scene)
     {
         OpenEvent(scene);
         Level.screenManager.pregameScreen.Play();
         Assert.True(Engine.RunUntil(() => State == GameStates.CURRENT_STATE.RUNNING, 600));
+        Engine.RunFrames(1);
     }
 
     static void PressKey(KeyCode key)
@@ -348,6 +349,52 @@ public class EventTests : GameTest
         Assert.Equal(scenesLoaded, ScenesLoaded.Count - loaded);
         Assert.Null(GameObject.Find("LevelPauseOverlay/Canvas"));
         Assert.Equal(1f, Time.timeScale);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void J20_OutOfBoundsResetPutsTheCarBackAfterASecond()
+    {
+        StartRun(11);
+        Car.transform.rotation = Quaternion.Euler(30f, 90f, 10f);
+        Slide(3f, 10f);
+
+        GameObject.Find("OutOfBounds/Water").SendMessage("OnTriggerEnter", CarBody);
+        Engine.RunSeconds(0.9f);
+        Assert.NotEqual(Vector3.zero, Car.GetComponent<Rigidbody>().velocity);
+        Engine.RunSeconds(0.2f);
+
+        Vector3 reset = GameObject.Find("OutOfBounds/Water/ResetPosition").transform.position;
+        Assert.Equal(0f, Vector3.Distance(reset + new Vector3(0f, 0.5f, 0f), Car.transform.position), 3);
+        Assert.Equal(Vector3.zero, Car.GetComponent<Rigidbody>().velocity);
+        Assert.Equal(0f, Vector3.Angle(Vector3.up, Car.transform.up), 1);
+        Assert.Equal(1, GalaxyInstance.Stats().GetStatInt(GameStatNames.FellIntoWaterCount));
+        Assert.Equal(GameStates.CURRENT_STATE.RUNNING, State);
+        AssertNoErrors();
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void J20_LeavingTheLevelEndsTheEvent(bool falling)
+    {
+        StartRun(11);
+        if (falling)
+        {
+            // FallingOutOfLevel rides on the player's car in the event scenes.
+            Car.AddComponent<FallingOutOfLevel>();
+            Car.transform.position = new Vector3(0f, -149f, 0f);
+            Engine.RunFrames(2);
+            Assert.Equal(GameStates.CURRENT_STATE.RUNNING, State);
+            Car.transform.position = new Vector3(0f, -151f, 0f);
+        }
+        else
+        {
+            GameObject.Find("OutOfBounds/Edge").SendMessage("OnTriggerEnter", CarBody);
+        }
+        Engine.RunFrames(1);
+
+        Assert.Equal(GameStates.CURRENT_STATE.GAME_OVER, State);
         AssertNoErrors();
     }
 }

@@ -397,4 +397,29 @@ public class EventTests : GameTest
         Assert.Equal(GameStates.CURRENT_STATE.GAME_OVER, State);
         AssertNoErrors();
     }
+
+    [Fact]
+    public void J21_RumbleFollowsItsSourcesAtTheChosenStrengthAndStopsWithTheGame()
+    {
+        SaveGame.SetInt(PlayerPrefsConstants.GAME_SETTINGS_VIBRATION, 5);
+        Rewired.Joystick pad = ConnectPad();
+        StartRun(20);
+        Engine.RunFrames(2);
+        Assert.Equal(0f, pad.leftMotorLevel + pad.rightMotorLevel);
+
+        Car.SendMessage("OnCollisionEnter", Hit(25f));
+        Engine.RunFrames(2);
+        Assert.Equal(0.4f, pad.leftMotorLevel, 3);
+        Assert.Equal(0.4f, pad.rightMotorLevel, 3);
+
+        Slide(6f, 3f);
+        Engine.RunSeconds(0.6f);
+        Assert.Equal(0f, pad.leftMotorLevel);
+        Assert.Equal(0.05f, pad.rightMotorLevel, 3);
+
+        GameObject.Find("OutOfBounds/Edge").SendMessage("OnTriggerEnter", CarBody);
+        Engine.RunFrames(2);
+        Assert.Equal(0f, pad.rightMotorLevel);
+        AssertNoErrors();
+    }
 }

@@ -4,26 +4,25 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J13-J21: playing an event scene (build index = board + 6) as the host builds it. The test plays the physics:
-// it sets the car's velocity and position and sends the trigger and collision messages.
-public class EventTests : GameTest
+// What the event tests share: the running level, the car, and the physics and input a test plays.
+public abstract class EventTest : GameTest
 {
-    static LevelManager Level { get { return GameEntryPoint.levelManager; } }
-    static PointsManager Points { get { return Level.pointsManager; } }
-    static GameObject Car { get { return Level.playerManager.PlayerObject; } }
-    static Collider CarBody { get { return Car.transform.Find("Body/Collider").GetComponent<Collider>(); } }
-    static GameStates.CURRENT_STATE State { get { return GameStates.currentState; } }
+    protected static LevelManager Level { get { return GameEntryPoint.levelManager; } }
+    protected static PointsManager Points { get { return Level.pointsManager; } }
+    protected static GameObject Car { get { return Level.playerManager.PlayerObject; } }
+    protected static Collider CarBody { get { return Car.transform.Find("Body/Collider").GetComponent<Collider>(); } }
+    protected static GameStates.CURRENT_STATE State { get { return GameStates.currentState; } }
 
-    static string TextAt(string path) { return GameObject.Find(path).GetComponent<Text>().text; }
+    protected static string TextAt(string path) { return GameObject.Find(path).GetComponent<Text>().text; }
 
-    void OpenEvent(int scene)
+    protected void OpenEvent(int scene)
     {
         GameHost.Open(scene);
         Engine.RunFrames(2);
     }
 
     // Opens the event, presses Play and runs the countdown and the first frame of the run.
-    void StartRun(int scene)
+    protected void StartRun(int scene)
     {
         OpenEvent(scene);
         Level.screenManager.pregameScreen.Play();
@@ -31,21 +30,21 @@ public class EventTests : GameTest
         Engine.RunFrames(1);
     }
 
-    static void PressKey(KeyCode key)
+    protected static void PressKey(KeyCode key)
     {
         Input.SetKey(key, true);
         Engine.RunFrames(1);
         Input.SetKey(key, false);
     }
 
-    static void PressButton(string action)
+    protected static void PressButton(string action)
     {
         Rewired.ReInput.players.GetPlayer(0).SetButton(action, true);
         Engine.RunFrames(2);
         Rewired.ReInput.players.GetPlayer(0).SetButton(action, false);
     }
 
-    static Rewired.Joystick ConnectPad()
+    protected static Rewired.Joystick ConnectPad()
     {
         Rewired.Joystick pad = new Rewired.Joystick(1, "Pad");
         Rewired.ReInput.ConnectJoystick(pad);
@@ -53,13 +52,13 @@ public class EventTests : GameTest
     }
 
     // The car slides sideways (local x) while moving forward (local z).
-    static void Slide(float sideways, float forward)
+    protected static void Slide(float sideways, float forward)
     {
         Car.GetComponent<Rigidbody>().velocity = Car.transform.TransformDirection(new Vector3(sideways, 0f, forward));
     }
 
     // A hit on the car's body collider, as the physics reports it.
-    static Collision Hit(float speed, string carCollider = "Collider")
+    protected static Collision Hit(float speed, string carCollider = "Collider")
     {
         Collider wall = new GameObject("Wall").AddComponent<BoxCollider>();
         ContactPoint contact = new ContactPoint { point = Car.transform.position, thisCollider = Car.transform.Find("Body/" + carCollider).GetComponent<Collider>() };
@@ -67,7 +66,7 @@ public class EventTests : GameTest
     }
 
     // Puts the car at each waypoint in turn, one frame each, as driving the track would.
-    static void DriveTo(params int[] waypoints)
+    protected static void DriveTo(params int[] waypoints)
     {
         foreach (int i in waypoints)
         {
@@ -76,14 +75,19 @@ public class EventTests : GameTest
         }
     }
 
-    static void CrossFinishLine()
+    protected static void CrossFinishLine()
     {
         GameObject.Find("FinishLine").SendMessage("OnTriggerEnter", CarBody);
         Engine.RunFrames(1);
     }
 
-    static int Banked(float combo, int multiplier) { return (int)Mathf.Round(combo * multiplier / 10f) * 10; }
+    protected static int Banked(float combo, int multiplier) { return (int)Mathf.Round(combo * multiplier / 10f) * 10; }
+}
 
+// J13-J21: playing an event scene (build index = board + 6) as the host builds it. The test plays the physics:
+// it sets the car's velocity and position and sends the trigger and collision messages.
+public class EventTests : EventTest
+{
     [Theory]
     [InlineData(6, typeof(GymkhanaLevelManager), 0, "tutorial", "Drifting", null)]
     [InlineData(11, typeof(GymkhanaLevelManager), 0, "driftkhana", "Nagano", "DriftkhanasPlayed")]

@@ -9,7 +9,9 @@ namespace Host
     // The event scenes, build indices 6 to 38 (board = index - 6): the board's level initializer, GameEntryPoint,
     // the pre-game, countdown, in-game, pause and game-over overlays, waypoints and finish line on drift tracks,
     // the night lights, and one of each obstacle the scripts score. The scenes' own track layouts are not known:
-    // waypoints stand on a ring of Waypoints.Radius around the start, obstacles and bounds well away from it.
+    // waypoints stand on a ring of WaypointRadius around the origin (the start at waypoint 0), obstacles and
+    // bounds well away from it. Driftkhana and tutorial boards have the driftkhana obstacles; the others waypoints and
+    // a finish line (at the last waypoint on the one-lap mountain and night tracks); all have the txacpack_1 pieces.
     public static class EventScenes
     {
         public const int FirstBoard = 6;
@@ -82,6 +84,7 @@ namespace Host
             Build.Add<Canvas>("ReplayControlsOverlay/Canvas");
             Build.Text("WarningGameOverlay/WarningGameHUD/Warning/WrongDirection/timer");
 
+            // The bonus the obstacles show, and the rumble of a sliding car.
             BonusDisplay bonus = Build.Add<BonusDisplay>("BonusDisplay");
             bonus.textMeshBonus = TextMesh("BonusDisplay/Bonus");
             bonus.textMeshTrick = TextMesh("BonusDisplay/Trick");

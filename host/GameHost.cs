@@ -12,6 +12,7 @@ namespace Host
             StartScenes.Register();
             MenuScenes.Register();
             FreeRoamScene.Register();
+            EventScenes.Register();
         }
 
         // Starts the game at scene 0, as the player does, and runs until the entry point has handed on.

@@ -79,6 +79,9 @@ namespace Host
             Build.At("PlayerSpawnPositionNew");
             Build.Text("InGameOverlay/Canvas/SafeRegionScale/GearDisplay/label");
             Build.Add<GUI_LoadingScreenHint>("LoadingCanvas").hintText = Build.Text("LoadingCanvas/Hint");
+            // The camera that follows the car LoadingManager spawns.
+            Build.Add<Camera>("Camera");
+            Build.Add<CameraFollowIsometric>("Camera");
         }
     }
 }

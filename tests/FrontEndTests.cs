@@ -241,6 +241,7 @@ public class FrontEndTests : GameTest
     public void PickingAnEventShowsItAndPlayLoadsItsScene()
     {
         SaveGame.SetInt(PlayerPrefsConstants.WORLD_2_IS_UNLOCKED, 1);
+        SaveGame.SetInt("Driftkhana_Track_2c3", 1);
         OpenMainMenu();
         Object.FindObjectOfType<MainMenuNavigation>().GoToSelectEvent();
         ModeSelectOptions mode = Object.FindObjectOfType<ModeSelectOptions>();
@@ -259,6 +260,8 @@ public class FrontEndTests : GameTest
         for (int i = 0; i < 5; i++)
         {
             Assert.Equal(challenges[i], GameObject.Find("Challenges/Challenge" + (i + 1) + "/Label").GetComponent<Text>().text);
+            Assert.Equal(i == 2, GameObject.Find("Challenges/Challenge" + (i + 1) + "/Complete") != null);
+            Assert.Equal(i != 2, GameObject.Find("Challenges/Challenge" + (i + 1) + "/InComplete") != null);
         }
 
         track.Play();

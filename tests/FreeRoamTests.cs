@@ -164,15 +164,16 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
-    // Each kind of sign, from the tutorials to the night events and the garage, with its scene, mode and board.
+    // Each kind of sign, from the tutorials to the night events and the garage, with its scene and the mode and board
+    // the event runs with (the sign's, or the one the level initializer sets: mountain 2, night 5).
     [Theory]
     [InlineData("EventSigns/MenuItemDriftTutorial/Trigger", 6, (int)GameMode.TUTORIAL_DRIFT_TRACK, (int)Leaderboard.Drift_Tutorial_1)]
     [InlineData("EventSigns/MenuItemSpinTutorial/Trigger", 10, (int)GameMode.TUTORIAL_DRIFT_TRACK, (int)Leaderboard.Driftkhana_Tutorial_2)]
     [InlineData("EventSigns/MenuItem_Gymkhana1/Trigger", 11, (int)GameModeEnum.Gymkhana, (int)Leaderboard.Driftkhana_Track_1)]
     [InlineData("EventSigns/MenuItem_Gymkhana9/Trigger", 19, (int)GameMode.DRIFTKHANA, (int)Leaderboard.Driftkhana_Track_9)]
     [InlineData("EventSigns/MenuItemDriftTrack10/Trigger", 29, (int)GameMode.DRIFT_TRACK, (int)Leaderboard.Drift_Track_10)]
-    [InlineData("EventSigns/MenuItemMountainDriftTrack2/Trigger", 31, (int)GameMode.DRIFT_TRACK, (int)Leaderboard.Mountain_Drift_Track_2)]
-    [InlineData("EventSigns/MenuItemMountainDriftTrackNight5/Trigger", 38, (int)GameMode.DRIFT_TRACK, (int)Leaderboard.Night_Drift_Track_5)]
+    [InlineData("EventSigns/MenuItemMountainDriftTrack2/Trigger", 31, (int)GameMode.MODE_GYMKHANA_MOUNTAIN, (int)Leaderboard.Mountain_Drift_Track_2)]
+    [InlineData("EventSigns/MenuItemMountainDriftTrackNight5/Trigger", 38, (int)GameMode.MODE_NIGHT_DRIFT, (int)Leaderboard.Night_Drift_Track_5)]
     [InlineData("Garage/Trigger", 4, -1, -1)]
     public void EachSignLoadsItsSceneWithItsModeAndBoard(string sign, int scene, int mode, int board)
     {
@@ -185,6 +186,7 @@ public class FreeRoamTests : GameTest
         Assert.True(Engine.RunUntil(() => ActiveScene == scene, 300));
         Assert.Equal(mode, SaveGame.GetInt(PlayerPrefsConstants.GAME_MODE));
         Assert.Equal(board, SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM));
+        AssertNoErrors();
     }
 
     // J19, free roam: the overworld pause screen.

@@ -22,6 +22,9 @@ public abstract class GameTest : IDisposable
         DataDir = Path.Combine(Path.GetTempPath(), "drift-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("DRIFT_DATA_DIR", DataDir);
+        // No test leaves the machine: unless a test starts the leaderboard server stand-in, the web leaderboard is a
+        // closed port on loopback.
+        Environment.SetEnvironmentVariable("DRIFT_LEADERBOARD_URL", "http://127.0.0.1:9/");
         Debug.output = TextWriter.Null;
         Relaunch();
     }

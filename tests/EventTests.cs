@@ -82,6 +82,47 @@ public abstract class EventTest : GameTest
     }
 
     protected static int Banked(float combo, int multiplier) { return (int)Mathf.Round(combo * multiplier / 10f) * 10; }
+
+    // Drives the car through one obstacle of a driftkhana or tutorial scene the way each one scores.
+    protected static void DriveThrough(string obstacle)
+    {
+        GameObject piece = GameObject.Find(obstacle);
+        Car.transform.position = piece.transform.position;
+        foreach (Wheel wheel in Car.GetComponent<Axles>().allWheels)
+        {
+            wheel.slipVelo = 4f;
+        }
+        switch (obstacle)
+        {
+            case "Obstacles/Gong":
+            case "ChallengePack/Bell":
+                piece.SendMessage("OnCollisionEnter", new Collision { collider = CarBody, relativeVelocity = new Vector3(5f, 0f, 0f) });
+                break;
+            case "Obstacles/SpeedTrap":
+                Car.GetComponent<Rigidbody>().velocity = new Vector3(20f, 0f, 0f);
+                piece.SendMessage("OnTriggerEnter", CarBody);
+                break;
+            case "ChallengePack/DriftLine":
+                Slide(8f, 5f);
+                foreach (DriftLineDot dot in piece.GetComponentsInChildren<DriftLineDot>())
+                {
+                    dot.gameObject.SendMessage("OnTriggerEnter", CarBody);
+                }
+                break;
+            default:
+                // A slide through the trigger, turning round (donuts and spins) as it goes.
+                piece.SendMessage("OnTriggerEnter", CarBody);
+                for (int angle = 0; angle <= 720; angle += 2)
+                {
+                    Car.transform.rotation = Quaternion.Euler(0f, angle, 0f);
+                    Slide(obstacle == "ChallengePack/Donut" ? 17f : 8f, 5f);
+                    piece.SendMessage("OnTriggerStay", CarBody);
+                }
+                piece.SendMessage("OnTriggerExit", CarBody);
+                break;
+        }
+        Slide(0f, 0f);
+    }
 }
 
 // J13-J21: playing an event scene (build index = board + 6) as the host builds it. The test plays the physics:
@@ -210,47 +251,6 @@ public class EventTests : EventTest
         Engine.RunSeconds(0.6f);
         Assert.Equal(GameStates.CURRENT_STATE.GAME_OVER, State);
         AssertNoErrors();
-    }
-
-    // Drives the car through one obstacle of the driftkhana scene the way each one scores.
-    static void DriveThrough(string obstacle)
-    {
-        GameObject piece = GameObject.Find(obstacle);
-        Car.transform.position = piece.transform.position;
-        foreach (Wheel wheel in Car.GetComponent<Axles>().allWheels)
-        {
-            wheel.slipVelo = 4f;
-        }
-        switch (obstacle)
-        {
-            case "Obstacles/Gong":
-            case "ChallengePack/Bell":
-                piece.SendMessage("OnCollisionEnter", new Collision { collider = CarBody, relativeVelocity = new Vector3(5f, 0f, 0f) });
-                break;
-            case "Obstacles/SpeedTrap":
-                Car.GetComponent<Rigidbody>().velocity = new Vector3(20f, 0f, 0f);
-                piece.SendMessage("OnTriggerEnter", CarBody);
-                break;
-            case "ChallengePack/DriftLine":
-                Slide(8f, 5f);
-                foreach (DriftLineDot dot in piece.GetComponentsInChildren<DriftLineDot>())
-                {
-                    dot.gameObject.SendMessage("OnTriggerEnter", CarBody);
-                }
-                break;
-            default:
-                // A slide through the trigger, turning round (donuts and spins) as it goes.
-                piece.SendMessage("OnTriggerEnter", CarBody);
-                for (int angle = 0; angle <= 720; angle += 2)
-                {
-                    Car.transform.rotation = Quaternion.Euler(0f, angle, 0f);
-                    Slide(obstacle == "ChallengePack/Donut" ? 17f : 8f, 5f);
-                    piece.SendMessage("OnTriggerStay", CarBody);
-                }
-                piece.SendMessage("OnTriggerExit", CarBody);
-                break;
-        }
-        Slide(0f, 0f);
     }
 
     [Theory]

@@ -80,8 +80,10 @@ namespace Host
             Countdown();
             GameOver();
             Pause();
+            // The replay's controls overlay and its progress bar.
             Build.Add<ReplayControlsOverlay>("ReplayControlsOverlay");
             Build.Add<Canvas>("ReplayControlsOverlay/Canvas");
+            Build.Add<ReplayProgressBar>("ReplayControlsOverlay/Canvas/ProgressBar").gameObject.AddComponent<Image>();
             Build.Text("WarningGameOverlay/WarningGameHUD/Warning/WrongDirection/timer");
 
             // The bonus the obstacles show, and the rumble of a sliding car.
@@ -158,6 +160,9 @@ namespace Host
             Build.At("Navigation/Leaderboard", preGame);
             Build.At("PostGameNavigation/Retry", preGame);
             Build.At("PostGameNavigation/Replay", preGame);
+            // The ghost choice, before the run and after it.
+            MenuScenes.Option<GhostFilterOptions>("Navigation/Ghost", preGame);
+            MenuScenes.Option<GhostFilterOptions>("PostGameNavigation/Ghost", preGame);
             Build.Text("LevelInfo/GameMode", preGame);
             Build.Text("LevelInfo/TrackName", preGame);
             Build.Text("ScoreInfo/Score/Value", preGame);

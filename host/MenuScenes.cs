@@ -204,7 +204,7 @@ namespace Host
 
         // An option row as the Option prefab lays it out. Its string list starts empty, as Unity's serialized
         // list field does.
-        static T Option<T>(string path, GameObject parent = null) where T : Option
+        public static T Option<T>(string path, GameObject parent = null) where T : Option
         {
             GameObject row = Build.At(path, parent);
             foreach (string state in new[] { "Selected", "DeSelected" })

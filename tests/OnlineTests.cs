@@ -10,15 +10,14 @@ using UnityEngine;
 using Xunit;
 using Filter = LeaderboardTypes.LeaderboardFilter;
 
-// J26 (stats and achievements on the GOG stand-in), and the rules the online jobs rest on: the web leaderboard
-// reached through Platform.Get() (PlatformGOG, LeaderboardsConnection) on the leaderboard server stand-in: uploads
-// and best scores, the filters' rows, replays and ghosts, the server failing, consent off; bad replay data.
-public class OnlineTests : GameTest, IDisposable
+// What the online tests share: the leaderboard server stand-in, started in-process on a free port with the game
+// pointed at it; the player's consent; waiting in real time for the server; a replay packed as ReplayManager packs it.
+public abstract class OnlineTest : EventTest, IDisposable
 {
-    private const Leaderboard Board = Leaderboard.Drift_Track_1;
-    private readonly LeaderboardServer server = new LeaderboardServer(0);
+    protected const Leaderboard Board = Leaderboard.Drift_Track_1;
+    protected readonly LeaderboardServer server = new LeaderboardServer(0);
 
-    public OnlineTests()
+    protected OnlineTest()
     {
         Environment.SetEnvironmentVariable("DRIFT_LEADERBOARD_URL", server.Url);
         Relaunch();
@@ -30,6 +29,68 @@ public class OnlineTests : GameTest, IDisposable
         Environment.SetEnvironmentVariable("DRIFT_LEADERBOARD_URL", null);
         Dispose();
     }
+
+    // The player has answered the consent screen with yes; starts the game and waits for the web leaderboard.
+    protected void StartOnline()
+    {
+        SaveGame.SetInt(PlayerPrefsConstants.GAME_SETTINGS_COMPLETED_GDPR, 1);
+        SaveGame.SetInt(PlayerPrefsConstants.GAME_SETTINGS_GDPR_SETTING, 1);
+        SaveGame.Save();
+        Relaunch();
+        StartGame();
+        LeaderboardsConnection connection = UnityEngine.Object.FindObjectOfType<LeaderboardsConnection>();
+        Assert.True(Wait(connection.HasLeaderboardConnection));
+    }
+
+    // Runs frames until the condition holds, giving the server real time to answer.
+    protected static bool Wait(Func<bool> condition)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!condition())
+        {
+            if (clock.ElapsedMilliseconds > 5000)
+            {
+                return false;
+            }
+            Engine.RunFrames(1);
+            Thread.Sleep(1);
+        }
+        return true;
+    }
+
+    // A replay as ReplayManager packs it (GZip of version, board, car, livery, colour, wheel count, key count, then per
+    // key time, position, rotation, velocity, angular velocity, wheel slips), with the last `cut` bytes left out.
+    // Car 0 in livery 1 and colour 2 drives along the x axis, half a metre a key, 60 keys a second.
+    protected static byte[] PackedReplay(int keys, int version = 1, int car = 0, int cut = 0)
+    {
+        MemoryStream raw = new MemoryStream();
+        BinaryWriter writer = new BinaryWriter(raw);
+        foreach (int value in new[] { version, (int)Board, car, 1, 2, 4, keys })
+        {
+            writer.Write(value);
+        }
+        for (int k = 0; k < keys; k++)
+        {
+            writer.Write(k / 60f);
+            for (int i = 0; i < 3 + 4 + 3 + 3 + 4; i++)
+            {
+                writer.Write(i == 6 ? 1f : i == 0 ? k * 0.5f : 0f);
+            }
+        }
+        MemoryStream packed = new MemoryStream();
+        using (GZipStream gzip = new GZipStream(packed, CompressionMode.Compress))
+        {
+            gzip.Write(raw.ToArray(), 0, (int)raw.Length - cut);
+        }
+        return packed.ToArray();
+    }
+}
+
+// J26 (stats and achievements on the GOG stand-in), and the rules the online jobs rest on: the web leaderboard
+// reached through Platform.Get() (PlatformGOG, LeaderboardsConnection) on the leaderboard server stand-in: uploads
+// and best scores, the filters' rows, replays and ghosts, the server failing, consent off; bad replay data.
+public class OnlineTests : OnlineTest
+{
 
     [Fact]
     public void StatsCountedInPlayUnlockTheirAchievementsOnGalaxy()
@@ -184,34 +245,6 @@ public class OnlineTests : GameTest, IDisposable
         Assert.Null(ReplayManager.GetReplayDataFromCompressedBuffer(buffer));
     }
 
-    // The player has answered the consent screen with yes; starts the game and waits for the web leaderboard.
-    private void StartOnline()
-    {
-        SaveGame.SetInt(PlayerPrefsConstants.GAME_SETTINGS_COMPLETED_GDPR, 1);
-        SaveGame.SetInt(PlayerPrefsConstants.GAME_SETTINGS_GDPR_SETTING, 1);
-        SaveGame.Save();
-        Relaunch();
-        StartGame();
-        LeaderboardsConnection connection = UnityEngine.Object.FindObjectOfType<LeaderboardsConnection>();
-        Assert.True(Wait(connection.HasLeaderboardConnection));
-    }
-
-    // Runs frames until the condition holds, giving the server real time to answer.
-    private static bool Wait(Func<bool> condition)
-    {
-        Stopwatch clock = Stopwatch.StartNew();
-        while (!condition())
-        {
-            if (clock.ElapsedMilliseconds > 5000)
-            {
-                return false;
-            }
-            Engine.RunFrames(1);
-            Thread.Sleep(1);
-        }
-        return true;
-    }
-
     // Uploads a score in car 3 as PointsManager does at the end of an event; says which callbacks came.
     private static string Upload(int score, byte[] replay)
     {
@@ -268,31 +301,5 @@ public class OnlineTests : GameTest, IDisposable
         uint unlockTime = 0;
         GalaxyInstance.Stats().GetAchievement(achievement, ref unlocked, ref unlockTime);
         return unlocked;
-    }
-
-    // A replay as ReplayManager packs it (GZip of version, board, car, livery, colour, wheel count, key count, then per
-    // key time, position, rotation, velocity, angular velocity, wheel slips), with the last `cut` bytes left out.
-    private static byte[] PackedReplay(int keys, int version = 1, int car = 0, int cut = 0)
-    {
-        MemoryStream raw = new MemoryStream();
-        BinaryWriter writer = new BinaryWriter(raw);
-        foreach (int value in new[] { version, (int)Board, car, 1, 2, 4, keys })
-        {
-            writer.Write(value);
-        }
-        for (int k = 0; k < keys; k++)
-        {
-            writer.Write(k / 60f);
-            for (int i = 0; i < 3 + 4 + 3 + 3 + 4; i++)
-            {
-                writer.Write(i == 6 ? 1f : i == 0 ? k * 0.5f : 0f);
-            }
-        }
-        MemoryStream packed = new MemoryStream();
-        using (GZipStream gzip = new GZipStream(packed, CompressionMode.Compress))
-        {
-            gzip.Write(raw.ToArray(), 0, (int)raw.Length - cut);
-        }
-        return packed.ToArray();
     }
 }

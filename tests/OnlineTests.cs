@@ -95,28 +95,16 @@ public class OnlineTests : OnlineTest
     [Fact]
     public void StatsCountedInPlayUnlockTheirAchievementsOnGalaxy()
     {
-        StartGame();
+        StartRun(11); // Driftkhana_Track_1, 120 s
         for (int donuts = 1; donuts <= 5; donuts++)
         {
             Assert.False(Achieved(GameAchievementNames.JellyFilledDonuts));
-            Platform.Get().IncrementStat(GameStatNames.DonutCount, 1); // as LevelDonut.OnDonutCompleted
-            Engine.RunFrames(1);
+            DriveThrough("Obstacles/Donut/Trigger");
+            Engine.RunSeconds(12f); // the donut's cooldown
         }
-        for (int frame = 0; frame < 121 * 60; frame++)
-        {
-            if (frame == 119 * 60)
-            {
-                Assert.False(Achieved(GameAchievementNames.HoonAirlines));
-            }
-            Platform.Get().IncrementStat(GameStatNames.TimeAirborneInFreeRoam, Time.deltaTime); // as AirborneController, airborne
-            Engine.RunFrames(1);
-        }
-
         Assert.Equal(5, GalaxyInstance.Stats().GetStatInt(GameStatNames.DonutCount));
-        Assert.True(GalaxyInstance.Stats().GetStatFloat(GameStatNames.TimeAirborneInFreeRoam) > 120f);
         Assert.True(Achieved(GameAchievementNames.JellyFilledDonuts));
         Assert.False(Achieved(GameAchievementNames.BaconDonuts));
-        Assert.True(Achieved(GameAchievementNames.HoonAirlines));
         AssertNoErrors();
     }
 

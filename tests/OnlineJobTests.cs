@@ -23,12 +23,7 @@ public class OnlineJobTests : OnlineTest
         {
             server.AddEntry("mountain_drift_track_1", "rival" + i, "rival" + i, 500 * i + 250, 1);
         }
-        OpenOnline(30);
-        Level.screenManager.pregameScreen.Play();
-        Assert.True(Engine.RunUntil(() => State == GameStates.CURRENT_STATE.RUNNING, 600));
-        Slide(20f, 10f);
-        Engine.RunSeconds(2f);
-        Slide(0f, 0f);
+        DriftOnTheMountain();
         CrossFinishLine();
         int score = Points.totalPoints;
         Assert.InRange(score, 7750, 8250);
@@ -191,12 +186,7 @@ public class OnlineJobTests : OnlineTest
     [Fact]
     public void AnEventFinishedWithTheServerGoneKeepsTheBestAndSaysTheRankCouldNotBeUpdated()
     {
-        OpenOnline(30);
-        Level.screenManager.pregameScreen.Play();
-        Assert.True(Engine.RunUntil(() => State == GameStates.CURRENT_STATE.RUNNING, 600));
-        Slide(20f, 10f);
-        Engine.RunSeconds(2f);
-        Slide(0f, 0f);
+        DriftOnTheMountain();
         server.Dispose();
         CrossFinishLine();
         AwaitPostGame();
@@ -308,6 +298,17 @@ public class OnlineJobTests : OnlineTest
         Assert.InRange(ghost.transform.position.x, 58f, 61f);
         Assert.Equal(50f, ghost.transform.position.z);
         AssertNoErrors();
+    }
+
+    // Opens Mountain_Drift_Track_1 online, starts the run and drifts for 2 s (about 8000 points).
+    private void DriftOnTheMountain()
+    {
+        OpenOnline(30);
+        Level.screenManager.pregameScreen.Play();
+        Assert.True(Engine.RunUntil(() => State == GameStates.CURRENT_STATE.RUNNING, 600));
+        Slide(20f, 10f);
+        Engine.RunSeconds(2f);
+        Slide(0f, 0f);
     }
 
     // Starts the game with the player's consent and opens a scene.

@@ -21,7 +21,7 @@ namespace UnityEngine
         private static readonly List<GameObject> pending = new List<GameObject>();
         private static readonly Dictionary<int, Action> sceneBuilders = new Dictionary<int, Action>();
         private static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
-        private static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string, Type), MethodInfo> methodCache = new Dictionary<(Type, string, Type), MethodInfo>();
         private static int deferDepth;
         private static int pendingScene = -1;
         private static bool inEndOfFrame;
@@ -608,7 +608,7 @@ namespace UnityEngine
 
         private static MethodInfo FindMethod(Type type, string name, object arg)
         {
-            string key = type.FullName + "." + name + (arg == null ? "" : "/" + arg.GetType().FullName);
+            (Type, string, Type) key = (type, name, arg == null ? null : arg.GetType());
             MethodInfo found;
             if (methodCache.TryGetValue(key, out found))
             {

@@ -189,6 +189,27 @@ public class FrontEndTests : GameTest
         AssertNoErrors();
     }
 
+    // Leaving the leaderboards with Back: the main menu opens on its top menu on the next return, not on the
+    // leaderboards (those come back only after a replay watched from them).
+    [Fact]
+    public void AfterBackFromTheLeaderboardsTheMainMenuOpensOnTheTopMenu()
+    {
+        OpenMainMenu();
+        Object.FindObjectOfType<MainMenuNavigation>().GoToLeaderboards();
+        Engine.RunSeconds(0.5f);
+        Object.FindObjectOfType<LeaderboardMenuNavigation>().GoToMainMenu();
+        Engine.RunSeconds(0.5f);
+
+        Object.FindObjectOfType<MainMenuNavigation>().GoToOverworld();
+        Assert.True(Engine.RunUntil(() => ActiveScene == 5, 300));
+        Object.FindObjectOfType<MenuPauseScreen>().NavigateToMenu();
+        Assert.True(Engine.RunUntil(() => ActiveScene == 3, 300));
+        Engine.RunSeconds(1f);
+        AssertCameraOver("MainMenu");
+        Assert.True(MainMenuNavigation.IsInTopMainMenu);
+        AssertNoErrors();
+    }
+
     [Fact]
     public void TheMenuOpensLinksGoesToTheOverworldAndQuits()
     {

@@ -141,6 +141,7 @@ public class CameraMover : MonoBehaviour
 
 			// Update global state
 			MainMenuNavigation.IsInTopMainMenu = true;
+			UIStateCache.ReturnToMainMenuLeaderboardsAfterReplay = false;
 		}
 	}
 

@@ -131,6 +131,32 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
+    // J24, the last world: its last mission completes the game, saved, with Master Drifter on GOG; the garage then
+    // offers the sixth car, the minivan.
+    [Fact]
+    public void TheLastMissionOfWorld5CompletesTheGame()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1, PlayerPrefsConstants.WORLD_5_IS_UNLOCKED, 1,
+              PlayerPrefsConstants.WORLD_5_COMPLETED_MISSIONS, 23);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+
+        Drive("World5/Missions/World5_Jump_Mission_1/Trigger");
+        Engine.RunSeconds(10f);
+        Assert.Equal("WORLD 5 MISSIONS COMPLETE", Sign("BonusDisplay/Trick"));
+        bool achieved = false;
+        uint time = 0;
+        Galaxy.Api.GalaxyInstance.Stats().GetAchievement(GameAchievementNames.MasterDrifer, ref achieved, ref time);
+        Assert.True(achieved);
+
+        Relaunch();
+        GameHost.Open(4);
+        Engine.RunFrames(1);
+        Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.HAS_COMPLETED_GAME));
+        Assert.Equal(PlayerManager.GetCurrentCarString(PlayerManager.MINIVAN), Object.FindObjectOfType<CarSelectOptions>().stringList.Last());
+        AssertNoErrors();
+    }
+
     // J25.
     [Fact]
     public void SignsShowChallengesAndNightLocksAGateOpensAfterOneChallengeAndASignTakesTheCarToItsEventAndBack()

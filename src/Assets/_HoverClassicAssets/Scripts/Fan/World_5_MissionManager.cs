@@ -25,6 +25,8 @@ public class World_5_MissionManager : WorldMissionManager
 	public override void UnlockWorldObstacle ()
 	{
 		SaveGame.SetInt (PlayerPrefsConstants.WORLD_6_IS_UNLOCKED, WorldUnlocker.UNLOCKED);
+		SaveGame.SetInt (PlayerPrefsConstants.HAS_COMPLETED_GAME, 1);
+		Platform.Get ().UnlockAchievement (GameAchievementNames.MasterDrifer);
 	}
 		
 	public override void SaveCompletedMissions ()

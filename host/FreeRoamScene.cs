@@ -8,7 +8,7 @@ namespace Host
 {
     // Scene 5 (free roam): the objects WorldManager and the scripts in the overworld look up or bind: the five
     // worlds' mission signs, mission checkers and bridges, spawn locations and boundaries, the event, tutorial and
-    // garage signs, the tutorial gates, the pause overlay, the tutorial cutscene and the camera.
+    // garage signs, the car pads, the tutorial gates, the pause overlay, the tutorial cutscene and the camera.
     public static class FreeRoamScene
     {
         static readonly string[] spawns =
@@ -31,6 +31,8 @@ namespace Host
             camera.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
             camera.AddComponent<AudioLowPassFilter>();
             camera.AddComponent<CameraFollowIsometric>().distance = 40f;
+            // The quality settings a car pad loads again for the new car's skidmarks.
+            camera.AddComponent<CameraQualitySettings>().ssao = camera.AddComponent<SSAOPro>();
             Build.Text("InGameOverlay/Canvas/SafeRegionScale/GearDisplay/label");
             BonusDisplay bonus = Build.Add<BonusDisplay>("BonusDisplay");
             bonus.textMeshBonus = Label("BonusDisplay/Bonus");
@@ -78,6 +80,16 @@ namespace Host
             for (int i = 0; i < signs.Length; i++)
             {
                 EventSign(signs[i], new Vector3(100f * i, 0f, 1000f));
+            }
+            // The car pads, each beside the point its car is put at, which the scene holds inactive (PlayerManager.CreateCar
+            // takes an active one for every car it makes). MONO_Selection names no car: its Start says it is not implemented.
+            Type[] pads = GameTypes<CarSelection>().Where(t => t != typeof(MONO_Selection)).ToArray();
+            for (int i = 0; i < pads.Length; i++)
+            {
+                GameObject pad = Build.At("CarPads/" + pads[i].Name);
+                pad.transform.position = new Vector3(50f * i, 0f, 350f);
+                Build.Inactive(Build.At("PlayerSpawnPositionNew", pad)).transform.position = pad.transform.position + new Vector3(0f, 0f, 10f);
+                Trigger(pads[i], "Pad", pad);
             }
             Build.At("Garage/PlayerSpawnPosition").transform.position = new Vector3(0f, 0f, 300f);
             Trigger(typeof(MenuItem_Garage), "Garage/Trigger");

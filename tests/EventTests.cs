@@ -385,8 +385,6 @@ public class EventTests : EventTest
         StartRun(11);
         if (falling)
         {
-            // FallingOutOfLevel rides on the player's car in the event scenes.
-            Car.AddComponent<FallingOutOfLevel>();
             Car.transform.position = new Vector3(0f, -149f, 0f);
             Engine.RunFrames(2);
             Assert.Equal(GameStates.CURRENT_STATE.RUNNING, State);

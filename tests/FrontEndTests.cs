@@ -381,37 +381,32 @@ public class FrontEndTests : GameTest
         AssertNoErrors();
     }
 
-    // An overworld car pad swaps the player's car for its own, with colour and livery back to the first.
+    // Each overworld car pad swaps the player's car for its own, with colour and livery back to the first, at the
+    // pad's spawn point. Free roam has no event for a car that falls out of the world to end.
     [Fact]
-    public void AnOverworldCarPadSwapsTheCar()
+    public void OverworldCarPadsSwapTheCar()
     {
-        SaveGame.SetInt(PlayerPrefsConstants.SELECTED_COLOR, 3);
-        StartGame();
-        SUPRA_Selection pad = null;
-        Engine.Build(() =>
+        SaveGame.SetInt(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        foreach (CarSelection pad in Object.FindObjectsOfType<CarSelection>())
         {
-            // The pad, its spawn point, where the first car stands and the overworld camera, as free roam holds them.
-            pad = Build.Add<SUPRA_Selection>("SupraPad/Pad");
-            Build.At("PlayerPrefabPosition");
-            Build.At("SupraPad/PlayerSpawnPositionNew").transform.position = new Vector3(40f, 0f, 10f);
-            Build.At("InGameOverlay/Canvas/SafeRegionScale/GearDisplay");
-            CameraQualitySettings quality = Build.Add<CameraQualitySettings>("Camera Main");
-            quality.ssao = quality.gameObject.AddComponent<SSAOPro>();
-            WorldManager.playerManager = new PlayerManager();
-        });
-        Engine.RunFrames(1);
-        GameObject oldCar = WorldManager.playerManager.PlayerObject;
+            SaveGame.SetInt(PlayerPrefsConstants.SELECTED_COLOR, 3);
+            GameObject oldCar = WorldManager.playerManager.PlayerObject;
+            pad.gameObject.SendMessage("OnTriggerEnter", oldCar.transform.Find("Body").GetComponent<Collider>());
+            Engine.RunSeconds(2f);
 
-        pad.gameObject.SendMessage("OnTriggerEnter", oldCar.transform.Find("Body").GetComponent<Collider>());
-        Engine.RunSeconds(2f);
+            GameObject car = WorldManager.playerManager.PlayerObject;
+            Assert.True(oldCar == null);
+            Assert.Equal(GameAssets.CarPrefabNames[pad.CAR_INDEX] + "(Clone)", car.name);
+            Assert.Equal(pad.transform.parent.Find("PlayerSpawnPositionNew").position, car.transform.position);
+            Assert.Equal(pad.CAR_INDEX, SaveGame.GetInt(PlayerPrefsConstants.SELECTED_CAR));
+            Assert.Equal(0, SaveGame.GetInt(PlayerPrefsConstants.SELECTED_COLOR));
+            Assert.False(pad.transform.parent.Find("PlayerSpawnPositionNew").gameObject.activeSelf);
+        }
+        Assert.Equal(6, Object.FindObjectsOfType<CarSelection>().Length);
 
-        GameObject car = WorldManager.playerManager.PlayerObject;
-        Assert.True(oldCar == null);
-        Assert.StartsWith("Player_Supra", car.name);
-        Assert.Equal(new Vector3(40f, 0f, 10f), car.transform.position);
-        Assert.Equal(PlayerManager.SUPRA, SaveGame.GetInt(PlayerPrefsConstants.SELECTED_CAR));
-        Assert.Equal(0, SaveGame.GetInt(PlayerPrefsConstants.SELECTED_COLOR));
-        Assert.Null(GameObject.Find("SupraPad/PlayerSpawnPositionNew"));
+        WorldManager.playerManager.PlayerObject.transform.position = new Vector3(0f, -151f, 0f);
+        Engine.RunFrames(2);
         AssertNoErrors();
     }
 

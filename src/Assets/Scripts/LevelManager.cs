@@ -25,6 +25,7 @@ public abstract class LevelManager
     public LevelManager()
     {
         playerManager = new PlayerManager();
+        playerManager.PlayerObject.AddComponent<FallingOutOfLevel>();
         guiInputManager = new GUI_InputManager();
         scoreHUD = new ScoreHUD();
         if (GameStates.currentState != GameStates.CURRENT_STATE.REPLAY)

@@ -13,7 +13,7 @@ public class OnlineJobTests : OnlineTest
     private const string MenuBoard = "Canvas/Leaderboard";
     private const string EventBoard = "PreGameLeaderboard";
 
-    private static string PlayerID { get { return GalaxyInstance.LocalUser.ToString(); } }
+    private static string PlayerID { get { return GalaxyInstance.User().GetGalaxyID().ToString(); } }
 
     [Fact]
     public void J27_AFinishedEventUploadsScoreAndReplay_RankCountAndBestComeBackToTheScreens()
@@ -207,7 +207,7 @@ public class OnlineJobTests : OnlineTest
         server.AddEntry("drift_track_1", "rival1", "web rival", 900, 0);
         // Entries on the GOG board as the game makes it: highest score first.
         GalaxyInstance.AddLeaderboardEntry(Board.ToString(), GalaxyInstance.AddFriend("gog rival"), 700, null, LeaderboardSortMethod.LEADERBOARD_SORT_METHOD_DESCENDING);
-        GalaxyInstance.AddLeaderboardEntry(Board.ToString(), GalaxyInstance.LocalUser, 500);
+        GalaxyInstance.AddLeaderboardEntry(Board.ToString(), GalaxyInstance.User().GetGalaxyID(), 500);
         if (consent)
         {
             OpenOnline(20);

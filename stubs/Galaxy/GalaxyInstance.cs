@@ -71,6 +71,7 @@ namespace Galaxy.Api
         private static readonly Queue<Action> replies = new Queue<Action>();
         private static IStats stats;
         private static IFriends friends;
+        private static IUser user;
         private static ulong nextUserId;
 
         static GalaxyInstance()
@@ -88,10 +89,12 @@ namespace Galaxy.Api
             return stats;
         }
 
-        // Stand-in only: the signed-in user.
-        public static GalaxyID LocalUser { get; private set; }
+        public static IUser User()
+        {
+            return user;
+        }
 
-        // Stand-in only (the SDK has it, the project does not call it yet): delivers the replies queued so far.
+        // Delivers the replies queued so far; the game calls it each frame (PlatformGOG).
         // Replies queued by the listeners it calls wait for the next call.
         public static void ProcessData()
         {
@@ -114,10 +117,10 @@ namespace Galaxy.Api
             listeners.Clear();
             replies.Clear();
             nextUserId = FirstUserId;
-            LocalUser = new GalaxyID(nextUserId++);
+            user = new IUser(new GalaxyID(nextUserId++));
             friends = new IFriends();
-            friends.SetName(LocalUser, userName);
-            stats = new IStats(LocalUser);
+            friends.SetName(user.GetGalaxyID(), userName);
+            stats = new IStats(user.GetGalaxyID());
         }
 
         // Stand-in only: another user with the given name, whom GetFriendPersonaName knows.

@@ -66,17 +66,17 @@ public class PlatformGOG : MonoBehaviour, IPlatform
 
     public bool IsSignedIn()
     {
-        return GalaxyInstance.LocalUser != null;
+        return GalaxyInstance.User().SignedIn();
     }
 
     public string GetUserPlatformID()
     {
-        return GalaxyInstance.LocalUser.ToString();
+        return GalaxyInstance.User().GetGalaxyID().ToString();
     }
 
     private string GetUserName()
     {
-        return GalaxyInstance.Friends().GetFriendPersonaName(GalaxyInstance.LocalUser);
+        return GalaxyInstance.Friends().GetFriendPersonaName(GalaxyInstance.User().GetGalaxyID());
     }
 
     public void SignIn()
@@ -289,12 +289,12 @@ public class PlatformGOG : MonoBehaviour, IPlatform
                 leaderboards.RequestLeaderboardEntriesGlobal(board, 0, rows - 1);
                 break;
             case LeaderboardTypes.LeaderboardFilter.AroundUser:
-                leaderboards.RequestLeaderboardEntriesAroundUser(board, rows / 2 - 1, rows / 2, GalaxyInstance.LocalUser);
+                leaderboards.RequestLeaderboardEntriesAroundUser(board, rows / 2 - 1, rows / 2, GalaxyInstance.User().GetGalaxyID());
                 break;
             case LeaderboardTypes.LeaderboardFilter.Friends:
             case LeaderboardTypes.LeaderboardFilter.OnlyMe:
                 // Friends: the player and the friends the SDK reports (the SDK calls used here report none).
-                leaderboards.RequestLeaderboardEntriesForUsers(board, new GalaxyID[] { GalaxyInstance.LocalUser });
+                leaderboards.RequestLeaderboardEntriesForUsers(board, new GalaxyID[] { GalaxyInstance.User().GetGalaxyID() });
                 break;
         }
     }

@@ -16,7 +16,6 @@ namespace Galaxy.Api
 
     public enum LeaderboardDisplayType
     {
-        LEADERBOARD_DISPLAY_TYPE_NUMBER,
         LEADERBOARD_DISPLAY_TYPE_TIME_MILLISECONDS
     }
 
@@ -136,12 +135,6 @@ namespace Galaxy.Api
             LeaderboardSortMethod sortMethodIfNew = LeaderboardSortMethod.LEADERBOARD_SORT_METHOD_ASCENDING)
         {
             stats.PutEntry(leaderboardName, user, score, details ?? new byte[0], sortMethodIfNew);
-        }
-
-        // Stand-in only: the display name and description an achievement shows (otherwise both are its key).
-        public static void DefineAchievement(string key, string displayName, string description)
-        {
-            stats.DefineAchievement(key, displayName, description);
         }
 
         internal static void Register(GalaxyTypeAwareListener listener)

@@ -12,8 +12,6 @@ namespace Galaxy.Api
         {
             public bool unlocked;
             public uint unlockTime;
-            public string displayName;
-            public string description;
         }
 
         private class Entry
@@ -122,25 +120,17 @@ namespace Galaxy.Api
             GalaxyInstance.Reply(() => GalaxyInstance.Notify<IAchievementChangeListener>(null, l => l.OnAchievementUnlocked(name)));
         }
 
+        // An achievement's display name and description are its key.
         public string GetAchievementDisplayName(string name)
         {
             RequireStats();
-            Achievement achievement;
-            return achievements.TryGetValue(name, out achievement) && achievement.displayName != null ? achievement.displayName : name;
+            return name;
         }
 
         public string GetAchievementDescription(string name)
         {
             RequireStats();
-            Achievement achievement;
-            return achievements.TryGetValue(name, out achievement) && achievement.description != null ? achievement.description : name;
-        }
-
-        internal void DefineAchievement(string name, string displayName, string description)
-        {
-            Achievement achievement = GetOrAddAchievement(name);
-            achievement.displayName = displayName;
-            achievement.description = description;
+            return name;
         }
 
         private Achievement GetOrAddAchievement(string name)

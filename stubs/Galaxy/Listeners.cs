@@ -1,6 +1,7 @@
 // Stand-in for the GOG Galaxy SDK's listener classes (Galaxy.Api). As in the SDK, the I*Listener types are abstract
 // classes; a Global*Listener registers itself when made and hears every reply of its kind until disposed;
-// any other listener hears only the call it was passed to.
+// any other listener hears only the call it was passed to. A FailureReason holds only the reasons the stand-in
+// reports: none where it never fails.
 using System;
 
 namespace Galaxy.Api
@@ -17,7 +18,6 @@ namespace Galaxy.Api
     {
         public enum FailureReason
         {
-            FAILURE_REASON_UNDEFINED
         }
 
         public abstract void OnUserStatsAndAchievementsRetrieveSuccess(GalaxyID userID);
@@ -44,7 +44,6 @@ namespace Galaxy.Api
     {
         public enum FailureReason
         {
-            FAILURE_REASON_UNDEFINED
         }
 
         public abstract void OnLeaderboardsRetrieveSuccess();
@@ -55,7 +54,6 @@ namespace Galaxy.Api
     {
         public enum FailureReason
         {
-            FAILURE_REASON_UNDEFINED
         }
 
         public abstract void OnLeaderboardRetrieveSuccess(string name);
@@ -66,7 +64,6 @@ namespace Galaxy.Api
     {
         public enum FailureReason
         {
-            FAILURE_REASON_UNDEFINED,
             FAILURE_REASON_NOT_FOUND
         }
 
@@ -78,7 +75,6 @@ namespace Galaxy.Api
     {
         public enum FailureReason
         {
-            FAILURE_REASON_UNDEFINED,
             FAILURE_REASON_NO_IMPROVEMENT
         }
 

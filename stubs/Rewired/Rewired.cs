@@ -1,5 +1,5 @@
 // Stand-in for the Rewired input library: players whose action states (buttons and axes) the host or a test sets,
-// joysticks the host connects (their vibration is recorded), connect/disconnect events, and controller maps whose
+// joysticks the host connects (raising the connect event; their vibration is recorded), and controller maps whose
 // loading and enabling is recorded so a test can see which layout is active. Input is not filtered by maps.
 using System;
 using System.Collections.Generic;
@@ -10,9 +10,7 @@ namespace Rewired
     public enum ControllerType
     {
         Keyboard,
-        Mouse,
-        Joystick,
-        Custom
+        Joystick
     }
 
     public class Controller
@@ -246,7 +244,10 @@ namespace Rewired
         public static ControllerHelper controllers { get; } = new ControllerHelper();
 
         public static event Action<ControllerStatusChangedEventArgs> ControllerConnectedEvent;
+        // The game listens for it; nothing here unplugs a joystick, so nothing raises it.
+#pragma warning disable CS0067
         public static event Action<ControllerStatusChangedEventArgs> ControllerDisconnectedEvent;
+#pragma warning restore CS0067
 
         // Stand-in only: plug in a joystick; it is assigned to the given player and ControllerConnectedEvent is raised.
         public static void ConnectJoystick(Joystick joystick, int playerId = 0)
@@ -260,23 +261,6 @@ namespace Rewired
             if (ControllerConnectedEvent != null)
             {
                 ControllerConnectedEvent(new ControllerStatusChangedEventArgs());
-            }
-        }
-
-        // Stand-in only: unplug a joystick; it leaves its player and ControllerDisconnectedEvent is raised.
-        public static void DisconnectJoystick(Joystick joystick)
-        {
-            if (!joysticks.Remove(joystick))
-            {
-                return;
-            }
-            foreach (Player player in playerList.Values)
-            {
-                player.controllers.joysticks.Remove(joystick);
-            }
-            if (ControllerDisconnectedEvent != null)
-            {
-                ControllerDisconnectedEvent(new ControllerStatusChangedEventArgs());
             }
         }
 

@@ -5,18 +5,14 @@ public class SSAOPro : MonoBehaviour
 {
     public enum BlurMode
     {
-        None,
-        Gaussian,
-        HighQualityBilateral
+        None
     }
 
     public enum SampleCount
     {
         VeryLow,
         Low,
-        Medium,
-        High,
-        Ultra
+        Medium
     }
 
     public SampleCount Samples = SampleCount.Medium;

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEvent (UnityEngine.Events): a list of listeners called in order by Invoke.
+// Stand-in for Unity's UnityEvent (UnityEngine.Events): a list of listeners called in order by Invoke. The project
+// binds its events in scenes and adds no listener in code, so the list stays empty here.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -8,12 +9,6 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         private readonly List<UnityAction> listeners = new List<UnityAction>();
-
-        // Stand-in only here (Unity has it; the project binds its events in scenes): add a listener.
-        public void AddListener(UnityAction call)
-        {
-            listeners.Add(call);
-        }
 
         public void Invoke()
         {

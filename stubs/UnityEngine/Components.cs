@@ -10,9 +10,7 @@ namespace UnityEngine
         public enum ShadowCastingMode
         {
             Off,
-            On,
-            TwoSided,
-            ShadowsOnly
+            On
         }
     }
 
@@ -82,7 +80,6 @@ namespace UnityEngine
         }
 
         public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
-        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
         public void Apply() { }
     }
 
@@ -96,7 +93,6 @@ namespace UnityEngine
         public TextAsset(string text) { bytes = System.Text.Encoding.UTF8.GetBytes(text); }
 
         public byte[] bytes { get; set; }
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
     }
 
     public class AudioClip : Object
@@ -324,9 +320,7 @@ namespace UnityEngine
 
     public enum RenderMode
     {
-        ScreenSpaceOverlay,
-        ScreenSpaceCamera,
-        WorldSpace
+        ScreenSpaceOverlay
     }
 
     public class Canvas : Behaviour
@@ -392,15 +386,7 @@ namespace UnityEngine
 
     public enum TextAnchor
     {
-        UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
+        MiddleCenter
     }
 
     public class GUIStyleState
@@ -457,8 +443,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public struct Scene

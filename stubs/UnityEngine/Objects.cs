@@ -83,7 +83,6 @@ namespace UnityEngine
         internal bool isAsset;
 
         public GameObject(string name) : this(name, true) { }
-        public GameObject() : this("New Game Object", true) { }
 
         internal GameObject(string name, bool register)
         {

@@ -58,13 +58,11 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         UpArrow,
         DownArrow,
         RightArrow,
         LeftArrow,
         Escape,
-        Return,
         Space,
         Z
     }
@@ -260,8 +258,7 @@ namespace UnityEngine
     public enum CursorLockMode
     {
         None,
-        Locked,
-        Confined
+        Locked
     }
 
     public static class Cursor

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
-using Galaxy.Api;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,14 +25,6 @@ public class ChallengeTests : EventTest
         {
             SaveGame.SetInt(board + "c" + i, 1);
         }
-    }
-
-    static bool Achieved(string name)
-    {
-        bool achieved = false;
-        uint time = 0;
-        GalaxyInstance.Stats().GetAchievement(name, ref achieved, ref time);
-        return achieved;
     }
 
     // Runs the game for a while and returns every banner the event notifier showed, in turn.

@@ -144,10 +144,7 @@ public class FreeRoamTests : GameTest
         Drive("World5/Missions/World5_Jump_Mission_1/Trigger");
         Engine.RunSeconds(10f);
         Assert.Equal("WORLD 5 MISSIONS COMPLETE", Sign("BonusDisplay/Trick"));
-        bool achieved = false;
-        uint time = 0;
-        Galaxy.Api.GalaxyInstance.Stats().GetAchievement(GameAchievementNames.MasterDrifer, ref achieved, ref time);
-        Assert.True(achieved);
+        Assert.True(Achieved(GameAchievementNames.MasterDrifer));
 
         Relaunch();
         GameHost.Open(4);

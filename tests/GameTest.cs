@@ -50,6 +50,15 @@ public abstract class GameTest : IDisposable
         Assert.True(GameHost.Boot(), "still in scene 0: " + string.Join("\n", Engine.Errors));
     }
 
+    // Whether the signed-in GOG user has the achievement.
+    protected static bool Achieved(string name)
+    {
+        bool achieved = false;
+        uint time = 0;
+        Galaxy.Api.GalaxyInstance.Stats().GetAchievement(name, ref achieved, ref time);
+        return achieved;
+    }
+
     protected void AssertNoErrors()
     {
         Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));

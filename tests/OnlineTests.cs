@@ -282,12 +282,4 @@ public class OnlineTests : OnlineTest
         Assert.True(Wait(() => result != null));
         return result;
     }
-
-    private static bool Achieved(string achievement)
-    {
-        bool unlocked = false;
-        uint unlockTime = 0;
-        GalaxyInstance.Stats().GetAchievement(achievement, ref unlocked, ref unlockTime);
-        return unlocked;
-    }
 }

@@ -1,4 +1,3 @@
-using Galaxy.Api;
 using UnityEngine;
 using Xunit;
 
@@ -124,10 +123,7 @@ public class ScoringTests : EventTest
 
         for (int i = 0; i < skills.Length; i++)
         {
-            bool achieved = false;
-            uint time = 0;
-            GalaxyInstance.Stats().GetAchievement(skills[i], ref achieved, ref time);
-            Assert.Equal(i < unlocked, achieved);
+            Assert.Equal(i < unlocked, Achieved(skills[i]));
         }
         AssertNoErrors();
     }

@@ -8,9 +8,9 @@ namespace Host
 {
     // The event scenes, build indices 6 to 38 (board = index - 6): the board's level initializer, GameEntryPoint,
     // the pre-game, countdown, in-game, pause and game-over overlays, waypoints and finish line on drift tracks,
-    // the night lights, and one of each obstacle the scripts score. The scenes' own track layouts are not known:
-    // waypoints stand on a ring of WaypointRadius around the origin (the start at waypoint 0), obstacles and
-    // bounds well away from it. Driftkhana and tutorial boards have the driftkhana obstacles; the others waypoints and
+    // the night lights, the drift tutorials' challenge board, and one of each obstacle the scripts score. The scenes'
+    // own track layouts are not known: waypoints stand on a ring of WaypointRadius around the origin (the start at
+    // waypoint 0), obstacles and bounds well away from it. Driftkhana and tutorial boards have the driftkhana obstacles; the others waypoints and
     // a finish line (at the last waypoint on the one-lap mountain and night tracks); all have the txacpack_1 pieces.
     public static class EventScenes
     {
@@ -69,6 +69,7 @@ namespace Host
             camera.AddComponent<Camera>();
             camera.AddComponent<BlurOptimized>();
             camera.AddComponent<AudioLowPassFilter>();
+            camera.AddComponent<AudioHighPassFilter>();
             CameraFollowIsometric follow = camera.AddComponent<CameraFollowIsometric>();
             follow.distance = 40f;
             follow.zOffset = -20f;
@@ -104,6 +105,10 @@ namespace Host
                 GymkhanaObstacles();
             }
             ChallengePack();
+            if (board <= (int)Leaderboard.Drift_Tutorial_3)
+            {
+                ChallengeDisplayInWorld();
+            }
             if (night)
             {
                 Build.Add<TheDarkKnightManager>("TheDarkKnightManager");
@@ -319,6 +324,18 @@ namespace Host
             spin.textDisplay = TextMesh("ChallengePack/Spin/Display");
             spin.TargetGameObject = Build.At("ChallengePack/Spin/TargetAngle");
             spin.CurrentAngleGameObject = Build.At("ChallengePack/Spin/CurrentAngle");
+        }
+
+        // The drift tutorials' board in the world: the event's five challenges and their progress.
+        static void ChallengeDisplayInWorld()
+        {
+            GameObject display = Build.At("ChallengeDisplayInWorld");
+            for (int i = 1; i <= 5; i++)
+            {
+                TextMesh("Challenge" + i + "/Label", display);
+                TextMesh("Challenge" + i + "/Progress", display);
+            }
+            display.AddComponent<DriftTutorialEventChallengeDisplayer>();
         }
 
         static TextMesh TextMesh(string path, GameObject parent = null)

@@ -8,7 +8,8 @@ namespace Host
 {
     // Scene 5 (free roam): the objects WorldManager and the scripts in the overworld look up or bind: the five
     // worlds' mission signs, mission checkers and bridges, spawn locations and boundaries, the event, tutorial and
-    // garage signs, the car pads, the tutorial gates, the pause overlay, the tutorial cutscene and the camera.
+    // garage signs, the car pads, the tutorial gates and area, the landing boxes, the pause overlay, the tutorial
+    // cutscene and the camera.
     public static class FreeRoamScene
     {
         static readonly string[] spawns =
@@ -30,6 +31,7 @@ namespace Host
             camera.AddComponent<Camera>();
             camera.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
             camera.AddComponent<AudioLowPassFilter>();
+            camera.AddComponent<AudioHighPassFilter>();
             camera.AddComponent<CameraFollowIsometric>().distance = 40f;
             // The quality settings a car pad loads again for the new car's skidmarks.
             camera.AddComponent<CameraQualitySettings>().ssao = camera.AddComponent<SSAOPro>();
@@ -100,6 +102,13 @@ namespace Host
                 Build.Add<Animator>("TutorialGates/" + type.Name + "/Gate");
                 Build.At("TutorialGates/" + type.Name).AddComponent(type);
             }
+            TutorialArea();
+            // A box of each material the car can land on: metal, wood, plastic.
+            string[] boxes = { "Metal", "Wood", "Plastic" };
+            for (int i = 0; i < boxes.Length; i++)
+            {
+                ((BoxLanding)Trigger(typeof(BoxLanding), "Boxes/" + boxes[i])).soundIndex = i + 1;
+            }
 
             Build.Add<WorldManager>("WorldManager");
         }
@@ -145,6 +154,20 @@ namespace Host
             cutscene.Xbone_Controls_Right = Build.At("Controls/Xbone_Right", manager);
             cutscene.Instruction1 = Label("Instruction1", manager);
             cutscene.Instruction2 = Label("Instruction2", manager);
+        }
+
+        // The tutorial area: the difficulty choosers (easy, medium, hard), each with its underline, and the signs
+        // to the first drift track and the first driftkhana.
+        static void TutorialArea()
+        {
+            for (int difficulty = 0; difficulty <= 2; difficulty++)
+            {
+                TutorialDifficultyChooser chooser = (TutorialDifficultyChooser)Trigger(typeof(TutorialDifficultyChooser), "TutorialArea/Difficulty" + difficulty);
+                chooser.difficulty = difficulty;
+                chooser.underlineObject = Build.At("Underline", chooser.gameObject);
+            }
+            Trigger(typeof(TutorialMenuItemDriftTrack1), "TutorialArea/TutorialMenuItemDriftTrack1/Trigger");
+            Trigger(typeof(TutorialMenuItemDriftkhana1), "TutorialArea/TutorialMenuItemDriftkhana1/Trigger");
         }
 
         static void Bridge<T>(string path) where T : WorldUnlocker

@@ -48,6 +48,8 @@ namespace Host
             car.AddComponent<CarDynamics>();
             car.AddComponent<Drivetrain>();
             car.AddComponent<AxisCarController>();
+            // Airtime in free roam, the camera's high-pass filter in the air and the arrow keys' roll and pitch.
+            car.AddComponent<AirborneController>();
             Axles axles = car.AddComponent<Axles>();
 
             car.AddComponent<PlayerCollider>();

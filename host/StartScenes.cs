@@ -84,9 +84,12 @@ namespace Host
             Build.At("PlayerSpawnPositionNew");
             Build.Text("InGameOverlay/Canvas/SafeRegionScale/GearDisplay/label");
             Build.Add<GUI_LoadingScreenHint>("LoadingCanvas").hintText = Build.Text("LoadingCanvas/Hint");
-            // The camera that follows the car LoadingManager spawns.
-            Build.Add<Camera>("Camera");
-            Build.Add<CameraFollowIsometric>("Camera");
+            // The camera that follows the car LoadingManager spawns; that car's AirborneController turns its filter off.
+            GameObject camera = Build.At("Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            camera.AddComponent<AudioHighPassFilter>();
+            camera.AddComponent<CameraFollowIsometric>();
         }
     }
 }

@@ -221,6 +221,32 @@ public class ChallengeTests : EventTest
         AssertNoErrors();
     }
 
+    // J36: the drift tutorials' board in the world shows the event's five challenges and their progress in the run;
+    // a completed one fades out.
+    [Fact]
+    public void TheDriftTutorialsBoardShowsTheChallengesAndTheirProgressAndFadesACompletedOne()
+    {
+        StartRun(6);
+        Slide(12f, 10f);
+        Engine.RunSeconds(3.2f);
+        Assert.True(Completed[1]);
+        Assert.False(Completed[0]);
+        Engine.RunSeconds(2f);
+
+        Assert.Equal(Challenges.GetChallengeDescriptions(Leaderboard.Drift_Tutorial_1), new[] { 1, 2, 3, 4, 5 }.Select(i => OnBoard(i, "Label").text));
+        Assert.Equal(Progress(1), OnBoard(1, "Progress").text);
+        Assert.Equal(Progress(5), OnBoard(5, "Progress").text);
+        Assert.Equal(1f, OnBoard(1, "Label").GetComponent<Renderer>().material.color.a);
+        Assert.True(OnBoard(2, "Label").GetComponent<Renderer>().material.color.a < 0.02f);
+        Assert.True(OnBoard(2, "Progress").GetComponent<Renderer>().material.color.a < 0.02f);
+        AssertNoErrors();
+    }
+
+    static TextMesh OnBoard(int challenge, string part)
+    {
+        return GameObject.Find("ChallengeDisplayInWorld/Challenge" + challenge + "/" + part).GetComponent<TextMesh>();
+    }
+
     static double Seconds(string progress)
     {
         return double.Parse(progress.Replace(" s", ""), System.Globalization.CultureInfo.InvariantCulture);

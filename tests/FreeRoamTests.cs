@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J22–J25: free roam (scene 5): worlds and their missions, bridges, signs and gates, the overworld pause screen,
-// and the mission rules they rest on. The tests drive the car as the physics would: velocity, wheel slip,
+// J22–J25, J34, J35, J37, J38: free roam (scene 5): worlds and their missions, bridges, signs and gates, the overworld
+// pause screen, airtime, the tutorial area and the landing boxes, and the mission rules they rest on. The tests drive the car as the physics would: velocity, wheel slip,
 // rotation and trigger messages.
 public class FreeRoamTests : GameTest
 {
@@ -188,8 +188,11 @@ public class FreeRoamTests : GameTest
     }
 
     // Each kind of sign, from the tutorials to the night events and the garage, with its scene and the mode and board
-    // the event runs with (the sign's, or the one the level initializer sets: mountain 2, night 5).
+    // the event runs with (the sign's, or the one the level initializer sets: mountain 2, night 5); J37: the tutorial
+    // area's signs to the first drift track and driftkhana.
     [Theory]
+    [InlineData("TutorialArea/TutorialMenuItemDriftTrack1/Trigger", 20, (int)GameMode.DRIFT_TRACK, (int)Leaderboard.Drift_Track_1)]
+    [InlineData("TutorialArea/TutorialMenuItemDriftkhana1/Trigger", 11, (int)GameMode.DRIFTKHANA, (int)Leaderboard.Driftkhana_Track_1)]
     [InlineData("EventSigns/MenuItemDriftTutorial/Trigger", 6, (int)GameMode.TUTORIAL_DRIFT_TRACK, (int)Leaderboard.Drift_Tutorial_1)]
     [InlineData("EventSigns/MenuItemSpinTutorial/Trigger", 10, (int)GameMode.TUTORIAL_DRIFT_TRACK, (int)Leaderboard.Driftkhana_Tutorial_2)]
     [InlineData("EventSigns/MenuItem_Gymkhana1/Trigger", 11, (int)GameModeEnum.Gymkhana, (int)Leaderboard.Driftkhana_Track_1)]
@@ -209,6 +212,88 @@ public class FreeRoamTests : GameTest
         Assert.True(Engine.RunUntil(() => ActiveScene == scene, 300));
         Assert.Equal(mode, SaveGame.GetInt(PlayerPrefsConstants.GAME_MODE));
         Assert.Equal(board, SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM));
+        AssertNoErrors();
+    }
+
+    // J34: time in the air counts toward Hoon Airlines; the camera's high-pass filter comes on 0.4 s after take-off and
+    // goes off on landing; an arrow key turns the car in the air only. An event car's controller is off.
+    [Fact]
+    public void AirtimeFiltersTheSoundLetsTheArrowsTurnTheCarAndEarnsHoonAirlinesOnlyInFreeRoam()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        AudioHighPassFilter filter = Camera.main.GetComponent<AudioHighPassFilter>();
+        Rigidbody body = Car.GetComponent<Rigidbody>();
+        body.velocity = new Vector3(0f, 2f, 0f);
+        Input.SetKey(KeyCode.LeftArrow, true);
+        Engine.RunFrames(2);
+        Assert.Equal(Vector3.zero, body.angularVelocity);
+
+        Airborne(Car, true);
+        Engine.RunSeconds(0.3f);
+        Assert.False(filter.enabled);
+        Assert.True(body.transform.InverseTransformDirection(body.angularVelocity).z > 0f);
+        Input.SetKey(KeyCode.LeftArrow, false);
+        body.velocity = Vector3.zero;
+        Engine.RunSeconds(0.2f);
+        Assert.True(filter.enabled);
+        Assert.InRange(AirborneSeconds, 0.45f, 0.55f);
+        Airborne(Car, false);
+        Engine.RunSeconds(1f);
+        Assert.False(filter.enabled);
+        Assert.InRange(AirborneSeconds, 0.45f, 0.55f);
+
+        Airborne(Car, true);
+        Engine.RunSeconds(120f);
+        Assert.True(Achieved(GameAchievementNames.HoonAirlines));
+
+        UnityEngine.SceneManagement.SceneManager.LoadScene(20);
+        Engine.RunFrames(2);
+        GameObject eventCar = GameEntryPoint.levelManager.playerManager.PlayerObject;
+        Assert.False(eventCar.GetComponent<AirborneController>().enabled);
+        float airborne = AirborneSeconds;
+        Airborne(eventCar, true);
+        Engine.RunSeconds(1f);
+        Assert.Equal(airborne, AirborneSeconds);
+        AssertNoErrors();
+    }
+
+    // J35: the tutorial area's difficulty choosers, of which only the car sets one.
+    [Fact]
+    public void DrivingThroughADifficultySavesItGivesTheCarItsDrivetrainAndUnderlinesIt()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        Assert.Equal(new[] { false, true, false }, Underlined());
+
+        GameObject.Find("TutorialArea/Difficulty0").SendMessage("OnTriggerEnter", new GameObject("Rock").AddComponent<BoxCollider>());
+        Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.GAME_SETTINGS_DIFFICULTY, 1));
+        Assert.Equal(new[] { false, true, false }, Underlined());
+
+        Drive("TutorialArea/Difficulty0");
+        Assert.Equal(0, SaveGame.GetInt(PlayerPrefsConstants.GAME_SETTINGS_DIFFICULTY, 1));
+        Assert.Equal(370f, Car.GetComponent<Drivetrain>().maxPower);
+        Assert.Equal(1, Played("carselect1"));
+        Assert.Equal(new[] { true, false, false }, Underlined());
+        AssertNoErrors();
+    }
+
+    // J38: each landing box plays its material's sound.
+    [Fact]
+    public void EachLandingBoxPlaysItsMaterialsSound()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        Drive("Boxes/Metal");
+        Drive("Boxes/Wood");
+        Drive("Boxes/Wood");
+        Drive("Boxes/Plastic");
+        Drive("Boxes/Plastic");
+        Drive("Boxes/Plastic");
+        Assert.Equal(new[] { 1, 2, 3 }, new[] { "bell_low", "bell_med", "bell_high" }.Select(Played));
         AssertNoErrors();
     }
 
@@ -463,6 +548,22 @@ public class FreeRoamTests : GameTest
     }
 
     static GameObject Car { get { return WorldManager.playerManager.PlayerObject; } }
+
+    static float AirborneSeconds { get { return Galaxy.Api.GalaxyInstance.Stats().GetStatFloat(GameStatNames.TimeAirborneInFreeRoam); } }
+
+    // Every wheel of the car off the ground, or back on it.
+    static void Airborne(GameObject car, bool inTheAir)
+    {
+        foreach (Wheel wheel in car.GetComponent<Axles>().allWheels)
+        {
+            wheel.onGround = !inTheAir;
+        }
+    }
+
+    static bool[] Underlined()
+    {
+        return new[] { 0, 1, 2 }.Select(d => GameObject.Find("TutorialArea/Difficulty" + d + "/Underline") != null).ToArray();
+    }
 
     static Collider CarBody { get { return Car.transform.Find("Body").GetComponent<Collider>(); } }
 

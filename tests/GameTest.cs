@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using Host;
@@ -57,6 +58,12 @@ public abstract class GameTest : IDisposable
         uint time = 0;
         Galaxy.Api.GalaxyInstance.Stats().GetAchievement(name, ref achieved, ref time);
         return achieved;
+    }
+
+    // How many times the sound effect with this clip has played.
+    protected static int Played(string clip)
+    {
+        return AudioSingleton.instance.gameObject.GetComponentsInChildren<AudioSource>().Sum(source => source.played.Count(c => c.name == clip));
     }
 
     protected void AssertNoErrors()

@@ -7,12 +7,6 @@ using Xunit;
 // heard here; each effect's AudioSource keeps the clips it played.
 public class SoundEffectTests : EventTest
 {
-    // How many times the effect with this clip has played.
-    static int Played(string clip)
-    {
-        return AudioSingleton.instance.gameObject.GetComponentsInChildren<AudioSource>().Sum(source => source.played.Count(c => c.name == clip));
-    }
-
     // The car runs into a trackside tyre, which plays its own bump.
     static void HitATyre()
     {

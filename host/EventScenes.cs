@@ -10,8 +10,9 @@ namespace Host
     // the pre-game, countdown, in-game, pause and game-over overlays, waypoints and finish line on drift tracks,
     // the night lights, the drift tutorials' challenge board, and one of each obstacle the scripts score. The scenes'
     // own track layouts are not known: waypoints stand on a ring of WaypointRadius around the origin (the start at
-    // waypoint 0), obstacles and bounds well away from it. Driftkhana and tutorial boards have the driftkhana obstacles; the others waypoints and
-    // a finish line (at the last waypoint on the one-lap mountain and night tracks); all have the txacpack_1 pieces.
+    // waypoint 0), obstacles and bounds well away from it. Driftkhana and tutorial boards have the driftkhana
+    // obstacles; the others waypoints and a finish line (at the last waypoint on the one-lap mountain and night
+    // tracks); all have the txacpack_1 pieces.
     public static class EventScenes
     {
         public const int FirstBoard = 6;

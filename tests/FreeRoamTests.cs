@@ -6,8 +6,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // J22–J25, J34, J35, J37, J38: free roam (scene 5): worlds and their missions, bridges, signs and gates, the overworld
-// pause screen, airtime, the tutorial area and the landing boxes, and the mission rules they rest on. The tests drive the car as the physics would: velocity, wheel slip,
-// rotation and trigger messages.
+// pause screen, airtime, the tutorial area and the landing boxes, and the mission rules they rest on. The tests drive
+// the car as the physics would: velocity, wheel slip, rotation and trigger messages.
 public class FreeRoamTests : GameTest
 {
     // J22: every world's missions and signs loaded, the car in the saved world, the cutscene on the first visit only.

@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net;
+using System.Text;
 using System.Threading;
 using Galaxy.Api;
 using LeaderboardStandIn;
@@ -158,7 +160,8 @@ public class OnlineTests : OnlineTest
         AssertNoErrors();
     }
 
-    // GAPS.md section 3: a request that gets no answer must end in the caller's onFail.
+    // GAPS.md section 3: a request that gets no answer, or an error status such as 503 with an error page, must end in
+    // the caller's onFail.
     [Theory]
     [InlineData("rows")]
     [InlineData("count")]
@@ -166,10 +169,17 @@ public class OnlineTests : OnlineTest
     [InlineData("upload")]
     [InlineData("replay")]
     [InlineData("ghost")]
-    public void WhenTheServerStopsEveryRequestFails(string request)
+    [InlineData("rows", true)]
+    [InlineData("count", true)]
+    [InlineData("rank", true)]
+    [InlineData("upload", true)]
+    [InlineData("replay", true)]
+    [InlineData("ghost", true)]
+    public void WhenTheServerStopsOrIsUnavailableEveryRequestFails(string request, bool unavailable = false)
     {
         StartOnline();
         server.Dispose();
+        using UnavailableServer maintenance = unavailable ? new UnavailableServer(server.Url) : null;
 
         string error = null;
         PlatformAPIFailed onFail = message => error = message;
@@ -211,6 +221,24 @@ public class OnlineTests : OnlineTest
         AssertNoErrors();
     }
 
+    // A server that answers its ping with 503 is not reached: the game keeps to the GOG boards.
+    [Fact]
+    public void WhenTheServerIsUnavailableTheGameKeepsToTheGOGBoards()
+    {
+        server.Dispose();
+        using UnavailableServer maintenance = new UnavailableServer(server.Url);
+        SaveGame.SetInt(PlayerPrefsConstants.GAME_SETTINGS_COMPLETED_GDPR, 1);
+        SaveGame.SetInt(PlayerPrefsConstants.GAME_SETTINGS_GDPR_SETTING, 1);
+        SaveGame.Save();
+        Relaunch();
+        StartGame();
+        GalaxyInstance.AddLeaderboardEntry(Board.ToString(), GalaxyInstance.AddFriend("gog rival"), 700, new byte[] { 2 });
+        Wait(() => maintenance.Answered > 0 && Engine.Errors.Count > 0); // the ping's answer is in, and logged as an error
+
+        Assert.Equal("new best, no server", Upload(500, PackedReplay(3)));
+        Assert.Equal("gog rival player", string.Join(" ", Rows(Filter.Global).Select(row => row.platformUserName)));
+    }
+
     [Theory]
     [InlineData("not packed")]
     [InlineData("cut short")]
@@ -231,6 +259,50 @@ public class OnlineTests : OnlineTest
 
         Assert.NotNull(ReplayManager.GetReplayDataFromCompressedBuffer(PackedReplay(20)));
         Assert.Null(ReplayManager.GetReplayDataFromCompressedBuffer(buffer));
+    }
+
+    // A server down for maintenance: every request gets 503 Service Unavailable with an error page.
+    private sealed class UnavailableServer : IDisposable
+    {
+        private readonly HttpListener listener = new HttpListener();
+        private int answered;
+
+        public UnavailableServer(string url)
+        {
+            listener.Prefixes.Add(url);
+            listener.Start();
+            listener.BeginGetContext(Answer, null);
+        }
+
+        public int Answered
+        {
+            get { return Volatile.Read(ref answered); }
+        }
+
+        private void Answer(IAsyncResult result)
+        {
+            HttpListenerContext context;
+            try
+            {
+                context = listener.EndGetContext(result);
+                listener.BeginGetContext(Answer, null);
+            }
+            catch (Exception)
+            {
+                return; // stopped
+            }
+            byte[] page = Encoding.UTF8.GetBytes("<html><body><h1>503 Service Unavailable</h1></body></html>");
+            context.Response.StatusCode = 503;
+            context.Response.ContentType = "text/html";
+            context.Response.OutputStream.Write(page, 0, page.Length);
+            context.Response.Close();
+            Interlocked.Increment(ref answered);
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
+        }
     }
 
     // Uploads a score in car 3 as PointsManager does at the end of an event; says which callbacks came.

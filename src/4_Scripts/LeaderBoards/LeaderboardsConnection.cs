@@ -195,7 +195,7 @@ public class LeaderboardsConnection : MonoBehaviour
     {
         UnityWebRequest req = UnityWebRequest.Get(getLeaderboardConnection);
         yield return req.Send();
-        if (req.isNetworkError  || (req.responseCode >= 400 && req.responseCode <= 500))
+        if (req.isNetworkError  || req.responseCode >= 400)
         {
             Debug.LogError(req.error + "(" + req.responseCode + ")");
             OnInitializeCompleted(false);
@@ -224,7 +224,7 @@ public class LeaderboardsConnection : MonoBehaviour
         //Fetch Data
         UnityWebRequest req = UnityWebRequest.Get(leaderboardRequest);
         yield return req.Send();
-        if (req.isNetworkError  || (req.responseCode >= 400 && req.responseCode <= 500))
+        if (req.isNetworkError  || req.responseCode >= 400)
         {
             Debug.LogError(req.error);
             onFailed("An error occurred");
@@ -286,7 +286,7 @@ public class LeaderboardsConnection : MonoBehaviour
         //Fetch Data
         UnityWebRequest req = UnityWebRequest.Get(leaderboardRequest);
         yield return req.Send();
-        if (req.isNetworkError || (req.responseCode >= 400 && req.responseCode <= 500))
+        if (req.isNetworkError || req.responseCode >= 400)
         {
             Debug.LogError(req.error);
             onFail("An error occurred");
@@ -327,7 +327,7 @@ public class LeaderboardsConnection : MonoBehaviour
         //Fetch Data
         UnityWebRequest req = UnityWebRequest.Get(leaderboardRequest);
         yield return req.Send();
-        if (req.isNetworkError || (req.responseCode >= 400 && req.responseCode <= 500))
+        if (req.isNetworkError || req.responseCode >= 400)
         {
             Debug.LogError(req.error);
             onFail("An error occurred");
@@ -367,7 +367,7 @@ public class LeaderboardsConnection : MonoBehaviour
         //Fetch Data
         UnityWebRequest req = UnityWebRequest.Get(leaderboardRequest);
         yield return req.Send();
-        if (req.isNetworkError ||  (req.responseCode >= 400 && req.responseCode <= 500))
+        if (req.isNetworkError ||  req.responseCode >= 400)
         {
             Debug.LogError(req.error);
             onFail("An error occurred");
@@ -433,7 +433,7 @@ public class LeaderboardsConnection : MonoBehaviour
             }
             yield break;
         }
-        if (req.isNetworkError || (req.responseCode >= 400 && req.responseCode <= 500))
+        if (req.isNetworkError || req.responseCode >= 400)
         {
             Debug.LogError(req.error);
             onFail("Failed to get replay data.");
@@ -486,7 +486,7 @@ public class LeaderboardsConnection : MonoBehaviour
             onFail("Failed to get replay data.");
             yield break;
         }
-        if (req.isNetworkError || (req.responseCode >= 400 && req.responseCode <= 500))
+        if (req.isNetworkError || req.responseCode >= 400)
         {
             Debug.LogError(req.error);
             onFail("Failed to get replay data.");
@@ -526,7 +526,7 @@ public class LeaderboardsConnection : MonoBehaviour
         UnityWebRequest req = UnityWebRequest.Post(userInfoRequest, userInfo);
         Debug.Log(userInfoRequest);
         yield return req.Send();
-        if (req.isNetworkError || (req.responseCode >= 400 && req.responseCode <= 500))
+        if (req.isNetworkError || req.responseCode >= 400)
         {
             Debug.LogError(req.error);
             yield break;
@@ -573,7 +573,7 @@ public class LeaderboardsConnection : MonoBehaviour
             www.uploadHandler.contentType = "text/html";
             www.downloadHandler = new DownloadHandlerBuffer();
             yield return www.Send();
-            if (www.isNetworkError || (www.responseCode >= 400 && www.responseCode <= 500))
+            if (www.isNetworkError || www.responseCode >= 400)
             {
                 Debug.LogError(www.error);
                 onFail("An error occurred");
@@ -597,7 +597,7 @@ public class LeaderboardsConnection : MonoBehaviour
 
         UnityWebRequest req = UnityWebRequest.Post(leaderboardEntryRequest, leaderboardEntry);
         yield return req.Send();
-        if (req.isNetworkError || (req.responseCode >= 400 && req.responseCode <= 500))
+        if (req.isNetworkError || req.responseCode >= 400)
         {
             Debug.LogError(req.error);
             onFail("An error occurred");

@@ -239,6 +239,21 @@ public class OnlineTests : OnlineTest
         Assert.Equal("gog rival player", string.Join(" ", Rows(Filter.Global).Select(row => row.platformUserName)));
     }
 
+    // The GOG leaderboards disabled and enabled again still hear the SDK's replies.
+    [Fact]
+    public void TheGOGBoardsStillAnswerAfterTheirComponentIsEnabledAgain()
+    {
+        StartGame();
+        GOGLeaderboards leaderboards = UnityEngine.Object.FindObjectOfType<GOGLeaderboards>();
+        leaderboards.enabled = false;
+        Engine.RunFrames(1);
+        leaderboards.enabled = true;
+        GalaxyInstance.AddLeaderboardEntry(Board.ToString(), GalaxyInstance.AddFriend("gog rival"), 700, new byte[] { 2 });
+
+        Assert.Equal("gog rival", string.Join(" ", Rows(Filter.Global).Select(row => row.platformUserName)));
+        AssertNoErrors();
+    }
+
     [Theory]
     [InlineData("not packed")]
     [InlineData("cut short")]

@@ -75,11 +75,11 @@ public class GOGLeaderboards : MonoBehaviour
     void OnDisable()
     {
         // Dispose of the listeners
-        if (definitionsRetrieveListener != null) definitionsRetrieveListener.Dispose();
-        if (leaderboardRetrieveListener != null) leaderboardRetrieveListener.Dispose();
-        if (silentLeaderboardRetrieveListener != null) silentLeaderboardRetrieveListener.Dispose();
-        if (entriesRetrieveListener != null) entriesRetrieveListener.Dispose();
-        if (scoreUpdateListener != null) scoreUpdateListener.Dispose();
+        if (definitionsRetrieveListener != null) { definitionsRetrieveListener.Dispose(); definitionsRetrieveListener = null; }
+        if (leaderboardRetrieveListener != null) { leaderboardRetrieveListener.Dispose(); leaderboardRetrieveListener = null; }
+        if (silentLeaderboardRetrieveListener != null) { silentLeaderboardRetrieveListener.Dispose(); silentLeaderboardRetrieveListener = null; }
+        if (entriesRetrieveListener != null) { entriesRetrieveListener.Dispose(); entriesRetrieveListener = null; }
+        if (scoreUpdateListener != null) { scoreUpdateListener.Dispose(); scoreUpdateListener = null; }
     }
 
     /// <summary>

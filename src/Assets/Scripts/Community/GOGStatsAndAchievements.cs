@@ -54,9 +54,9 @@ public class GOGStatsAndAchievements : StatsAndAchievements
 	void OnDisable ()
 	{
         // Dispose of the listeners
-        if (retrieveListener != null) retrieveListener.Dispose();
-        if (storeListener != null) storeListener.Dispose();
-        if (changeListener != null) changeListener.Dispose();
+        if (retrieveListener != null) { retrieveListener.Dispose(); retrieveListener = null; }
+        if (storeListener != null) { storeListener.Dispose(); storeListener = null; }
+        if (changeListener != null) { changeListener.Dispose(); changeListener = null; }
 	}
 
 	/// <summary>

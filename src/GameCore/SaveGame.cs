@@ -26,7 +26,7 @@ public class SaveGame : MonoBehaviour
         catch (Exception e)
         {
             UnityEngine.Debug.LogError("GetInt error:" + e.Message);
-            UnityEngine.PlayerPrefs.GetFloat(key, defaultValue);
+            defaultValue = UnityEngine.PlayerPrefs.GetFloat(key, defaultValue);
             return defaultValue;
         }
     }
@@ -42,7 +42,7 @@ public class SaveGame : MonoBehaviour
         catch (Exception e)
         {
             UnityEngine.Debug.LogError("GetInt error:" + e.Message);
-            UnityEngine.PlayerPrefs.GetInt(key, defaultValue);
+            defaultValue = UnityEngine.PlayerPrefs.GetInt(key, defaultValue);
             return defaultValue;
         }
     }
@@ -58,7 +58,7 @@ public class SaveGame : MonoBehaviour
         catch (Exception e)
         {
             UnityEngine.Debug.LogError("GetString error:" + e.Message);
-            UnityEngine.PlayerPrefs.GetString(key, defaultValue);
+            defaultValue = UnityEngine.PlayerPrefs.GetString(key, defaultValue);
             return defaultValue;
         }
     }

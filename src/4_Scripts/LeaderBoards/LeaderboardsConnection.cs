@@ -193,7 +193,7 @@ public class LeaderboardsConnection : MonoBehaviour
 
     private IEnumerator GetLeaderboardConnectionInternal()
     {
-        UnityWebRequest req = UnityWebRequest.Get(getLeaderboardConnection);
+        using UnityWebRequest req = UnityWebRequest.Get(getLeaderboardConnection);
         yield return req.Send();
         if (req.isNetworkError  || req.responseCode >= 400)
         {
@@ -222,7 +222,7 @@ public class LeaderboardsConnection : MonoBehaviour
         //Build URI with parameters
         string leaderboardRequest = getLeaderboard + GetURIParameters(leaderboardData);
         //Fetch Data
-        UnityWebRequest req = UnityWebRequest.Get(leaderboardRequest);
+        using UnityWebRequest req = UnityWebRequest.Get(leaderboardRequest);
         yield return req.Send();
         if (req.isNetworkError  || req.responseCode >= 400)
         {
@@ -284,7 +284,7 @@ public class LeaderboardsConnection : MonoBehaviour
         string leaderboardRequest = getLeaderboard + GetURIParameters(leaderboardData);
 
         //Fetch Data
-        UnityWebRequest req = UnityWebRequest.Get(leaderboardRequest);
+        using UnityWebRequest req = UnityWebRequest.Get(leaderboardRequest);
         yield return req.Send();
         if (req.isNetworkError || req.responseCode >= 400)
         {
@@ -325,7 +325,7 @@ public class LeaderboardsConnection : MonoBehaviour
         string leaderboardRequest = getLeaderboard + GetURIParameters(leaderboardData);
 
         //Fetch Data
-        UnityWebRequest req = UnityWebRequest.Get(leaderboardRequest);
+        using UnityWebRequest req = UnityWebRequest.Get(leaderboardRequest);
         yield return req.Send();
         if (req.isNetworkError || req.responseCode >= 400)
         {
@@ -365,7 +365,7 @@ public class LeaderboardsConnection : MonoBehaviour
         string leaderboardRequest = getLeaderboard + GetURIParameters(leaderboardData);
 
         //Fetch Data
-        UnityWebRequest req = UnityWebRequest.Get(leaderboardRequest);
+        using UnityWebRequest req = UnityWebRequest.Get(leaderboardRequest);
         yield return req.Send();
         if (req.isNetworkError ||  req.responseCode >= 400)
         {
@@ -414,7 +414,7 @@ public class LeaderboardsConnection : MonoBehaviour
 
         string replayDataRequest = getReplayData + GetURIParameters(replayData);
         Debug.Log(replayDataRequest);
-        UnityWebRequest req = UnityWebRequest.Get(replayDataRequest);
+        using UnityWebRequest req = UnityWebRequest.Get(replayDataRequest);
         req.Send();
         while(!req.isDone)
         {
@@ -473,7 +473,7 @@ public class LeaderboardsConnection : MonoBehaviour
         if (userID != null) { replayData["userID"] = userID; }
 
         string replayDataRequest = getReplayData + GetURIParameters(replayData);
-        UnityWebRequest req = UnityWebRequest.Get(replayDataRequest);
+        using UnityWebRequest req = UnityWebRequest.Get(replayDataRequest);
         Debug.Log(replayDataRequest);
         req.Send();
         while (!req.isDone)
@@ -523,7 +523,7 @@ public class LeaderboardsConnection : MonoBehaviour
 
         string userInfoRequest = postUserInfo;
 
-        UnityWebRequest req = UnityWebRequest.Post(userInfoRequest, userInfo);
+        using UnityWebRequest req = UnityWebRequest.Post(userInfoRequest, userInfo);
         Debug.Log(userInfoRequest);
         yield return req.Send();
         if (req.isNetworkError || req.responseCode >= 400)
@@ -595,7 +595,7 @@ public class LeaderboardsConnection : MonoBehaviour
         
         string leaderboardEntryRequest = postLeaderboardEntry;
 
-        UnityWebRequest req = UnityWebRequest.Post(leaderboardEntryRequest, leaderboardEntry);
+        using UnityWebRequest req = UnityWebRequest.Post(leaderboardEntryRequest, leaderboardEntry);
         yield return req.Send();
         if (req.isNetworkError || req.responseCode >= 400)
         {

@@ -151,12 +151,12 @@ public class ControlSchemeManager
 		{
 			map.LoadMap(ControllerType.Joystick, joystick.id, RewiredCategoryName.DefaultName, index, true);
 			map.LoadMap(ControllerType.Joystick, joystick.id, RewiredCategoryName.UIName, index, true);
-			map.LoadMap(ControllerType.Joystick, joystick.id, RewiredCategoryName.ReplayName, index, true);
+			map.LoadMap(ControllerType.Joystick, joystick.id, RewiredCategoryName.ReplayName, index, bReplayMapEnabled);
         }
 
         map.LoadMap(ControllerType.Keyboard, 0, RewiredCategoryName.DefaultName, LAYOUT_1_ID, true); // load keyboard map
         map.LoadMap(ControllerType.Keyboard, 0, RewiredCategoryName.UIName, LAYOUT_1_ID, true); // load keyboard map
-        map.LoadMap(ControllerType.Keyboard, 0, RewiredCategoryName.ReplayName, LAYOUT_1_ID, true); // load keyboard map
+        map.LoadMap(ControllerType.Keyboard, 0, RewiredCategoryName.ReplayName, LAYOUT_1_ID, bReplayMapEnabled); // load keyboard map
     }
 	
 	/// <summary>

@@ -111,7 +111,8 @@ public class SettingsTests : GameTest
         Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.GAME_SETTINGS_CONTROLLER_LAYOUT));
         Assert.Null(GameObject.Find("Canvas/Controls/Layouts/Layout1"));
         Assert.True(GameObject.Find("Canvas/Controls/Layouts/Layout2") != null);
-        Assert.Equal(new[] { "0 layout 6", "1 layout 6", "2 layout 6" }, JoystickMaps(pad));
+        // Driving and menu maps take the new layout; the replay map (category 2) stays off outside a replay.
+        Assert.Equal(new[] { "0 layout 6", "1 layout 6" }, JoystickMaps(pad));
 
         UnityEngine.SceneManagement.SceneManager.LoadScene(4);
         Engine.RunFrames(1);

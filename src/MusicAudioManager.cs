@@ -77,7 +77,9 @@ public class MusicAudioManager : MonoBehaviour
 
     void OnEnable()
     {
-        Init();
+        // a duplicate that Awake is destroying stays silent
+        if (_instance == this)
+            Init();
     }
 
     void Init()
@@ -255,7 +257,7 @@ public class MusicAudioManager : MonoBehaviour
 
 
 
-            if(stop)
+            if(stop || !loop)
                 yield break;
         }
     }

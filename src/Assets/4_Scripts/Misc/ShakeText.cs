@@ -34,6 +34,7 @@ public class ShakeText : MonoBehaviour
         if(!isShaking) {
             isShaking = true;
             timeToShakeFor = timeLeft = time;
+            currentLerpTime = 0f;
         }
     }
 
@@ -65,12 +66,15 @@ public class ShakeText : MonoBehaviour
             currentSpeed = Mathf.Lerp(0f, 5f, lerpRate);
 
             transform.position = new Vector3(originalTransform.x + (currentSpeed * Mathf.Sin(Time.time * MAX_SPEED)),
-                originalTransform.y + (currentSpeed * Mathf.Sin(Time.time * MAX_AMOUNT)), 0.0f);
+                originalTransform.y + (currentSpeed * Mathf.Sin(Time.time * MAX_AMOUNT)), originalTransform.z);
 
             timeLeft -= Time.deltaTime;
 
             if (timeLeft < 0f)
+            {
                 isShaking = false;
+                transform.position = originalTransform;
+            }
         }
         else if (isMovingLeft)
         {

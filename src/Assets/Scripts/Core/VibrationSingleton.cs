@@ -64,8 +64,8 @@ public class VibrationSingleton : MonoBehaviour
             {
                 if (!joystick.supportsVibration) continue;
                 joystick.SetVibration(LeftMotorStrength * VibrationStrength, RightMotorStrength * VibrationStrength);
-                ResetMotorValues();
             }
+            ResetMotorValues();
         }
         else
         {

@@ -270,7 +270,8 @@ public class CameraMover : MonoBehaviour
         Vector3 velocity = Vector3.zero;
         while (elapsedTime < smoothTime)
         {
-            transform.position = Vector3.SmoothDamp(transform.position, target, ref velocity, smoothTime);
+            // damp over a third of the move, so the camera has all but arrived when the move ends
+            transform.position = Vector3.SmoothDamp(transform.position, target, ref velocity, smoothTime / 3f);
             elapsedTime += Time.deltaTime;
             yield return null;
         }

@@ -46,6 +46,7 @@ public class InactivityWatcher : MonoBehaviour
                     PreGameScreen.NotifyExitingEvent();
 
                     AutoFade.LoadLevel(1, 0.9f, 1, Color.white);
+                    elapsedTime = 0;
                 }
 		}
 	}

@@ -280,6 +280,33 @@ public class EventTests : EventTest
         AssertNoErrors();
     }
 
+    // Half a donut, then the car drives out: the angle holds for five seconds, then winds down to idle.
+    [Fact]
+    public void J17_AHalfDoneDonutChallengeFadesBackToIdleAfterTheCarLeaves()
+    {
+        StartRun(11);
+        GameObject piece = GameObject.Find("ChallengePack/Donut");
+        DonutChallenge donut = piece.GetComponent<DonutChallenge>();
+        Car.transform.position = piece.transform.position;
+        piece.SendMessage("OnTriggerEnter", CarBody);
+        for (int angle = 0; angle <= 180; angle += 2)
+        {
+            Car.transform.rotation = Quaternion.Euler(0f, angle, 0f);
+            Slide(17f, 5f);
+            piece.SendMessage("OnTriggerStay", CarBody);
+        }
+        piece.SendMessage("OnTriggerExit", CarBody);
+        Slide(0f, 0f);
+        string half = donut.textDisplay.text;
+        Assert.InRange(int.Parse(half.TrimEnd('°')), 179, 180);
+
+        Engine.RunSeconds(5f);
+        Assert.Equal(half, donut.textDisplay.text);
+        Assert.True(Engine.RunUntil(() => donut.currentState == DonutChallenge.CURRENT_STATE.IDLE, 20 * 60));
+        Assert.Equal("0°", donut.textDisplay.text);
+        AssertNoErrors();
+    }
+
     [Fact]
     public void J18_GameOverBanksTheComboSavesTheBestUploadsAndShowsThePostGameScreen_RetryReloads()
     {

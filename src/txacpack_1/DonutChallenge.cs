@@ -46,6 +46,7 @@ public class DonutChallenge : MonoBehaviour
 		case CURRENT_STATE.ACTIVE:
 			break;
 		case CURRENT_STATE.FADING:
+			UpdateFading ();
 			break;
 		case CURRENT_STATE.COMPLETE:
 			UpdateComplete ();

@@ -53,6 +53,9 @@ public abstract class SpinZone : GymkhanaObstacle
 		{
 			axles = GameEntryPoint.levelManager.playerManager.PlayerObject.GetComponent<Axles> ();
 		}
+		if (axles == null) {
+			return;
+		}
 
 		bool didDrift = false;
 

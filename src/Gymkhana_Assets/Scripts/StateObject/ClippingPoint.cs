@@ -64,7 +64,7 @@ public abstract class ClippingPoint : GymkhanaObstacle
                 player = GameEntryPoint.levelManager.playerManager.PlayerObject;
             }
 
-            if (other.CompareTag("Car") && other.name != "ColliderWall")
+            if (player != null && other.CompareTag("Car") && other.name != "ColliderWall")
             {
                 if (GameEntryPoint.levelManager != null)
                 {

@@ -51,6 +51,10 @@ public abstract class Donut : GymkhanaObstacle
         {
             axles = GameEntryPoint.levelManager.playerManager.PlayerObject.GetComponent<Axles>();
         }
+        if (axles == null)
+        {
+            return;
+        }
 
         bool slipping = false;
         foreach (Wheel wheel in axles.allWheels)

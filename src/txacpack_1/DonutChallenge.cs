@@ -88,6 +88,8 @@ public class DonutChallenge : MonoBehaviour
 					Debug.Log ("error: curAngleY < 0.0f");
 				}
 			}
+		} else {
+			lastFwd = other.transform.forward;
 		}
 
 		angleVisualizer.Update (curAngleY);
@@ -153,8 +155,10 @@ public class DonutChallenge : MonoBehaviour
 	//USE THESE CALLS for detecting first hit , 
 	public void OnTriggerEnter (Collider other)
 	{
-		lastFwd = other.transform.forward;
-		currentState = CURRENT_STATE.ACTIVE;
+		if (other.CompareTag ("Car")) {
+			lastFwd = other.transform.forward;
+			currentState = CURRENT_STATE.ACTIVE;
+		}
 	}
 
 	void OnTriggerStay (Collider other)

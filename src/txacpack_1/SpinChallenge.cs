@@ -91,6 +91,8 @@ public class SpinChallenge : MonoBehaviour
 					Debug.Log ("error: curAngleY < 0.0f");
 				}
 			}
+		} else {
+			lastFwd = other.transform.forward;
 		}
 
 		angleVisualizer.Update (curAngleY);
@@ -135,8 +137,10 @@ public class SpinChallenge : MonoBehaviour
 	//USE THESE CALLS for detecting first hit , 
 	private void OnTriggerEnter (Collider other)
 	{
-		lastFwd = other.transform.forward;
-		currentState = CURRENT_STATE.ACTIVE;
+		if (other.CompareTag ("Car")) {
+			lastFwd = other.transform.forward;
+			currentState = CURRENT_STATE.ACTIVE;
+		}
 	}
 
 	private void OnTriggerStay (Collider other)

@@ -103,7 +103,7 @@ public class ReplayCamera : MonoBehaviour
             transform.LookAt(theCar.transform.position);
 
             bool hit = !CanSeeCarFromPoint(transform.position);
-            bool pointingUp = (transform.eulerAngles.x < MIN_CAMERA_PITCH);
+            bool pointingUp = (transform.eulerAngles.x < MIN_CAMERA_PITCH || transform.eulerAngles.x > 180f);
             bool delayElapsed = Time.time - timeSwitchedToPoint > CINEMATIC_SWITCH_DELAY;
 
             if (delayElapsed || hit || pointingUp)
@@ -119,7 +119,7 @@ public class ReplayCamera : MonoBehaviour
     public void ToggleFreeCam()
     {
         freeCamera = !freeCamera;
-        gameObject.GetComponent<CameraFollowIsometric>().enabled = !freeCamera;
+        gameObject.GetComponent<CameraFollowIsometric>().enabled = !freeCamera && currentMode != ReplayCameraMode.Cinematic;
     }
 
     public void SwitchCamera()

@@ -268,12 +268,13 @@ namespace Host
         {
             GameObject block = Build.At("Obstacles/BonusBlock");
             block.tag = "BonusBlock";
+            block.transform.position = new Vector3(300f, 0f, -100f);
             block.AddComponent<BoxCollider>();
             block.AddComponent<Rigidbody>();
             block.AddComponent<BonusBlock>();
-            Build.Add<BoxCollider>("Obstacles/Gong");
+            Build.Add<BoxCollider>("Obstacles/Gong").transform.position = new Vector3(300f, 0f, -200f);
             Build.Add<Gong>("Obstacles/Gong");
-            Build.Add<BoxCollider>("Obstacles/SpeedTrap");
+            Build.Add<BoxCollider>("Obstacles/SpeedTrap").transform.position = new Vector3(300f, 0f, -300f);
             Build.Add<SpeedTrap>("Obstacles/SpeedTrap");
 
             GameObject clipping = Build.At("Obstacles/ClippingPoint");

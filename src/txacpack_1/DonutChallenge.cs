@@ -46,6 +46,7 @@ public class DonutChallenge : MonoBehaviour
 		case CURRENT_STATE.ACTIVE:
 			break;
 		case CURRENT_STATE.FADING:
+			UpdateFading ();
 			break;
 		case CURRENT_STATE.COMPLETE:
 			UpdateComplete ();
@@ -87,6 +88,8 @@ public class DonutChallenge : MonoBehaviour
 					Debug.Log ("error: curAngleY < 0.0f");
 				}
 			}
+		} else {
+			lastFwd = other.transform.forward;
 		}
 
 		angleVisualizer.Update (curAngleY);
@@ -152,8 +155,10 @@ public class DonutChallenge : MonoBehaviour
 	//USE THESE CALLS for detecting first hit , 
 	public void OnTriggerEnter (Collider other)
 	{
-		lastFwd = other.transform.forward;
-		currentState = CURRENT_STATE.ACTIVE;
+		if (other.CompareTag ("Car")) {
+			lastFwd = other.transform.forward;
+			currentState = CURRENT_STATE.ACTIVE;
+		}
 	}
 
 	void OnTriggerStay (Collider other)

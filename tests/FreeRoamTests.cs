@@ -330,6 +330,28 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
+    // Reset car with no car left in the world makes a new one where the car started.
+    [Fact]
+    public void ResetCarMakesANewCarWhenThereIsNone()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunSeconds(5f);
+        Vector3 start = Car.transform.position;
+        Object.Destroy(Car);
+        Engine.RunFrames(1);
+
+        Press(KeyCode.Escape);
+        Engine.RunSeconds(1f);
+        Object.FindObjectOfType<MenuPauseScreen>().ResetCar();
+        Engine.RunSeconds(2f);
+        Assert.True(Car != null);
+        Assert.Equal(start, Car.transform.position);
+        Engine.Errors.Clear();
+        Engine.RunSeconds(1f);
+        AssertNoErrors();
+    }
+
     [Theory]
     [InlineData(true)]
     [InlineData(false)]

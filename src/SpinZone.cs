@@ -164,8 +164,8 @@ public abstract class SpinZone : GymkhanaObstacle
 		Vector3 fwd = other.transform.forward;
 		float angle = Mathf.Abs (Vector3.Angle (fwd, lastFwd));
 
-		// Clamp to avoid issues when the car turns too close or too far
-		angle = Mathf.Clamp (angle, 1, 2);
+		// Clamp to avoid issues when the car turns too far
+		angle = Mathf.Clamp (angle, 0, 2);
 
 		return angle;
 	}

@@ -280,6 +280,35 @@ public class EventTests : EventTest
         AssertNoErrors();
     }
 
+    // A donut or spin zone counts only the car's turning: a slide through it without turning scores nothing.
+    [Theory]
+    [InlineData("Obstacles/Donut/Trigger", "DonutCount")]
+    [InlineData("Obstacles/SpinZone/Trigger", "SpinZoneCount")]
+    public void J17_ASlideThroughADonutOrSpinZoneWithoutTurningScoresNothing(string obstacle, string stat)
+    {
+        StartRun(11);
+        GameObject piece = GameObject.Find(obstacle);
+        Car.transform.position = piece.transform.position;
+        foreach (Wheel wheel in Car.GetComponent<Axles>().allWheels)
+        {
+            wheel.slipVelo = 4f;
+        }
+
+        piece.SendMessage("OnTriggerEnter", CarBody);
+        for (int i = 0; i <= 360; i++)
+        {
+            Slide(17f, 5f);
+            piece.SendMessage("OnTriggerStay", CarBody);
+        }
+        piece.SendMessage("OnTriggerExit", CarBody);
+        Slide(0f, 0f);
+        Engine.RunFrames(1);
+
+        Assert.Equal(0, (int)Points.totalPoints + (int)Points.currentNewDriftPoints);
+        Assert.Equal(0, GalaxyInstance.Stats().GetStatInt(stat));
+        AssertNoErrors();
+    }
+
     [Fact]
     public void J18_GameOverBanksTheComboSavesTheBestUploadsAndShowsThePostGameScreen_RetryReloads()
     {

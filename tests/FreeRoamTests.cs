@@ -401,23 +401,25 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
-    // Donut and spin zones turn their progress (1 to 2 degrees a frame) only while the car slides: a wheel slipping
-    // over 3 m/s at over 12 m/s (|sideways| + |forward|; 8 m/s stays under it at any heading) for a donut, a wheel
-    // slipping over 2 m/s at any speed for a spin.
+    // Donut and spin zones turn their progress as the car turns (up to 2 degrees a frame) only while the car slides: a
+    // wheel slipping over 3 m/s at over 12 m/s (|sideways| + |forward|; 8 m/s stays under it at any heading) for a
+    // donut, a wheel slipping over 2 m/s at any speed for a spin. A car sliding without turning turns nothing.
     [Theory]
-    [InlineData("World2/Missions/World2_Donut_Mission_1", 5f, 13f, "49%")]
-    [InlineData("World2/Missions/World2_Donut_Mission_1", 3f, 13f, "0%")]
-    [InlineData("World2/Missions/World2_Donut_Mission_1", 5f, 8f, "0%")]
-    [InlineData("World2/Missions/World2_Spin_Mission_1", 3f, 0f, "49%")]
-    [InlineData("World2/Missions/World2_Spin_Mission_1", 2f, 0f, "0%")]
-    public void AZoneTurnsItsProgressOnlyWhileTheCarSlides(string zone, float slip, float speed, string progress)
+    [InlineData("World2/Missions/World2_Donut_Mission_1", 5f, 13f, 2f, "49%")]
+    [InlineData("World2/Missions/World2_Donut_Mission_1", 3f, 13f, 2f, "0%")]
+    [InlineData("World2/Missions/World2_Donut_Mission_1", 5f, 8f, 2f, "0%")]
+    [InlineData("World2/Missions/World2_Donut_Mission_1", 5f, 13f, 0f, "0%")]
+    [InlineData("World2/Missions/World2_Spin_Mission_1", 3f, 0f, 2f, "49%")]
+    [InlineData("World2/Missions/World2_Spin_Mission_1", 2f, 0f, 2f, "0%")]
+    [InlineData("World2/Missions/World2_Spin_Mission_1", 3f, 0f, 0f, "0%")]
+    public void AZoneTurnsItsProgressOnlyWhileTheCarSlides(string zone, float slip, float speed, float degrees, string progress)
     {
         Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
         GameHost.Open(5);
         Engine.RunFrames(1);
 
         Slide(speed, 0f, slip);
-        Circle(zone + "/Trigger", 90, 2f);
+        Circle(zone + "/Trigger", 90, degrees);
         Assert.Equal(progress, Sign(zone + "/Progress"));
         AssertNoErrors();
     }

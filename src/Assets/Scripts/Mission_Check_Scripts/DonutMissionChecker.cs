@@ -180,7 +180,7 @@ public class DonutMissionChecker : MissionChecker
     {   
         Vector3 currentFwd = other.transform.forward;
         float angleDif = Mathf.Abs(Vector3.Angle(currentFwd, lastFwd));
-        angleDif = Mathf.Clamp(angleDif, 1.0f, 2.0f);
+        angleDif = Mathf.Clamp(angleDif, 0.0f, 2.0f);
         return angleDif;
     }
 

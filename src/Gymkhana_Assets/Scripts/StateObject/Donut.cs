@@ -192,7 +192,7 @@ public abstract class Donut : GymkhanaObstacle
 	{
 			Vector3 curFwd = other.transform.forward;
 			float newAngle = Mathf.Abs(Vector3.Angle (curFwd, this.lastFwd));
-			newAngle = Mathf.Clamp(newAngle, 1.0f, 2.0f);
+			newAngle = Mathf.Clamp(newAngle, 0.0f, 2.0f);
 			return newAngle;
 	}
 

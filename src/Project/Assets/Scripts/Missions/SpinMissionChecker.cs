@@ -181,7 +181,7 @@ public class SpinMissionChecker : MissionChecker
 
         Vector3 currentFwd = other.transform.forward;
         float deltaAngleY = Mathf.Abs(Vector3.Angle(currentFwd, lastFwd));
-        deltaAngleY = Mathf.Clamp(deltaAngleY, 1.0f, 2.0f);
+        deltaAngleY = Mathf.Clamp(deltaAngleY, 0.0f, 2.0f);
         return deltaAngleY;
 
     }

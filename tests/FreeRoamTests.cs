@@ -215,6 +215,23 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
+    // A sign records its own track as it sends the car to its event.
+    [Theory]
+    [InlineData("EventSigns/MenuItemDriftTrack2/Trigger", "Osaka")]
+    [InlineData("EventSigns/MenuItemDriftTrack3/Trigger", "Nagoya")]
+    [InlineData("EventSigns/MenuItemDriftTrack4/Trigger", "Yokohama")]
+    [InlineData("EventSigns/MenuItem_Gymkhana5/Trigger", "Fukuoka")]
+    public void ASignRecordsItsOwnTrack(string sign, string track)
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+
+        Drive(sign);
+        Assert.Equal(track, sign.Contains("Gymkhana") ? LevelData.getGymkhanaTrackString() : LevelData.getDriftTrackString());
+        AssertNoErrors();
+    }
+
     // J34: time in the air counts toward Hoon Airlines; the camera's high-pass filter comes on 0.4 s after take-off and
     // goes off on landing; an arrow key turns the car in the air only. An event car's controller is off.
     [Fact]

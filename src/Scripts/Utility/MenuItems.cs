@@ -262,7 +262,7 @@ public class MenuItemDriftTrack2 : LevelMenuItem
 	{
 		if(hit.CompareTag("Car"))
 		{
-			LevelData.DriftTracksPosition = 0;
+			LevelData.DriftTracksPosition = 1;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)GameMode.DRIFT_TRACK);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_2);
 			SaveGame.Save();
@@ -286,7 +286,7 @@ public class MenuItemDriftTrack3 : LevelMenuItem
 	{
 		if(hit.CompareTag("Car"))
 		{
-			LevelData.DriftTracksPosition = 0;
+			LevelData.DriftTracksPosition = 2;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)GameMode.DRIFT_TRACK);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_3);
 			SaveGame.Save();
@@ -310,7 +310,7 @@ public class MenuItemDriftTrack4 : LevelMenuItem
 	{
 		if(hit.CompareTag("Car"))
 		{
-			LevelData.DriftTracksPosition = 0;
+			LevelData.DriftTracksPosition = 3;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)GameMode.DRIFT_TRACK);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_4);
 			SaveGame.Save();

@@ -15,7 +15,7 @@ public class MenuItem_Gymkhana5 : LevelMenuItem
 	{
 		if (hit.CompareTag("Car"))
 		{
-            LevelData.GymkhanaTracksPosition = 0;
+            LevelData.GymkhanaTracksPosition = 4;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)GameModeEnum.Gymkhana);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Track_5);
 			SaveGame.Save();

@@ -9,7 +9,7 @@ public class TurnHeadlightsOn : MonoBehaviour
 	{
 		if (Input.GetKeyDown (KeyCode.Z)) {
 			print ("TOGGLING HEADLIGHTS");
-			HeadlightGameobject.SetActive (active);
+			HeadlightGameobject.SetActive (!active);
 			active = !active;
 		}
 	}

@@ -36,6 +36,14 @@ public class DonutMissionChecker : MissionChecker
         currentState = newState;
     }
 
+    void Update()
+    {
+        if (currentState == CURRENT_STATE.FADING)
+        {
+            UpdateFading();
+        }
+    }
+
     public void UpdateActive(Collider other) 
     {       
         Vector3 relativeVelocity = WorldManager.playerManager.PlayerObject.transform.InverseTransformDirection(WorldManager.playerManager.PlayerObject.GetComponent<Rigidbody>().velocity);
@@ -73,6 +81,7 @@ public class DonutMissionChecker : MissionChecker
                 {
                     Debug.Log("error: curAngleY < 0.0f");
                 }
+                return;
             }
         }
         

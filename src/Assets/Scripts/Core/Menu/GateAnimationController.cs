@@ -41,7 +41,7 @@ public class GateAnimationController : MonoBehaviour
         {
             UpAnimation();
         }
-        else
+        else if (hit.CompareTag("Car") && isUp == false)
         {
             lazyUp = true;
         }
@@ -52,7 +52,7 @@ public class GateAnimationController : MonoBehaviour
         {
             DownAnimation();
         }
-        else
+        else if (hit.CompareTag("Car") && isUp == true)
         {
             lazyDown = true;
         }

@@ -36,6 +36,14 @@ public class SpinMissionChecker : MissionChecker
         
     }
 
+    void Update()
+    {
+        if (currentState == CURRENT_STATE.FADING)
+        {
+            UpdateFading();
+        }
+    }
+
     public void UpdateActive(Collider other)
     {
         if (axles == null)
@@ -73,6 +81,7 @@ public class SpinMissionChecker : MissionChecker
                 {
                     Debug.Log("error: curAngleY < 0.0f");
                 }
+                return;
             }
         }
         string percentageText =  "" + (int)(100 * (curAngleY / ONE_SPIN))+"%";

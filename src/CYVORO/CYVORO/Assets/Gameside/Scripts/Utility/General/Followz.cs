@@ -17,6 +17,10 @@ public class Followz : MonoBehaviour {
 
 	void Update()
 	{
+		if (target == null) {
+			return;
+		}
+
 		// Create a position the camera is aiming for based on the offset from the target.
 		Vector3 targetCamPos = target.position + offset;
 

@@ -215,6 +215,23 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
+    // A sign records its own track as it sends the car to its event.
+    [Theory]
+    [InlineData("EventSigns/MenuItemDriftTrack2/Trigger", "Osaka")]
+    [InlineData("EventSigns/MenuItemDriftTrack3/Trigger", "Nagoya")]
+    [InlineData("EventSigns/MenuItemDriftTrack4/Trigger", "Yokohama")]
+    [InlineData("EventSigns/MenuItem_Gymkhana5/Trigger", "Fukuoka")]
+    public void ASignRecordsItsOwnTrack(string sign, string track)
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+
+        Drive(sign);
+        Assert.Equal(track, sign.Contains("Gymkhana") ? LevelData.getGymkhanaTrackString() : LevelData.getDriftTrackString());
+        AssertNoErrors();
+    }
+
     // J34: time in the air counts toward Hoon Airlines; the camera's high-pass filter comes on 0.4 s after take-off and
     // goes off on landing; an arrow key turns the car in the air only. An event car's controller is off.
     [Fact]
@@ -330,6 +347,28 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
+    // Reset car with no car left in the world makes a new one where the car started.
+    [Fact]
+    public void ResetCarMakesANewCarWhenThereIsNone()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunSeconds(5f);
+        Vector3 start = Car.transform.position;
+        Object.Destroy(Car);
+        Engine.RunFrames(1);
+
+        Press(KeyCode.Escape);
+        Engine.RunSeconds(1f);
+        Object.FindObjectOfType<MenuPauseScreen>().ResetCar();
+        Engine.RunSeconds(2f);
+        Assert.True(Car != null);
+        Assert.Equal(start, Car.transform.position);
+        Engine.Errors.Clear();
+        Engine.RunSeconds(1f);
+        AssertNoErrors();
+    }
+
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
@@ -379,23 +418,25 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
-    // Donut and spin zones turn their progress (1 to 2 degrees a frame) only while the car slides: a wheel slipping
-    // over 3 m/s at over 12 m/s (|sideways| + |forward|; 8 m/s stays under it at any heading) for a donut, a wheel
-    // slipping over 2 m/s at any speed for a spin.
+    // Donut and spin zones turn their progress as the car turns (up to 2 degrees a frame) only while the car slides: a
+    // wheel slipping over 3 m/s at over 12 m/s (|sideways| + |forward|; 8 m/s stays under it at any heading) for a
+    // donut, a wheel slipping over 2 m/s at any speed for a spin. A car sliding without turning turns nothing.
     [Theory]
-    [InlineData("World2/Missions/World2_Donut_Mission_1", 5f, 13f, "49%")]
-    [InlineData("World2/Missions/World2_Donut_Mission_1", 3f, 13f, "0%")]
-    [InlineData("World2/Missions/World2_Donut_Mission_1", 5f, 8f, "0%")]
-    [InlineData("World2/Missions/World2_Spin_Mission_1", 3f, 0f, "49%")]
-    [InlineData("World2/Missions/World2_Spin_Mission_1", 2f, 0f, "0%")]
-    public void AZoneTurnsItsProgressOnlyWhileTheCarSlides(string zone, float slip, float speed, string progress)
+    [InlineData("World2/Missions/World2_Donut_Mission_1", 5f, 13f, 2f, "49%")]
+    [InlineData("World2/Missions/World2_Donut_Mission_1", 3f, 13f, 2f, "0%")]
+    [InlineData("World2/Missions/World2_Donut_Mission_1", 5f, 8f, 2f, "0%")]
+    [InlineData("World2/Missions/World2_Donut_Mission_1", 5f, 13f, 0f, "0%")]
+    [InlineData("World2/Missions/World2_Spin_Mission_1", 3f, 0f, 2f, "49%")]
+    [InlineData("World2/Missions/World2_Spin_Mission_1", 2f, 0f, 2f, "0%")]
+    [InlineData("World2/Missions/World2_Spin_Mission_1", 3f, 0f, 0f, "0%")]
+    public void AZoneTurnsItsProgressOnlyWhileTheCarSlides(string zone, float slip, float speed, float degrees, string progress)
     {
         Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
         GameHost.Open(5);
         Engine.RunFrames(1);
 
         Slide(speed, 0f, slip);
-        Circle(zone + "/Trigger", 90, 2f);
+        Circle(zone + "/Trigger", 90, degrees);
         Assert.Equal(progress, Sign(zone + "/Progress"));
         AssertNoErrors();
     }

@@ -36,6 +36,14 @@ public class DonutMissionChecker : MissionChecker
         currentState = newState;
     }
 
+    void Update()
+    {
+        if (currentState == CURRENT_STATE.FADING)
+        {
+            UpdateFading();
+        }
+    }
+
     public void UpdateActive(Collider other) 
     {       
         Vector3 relativeVelocity = WorldManager.playerManager.PlayerObject.transform.InverseTransformDirection(WorldManager.playerManager.PlayerObject.GetComponent<Rigidbody>().velocity);
@@ -73,6 +81,7 @@ public class DonutMissionChecker : MissionChecker
                 {
                     Debug.Log("error: curAngleY < 0.0f");
                 }
+                return;
             }
         }
         
@@ -180,7 +189,7 @@ public class DonutMissionChecker : MissionChecker
     {   
         Vector3 currentFwd = other.transform.forward;
         float angleDif = Mathf.Abs(Vector3.Angle(currentFwd, lastFwd));
-        angleDif = Mathf.Clamp(angleDif, 1.0f, 2.0f);
+        angleDif = Mathf.Clamp(angleDif, 0.0f, 2.0f);
         return angleDif;
     }
 

@@ -36,6 +36,14 @@ public class SpinMissionChecker : MissionChecker
         
     }
 
+    void Update()
+    {
+        if (currentState == CURRENT_STATE.FADING)
+        {
+            UpdateFading();
+        }
+    }
+
     public void UpdateActive(Collider other)
     {
         if (axles == null)
@@ -73,6 +81,7 @@ public class SpinMissionChecker : MissionChecker
                 {
                     Debug.Log("error: curAngleY < 0.0f");
                 }
+                return;
             }
         }
         string percentageText =  "" + (int)(100 * (curAngleY / ONE_SPIN))+"%";
@@ -181,7 +190,7 @@ public class SpinMissionChecker : MissionChecker
 
         Vector3 currentFwd = other.transform.forward;
         float deltaAngleY = Mathf.Abs(Vector3.Angle(currentFwd, lastFwd));
-        deltaAngleY = Mathf.Clamp(deltaAngleY, 1.0f, 2.0f);
+        deltaAngleY = Mathf.Clamp(deltaAngleY, 0.0f, 2.0f);
         return deltaAngleY;
 
     }

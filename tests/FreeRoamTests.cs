@@ -297,6 +297,31 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
+    // A score pick-up of either kind the car touches plays its sound, is counted and goes away.
+    [Fact]
+    public void AScorePickUpOfEitherKindIsCountedAndGoesAway()
+    {
+        Saved(PlayerPrefsConstants.NEW_TUTORIAL_CUTSCENE_PLAYED, 1);
+        GameHost.Open(5);
+        Engine.RunFrames(1);
+        // Unity names the object with the rigidbody (the car, tagged Player) as what the pick-up collided with.
+        Collision touch = new Collision { collider = Car.AddComponent<BoxCollider>() };
+        GameObject pickUp = new GameObject("ScorePickUp");
+        pickUp.AddComponent<ScorePickUp>();
+        GameObject pickUpMono = new GameObject("ScorePickUpMono");
+        pickUpMono.AddComponent<ScorePickUpMono>();
+
+        pickUp.SendMessage("OnCollisionEnter", touch);
+        pickUpMono.SendMessage("OnCollisionEnter", touch);
+        Engine.RunFrames(1);
+
+        Assert.Equal(2, ProgressionManager.instance.scorePickUpCount);
+        Assert.True(pickUp == null);
+        Assert.False(pickUpMono.activeSelf);
+        Assert.Equal(2, Played("bass_bump_1"));
+        AssertNoErrors();
+    }
+
     // J19, free roam: the overworld pause screen.
     [Fact]
     public void PauseShowsTheWorldsProgressPutsTheCarBackAtTheWorldsStartAndGoesToTheMainMenu()

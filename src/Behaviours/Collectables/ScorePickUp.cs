@@ -19,7 +19,7 @@ public class ScorePickUp : MonoBehaviour
                 WorldManager.pointsManager.AddPoints(500);
             }
 
-            AudioSingleton.instance.PlaySoundEffect(47);
+            AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BONUS_BASSBUMP);
 
             if (other.rigidbody.velocity.magnitude < 15.0f)
             {

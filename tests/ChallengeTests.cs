@@ -65,7 +65,7 @@ public class ChallengeTests : EventTest
         Assert.Equal(new[] { "Score 20,000.", "Reach a X4 multiplier.", "Do a 6 second drift.", "Finish the course with the missile.", "Score 60,000." },
                      Challenges.GetChallengeDescriptions(Leaderboard.Mountain_Drift_Track_1));
 
-        Slide(12f, 10f);
+        Slide(24f, 10f);
         List<string> banners = Banners(6.5f);
         Slide(0f, 0f);
         Assert.Equal(new[] { true, true, true, false, false }, Completed);
@@ -183,7 +183,7 @@ public class ChallengeTests : EventTest
             Engine.RunFrames(1);
             Car.GetComponent<CarController>().handbrakeInput = 0f;
         }
-        Slide(20f, 10f);
+        Slide(40f, 10f);
         Engine.RunSeconds(6f);
 
         Assert.True(Points.getTotalPointsIncludingCurrentCombo() > 60000);
@@ -264,7 +264,7 @@ public class ChallengeTests : EventTest
     {
         SaveGame.SetInt(PlayerPrefsConstants.SELECTED_CAR, car);
         StartRun(30);
-        Slide(12f, 10f);
+        Slide(24f, 10f);
         Engine.RunSeconds(5.5f);
         Slide(0f, 0f);
         Assert.True(Completed[0]);
@@ -303,7 +303,7 @@ public class ChallengeTests : EventTest
             SaveGame.SetInt("Drift_Tutorial_1c5", 0);
         }
         StartRun(30);
-        Slide(12f, 10f);
+        Slide(24f, 10f);
         Engine.RunSeconds(5.5f);
         Slide(0f, 0f);
         CrossFinishLine();
@@ -322,7 +322,7 @@ public class ChallengeTests : EventTest
         Complete(board, 5);
         SaveGame.SetInt(board + "c1", 0);
         StartRun(scene);
-        Slide(12f, 10f);
+        Slide(24f, 10f);
         Engine.RunSeconds(5.5f);
 
         Assert.All(Completed, Assert.True);

@@ -189,9 +189,10 @@ public class EventTests : EventTest
     {
         StartRun(11);
         Slide(20f, 10f);
-        Engine.RunSeconds(2f);
+        Engine.RunSeconds(4f);
+        // 50 points a metre slid sideways: 1,000 a second at 20 m/s.
         float combo = Points.currentNewDriftPoints;
-        Assert.InRange(combo, 3000f, 6000f);
+        Assert.InRange(combo, 3950f, 4050f);
         Assert.Equal(2, Points.GetMultiplier());
         Assert.Equal("x2", TextAt("InGameOverlay/Canvas/SafeRegionScale/Multiplier"));
         Assert.StartsWith("+", TextAt("InGameOverlay/Canvas/SafeRegionScale/PointsToAdd"));
@@ -205,7 +206,7 @@ public class EventTests : EventTest
         Assert.Equal(banked.ToString(), TextAt("InGameOverlay/Canvas/SafeRegionScale/Score"));
 
         Slide(20f, 10f);
-        Engine.RunSeconds(3.5f);
+        Engine.RunSeconds(5f);
         combo = Points.currentNewDriftPoints;
         Car.SendMessage("OnCollisionEnter", Hit(25f));
         Assert.Equal(banked + Banked(combo, 2), (int)Points.totalPoints);

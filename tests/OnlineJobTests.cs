@@ -306,7 +306,7 @@ public class OnlineJobTests : OnlineTest
         OpenOnline(30);
         Level.screenManager.pregameScreen.Play();
         Assert.True(Engine.RunUntil(() => State == GameStates.CURRENT_STATE.RUNNING, 600));
-        Slide(20f, 10f);
+        Slide(40f, 10f);
         Engine.RunSeconds(2f);
         Slide(0f, 0f);
     }

@@ -37,10 +37,10 @@ public class ScoringTests : EventTest
     }
 
     [Theory]
-    [InlineData(2f, "Collider", 18f, true)]
-    [InlineData(2f, "Collider", 16f, false)]
-    [InlineData(2f, "ColliderWall", 20f, false)]
-    [InlineData(2f, "ColliderWall", 25f, true)]
+    [InlineData(4f, "Collider", 18f, true)]
+    [InlineData(4f, "Collider", 16f, false)]
+    [InlineData(4f, "ColliderWall", 20f, false)]
+    [InlineData(4f, "ColliderWall", 25f, true)]
     [InlineData(0.5f, "Collider", 25f, false)]
     public void ACrashBanksTheComboWhenHardEnoughAndPastTheFirstMultiplier(float driftSeconds, string carCollider, float speed, bool banks)
     {

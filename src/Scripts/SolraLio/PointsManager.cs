@@ -205,10 +205,6 @@ public abstract class PointsManager : Manager
 			DriftExpired();
 			AudioSingleton.instance.PlaySoundEffect((int)SFXSounds.DRIFT_EXPIRE);
         }
-        else
-        {
-            currentNewDriftPoints += currentNewPointsUpdate;
-        }
     }
 
     public virtual void onGameOver()

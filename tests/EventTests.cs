@@ -214,6 +214,31 @@ public class EventTests : EventTest
         AssertNoErrors();
     }
 
+    // The car's proximity sensor slows time while the car slides past a solid object fast; once out of it and
+    // slowed down, time runs at full speed again, however soon it left.
+    [Fact]
+    public void J15_TimeSlowsPastASolidObjectAndRunsFullSpeedAgainAfterIt()
+    {
+        StartRun(11);
+        Car.AddComponent<ProximitySensor>();
+        Collider solid = new GameObject("Rock").AddComponent<BoxCollider>();
+        solid.tag = "SolidObject";
+        Engine.RunFrames(1);
+
+        Slide(50f, 10f);
+        Car.SendMessage("OnTriggerEnter", solid);
+        Engine.RunFrames(3);
+        Assert.True(Time.timeScale < 0.9f);
+        Car.SendMessage("OnTriggerExit", solid);
+        Engine.RunFrames(3);
+        Slide(0f, 0f);
+        Engine.RunSeconds(1f);
+
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(ProximitySensor.isInProximity);
+        AssertNoErrors();
+    }
+
     [Fact]
     public void J16_LapsCountAtTheFinishLineAfterAllWaypointsAndTheLastLapEndsTheEvent()
     {

@@ -30,6 +30,7 @@ public class ProximitySensor : MonoBehaviour
             {
                 isInProximity = true;
                 invalidProximityBonus = false;
+                StopAllCoroutines();   // one time scale change at a time
                 StartCoroutine(SlowTimeScale());
             }
         }
@@ -41,6 +42,7 @@ public class ProximitySensor : MonoBehaviour
         {
             if (Mathf.Abs(GameEntryPoint.levelManager.playerManager.playerRigidBody.velocity.x) < minimumXVelocity || GameEntryPoint.levelManager.playerManager.playerRigidBody.velocity.magnitude < 30)
             {
+                StopAllCoroutines();
                 StartCoroutine(IncreaseTimeScale());
                 invalidProximityBonus = true;
                 Debug.Log("invalid proximity bonus");
@@ -54,6 +56,7 @@ public class ProximitySensor : MonoBehaviour
         // hit an obstacle within speed threshold
         if (other.CompareTag("SolidObject") && isInProximity && !invalidProximityBonus)
         {
+            StopAllCoroutines();
             StartCoroutine(IncreaseTimeScale());
         }
     }

@@ -175,7 +175,10 @@ public class ChallengeTests : EventTest
         StartRun(31);
         if (mishap == "crash")
         {
-            Car.SendMessage("OnCollisionEnter", Hit(25f));
+            // One hard hit that touches the body at two points.
+            Collision hit = Hit(25f);
+            hit.contacts = new[] { hit.contacts[0], hit.contacts[0] };
+            Car.SendMessage("OnCollisionEnter", hit);
         }
         if (mishap == "handbrake")
         {

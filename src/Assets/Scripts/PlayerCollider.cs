@@ -74,6 +74,7 @@ public class PlayerCollider : MonoBehaviour
                                 if (other.contacts[i].thisCollider.gameObject.name == "Collider" && other.collider.tag != "EventGround")
                                 {
                                     GameEntryPoint.levelManager.pointsManager.Crash();
+                                    break;  // one crash per impact, however many contact points
                                 }
                                 else if (other.contacts[i].thisCollider.gameObject.name == "ColliderWall")
                                 {
@@ -81,6 +82,7 @@ public class PlayerCollider : MonoBehaviour
                                     if (Mathf.Abs(other.relativeVelocity.x) > 24.0f)
                                     {
                                         GameEntryPoint.levelManager.pointsManager.Crash();
+                                        break;
                                     }
                                 }
                             }

@@ -73,6 +73,7 @@ public class CountdownTimer : MonoBehaviour
         yield return StartCoroutine(SlideOut());
 
         TheGameObject.SetActive(false);
+        TheGameObject.transform.position = FinalPosition;   // back on screen, where the next Init takes it from
 
         GameStates.SetState(GameStates.CURRENT_STATE.RUNNING);
 

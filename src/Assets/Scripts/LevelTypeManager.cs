@@ -8,10 +8,10 @@ public class LevelTypeStates
     {
         DRIFT,
         FREESTYLE,
+        DRIFT_MOUNTAIN,   // as the stored game mode, each indexes LevelData.Modes (Mountain 2, Tutorial 3, NightEvent 5)
         TUTORIAL,
-        NIGHT_EVENT = 5,      // the stored game mode indexes LevelData.Modes
-        DRIFT_MOUNTAIN = 2,   // (same value as TUTORIAL); CHALLENGE follows as 3
-        CHALLENGE
+        CHALLENGE,
+        NIGHT_EVENT
     }
     #endregion
 

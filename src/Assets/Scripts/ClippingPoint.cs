@@ -66,7 +66,7 @@ public class ClippingPointMono : MonoBehaviour // named apart from the Gymkhana 
             //allow flame thrower particles to repeat after a brief delay
             StartCoroutine(ToggleCollider());
 
-            if (other.collider.tag == "RedArrow")
+            if (GetComponent<Collider>().tag == "RedArrow")
                 AudioSingleton.instance.PlaySoundEffect(2);
             else
                 AudioSingleton.instance.PlaySoundEffect(25);
@@ -139,27 +139,31 @@ public class ClippingPointMono : MonoBehaviour // named apart from the Gymkhana 
 
         Renderer[] renderers = GetComponentsInChildren<Renderer>();
 
-        for (int i = renderers.Length; i > 0; i--)
+        // fade a little more each frame until the faded parts are clear
+        for (float faded = 0f; faded < 1f; faded += fadeSpeed * Time.deltaTime)
         {
-
-            // getting the current color of the renderer
-            Color objColor = renderers[i - 1].material.color;
-
-            // don't fade the "main body" of the basketball and crossbeam
-            if (renderers[i - 1].name != "Basketball_Main_Body" && renderers[i - 1].name != "Basketball_Crossbeam")
+            for (int i = renderers.Length; i > 0; i--)
             {
-                // getting the alpha of the renderer
-                float fadeAmount = objColor.a - (fadeSpeed * Time.deltaTime);
 
-                // setting the opaque value of the color
-                objColor = new Color(objColor.r, objColor.g, objColor.b, fadeAmount);
+                // getting the current color of the renderer
+                Color objColor = renderers[i - 1].material.color;
 
-                // assigning the color to the material
-                renderers[i - 1].material.color = objColor;
+                // don't fade the "main body" of the basketball and crossbeam
+                if (renderers[i - 1].name != "Basketball_Main_Body" && renderers[i - 1].name != "Basketball_Crossbeam")
+                {
+                    // getting the alpha of the renderer
+                    float fadeAmount = objColor.a - (fadeSpeed * Time.deltaTime);
+
+                    // setting the opaque value of the color
+                    objColor = new Color(objColor.r, objColor.g, objColor.b, fadeAmount);
+
+                    // assigning the color to the material
+                    renderers[i - 1].material.color = objColor;
+                }
             }
-        }
 
-        yield return new WaitForSeconds(fadeSpeed * Time.deltaTime);
+            yield return null;
+        }
 
         if (transform.gameObject != null)
             Destroy(transform.gameObject);

@@ -231,7 +231,10 @@ public class DirectionChecker : MonoBehaviour
                 if (isBehindFinishLine())
                 {
                     lastCorrectWaypoint = previousClosestWaypointIndex;
-                    wrongDirectionTimer.Show();
+                    if (!isDirectionCheckerDisabledInReplay)
+                    {
+                        wrongDirectionTimer.Show();
+                    }
                     state = STATE.BEHIND_FINISH_LINE;
                 }
                 else if (isGoingBackwards())

@@ -118,7 +118,7 @@ public class GymkhanaMultiplier
 
         if (fadingDeltaTime > 0.5f)
         {
-            currentValue -= 5;
+            currentValue = Mathf.Max(currentValue - 5, 0);
             multiplierSlider.value = (float)currentValue / (float)multiplierValues[currentMultiplier];
 
             if (currentValue <= 0)

@@ -16,9 +16,9 @@ public class BonusBlock : MonoBehaviour
     {
         if (other.CompareTag("Car") && other.name != "ColliderWall" && isActive == true)
         {
-            BonusDisplay.AddBonus(POINTS * GameEntryPoint.levelManager.pointsManager.GetMultiplier(), 0.0f);
             if (GameEntryPoint.levelManager != null)
             {
+                BonusDisplay.AddBonus(POINTS * GameEntryPoint.levelManager.pointsManager.GetMultiplier(), 0.0f);
                 GameEntryPoint.levelManager.pointsManager.AddPoints(POINTS);
             }
 

@@ -189,9 +189,10 @@ public class EventTests : EventTest
     {
         StartRun(11);
         Slide(20f, 10f);
-        Engine.RunSeconds(2f);
+        Engine.RunSeconds(4f);
+        // 50 points a metre slid sideways: 1,000 a second at 20 m/s.
         float combo = Points.currentNewDriftPoints;
-        Assert.InRange(combo, 3000f, 6000f);
+        Assert.InRange(combo, 3950f, 4050f);
         Assert.Equal(2, Points.GetMultiplier());
         Assert.Equal("x2", TextAt("InGameOverlay/Canvas/SafeRegionScale/Multiplier"));
         Assert.StartsWith("+", TextAt("InGameOverlay/Canvas/SafeRegionScale/PointsToAdd"));
@@ -205,11 +206,36 @@ public class EventTests : EventTest
         Assert.Equal(banked.ToString(), TextAt("InGameOverlay/Canvas/SafeRegionScale/Score"));
 
         Slide(20f, 10f);
-        Engine.RunSeconds(3.5f);
+        Engine.RunSeconds(5f);
         combo = Points.currentNewDriftPoints;
         Car.SendMessage("OnCollisionEnter", Hit(25f));
         Assert.Equal(banked + Banked(combo, 2), (int)Points.totalPoints);
         Assert.Equal(0f, (float)Points.currentNewDriftPoints);
+        AssertNoErrors();
+    }
+
+    // The car's proximity sensor slows time while the car slides past a solid object fast; once out of it and
+    // slowed down, time runs at full speed again, however soon it left.
+    [Fact]
+    public void J15_TimeSlowsPastASolidObjectAndRunsFullSpeedAgainAfterIt()
+    {
+        StartRun(11);
+        Car.AddComponent<ProximitySensor>();
+        Collider solid = new GameObject("Rock").AddComponent<BoxCollider>();
+        solid.tag = "SolidObject";
+        Engine.RunFrames(1);
+
+        Slide(50f, 10f);
+        Car.SendMessage("OnTriggerEnter", solid);
+        Engine.RunFrames(3);
+        Assert.True(Time.timeScale < 0.9f);
+        Car.SendMessage("OnTriggerExit", solid);
+        Engine.RunFrames(3);
+        Slide(0f, 0f);
+        Engine.RunSeconds(1f);
+
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(ProximitySensor.isInProximity);
         AssertNoErrors();
     }
 

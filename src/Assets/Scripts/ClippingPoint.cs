@@ -139,31 +139,27 @@ public class ClippingPointMono : MonoBehaviour // named apart from the Gymkhana 
 
         Renderer[] renderers = GetComponentsInChildren<Renderer>();
 
-        // fade a little more each frame until the faded parts are clear
-        for (float faded = 0f; faded < 1f; faded += fadeSpeed * Time.deltaTime)
+        for (int i = renderers.Length; i > 0; i--)
         {
-            for (int i = renderers.Length; i > 0; i--)
+
+            // getting the current color of the renderer
+            Color objColor = renderers[i - 1].material.color;
+
+            // don't fade the "main body" of the basketball and crossbeam
+            if (renderers[i - 1].name != "Basketball_Main_Body" && renderers[i - 1].name != "Basketball_Crossbeam")
             {
+                // getting the alpha of the renderer
+                float fadeAmount = objColor.a - (fadeSpeed * Time.deltaTime);
 
-                // getting the current color of the renderer
-                Color objColor = renderers[i - 1].material.color;
+                // setting the opaque value of the color
+                objColor = new Color(objColor.r, objColor.g, objColor.b, fadeAmount);
 
-                // don't fade the "main body" of the basketball and crossbeam
-                if (renderers[i - 1].name != "Basketball_Main_Body" && renderers[i - 1].name != "Basketball_Crossbeam")
-                {
-                    // getting the alpha of the renderer
-                    float fadeAmount = objColor.a - (fadeSpeed * Time.deltaTime);
-
-                    // setting the opaque value of the color
-                    objColor = new Color(objColor.r, objColor.g, objColor.b, fadeAmount);
-
-                    // assigning the color to the material
-                    renderers[i - 1].material.color = objColor;
-                }
+                // assigning the color to the material
+                renderers[i - 1].material.color = objColor;
             }
-
-            yield return null;
         }
+
+        yield return new WaitForSeconds(fadeSpeed * Time.deltaTime);
 
         if (transform.gameObject != null)
             Destroy(transform.gameObject);

@@ -83,8 +83,9 @@ public abstract class EventTest : GameTest
 
     protected static int Banked(float combo, int multiplier) { return (int)Mathf.Round(combo * multiplier / 10f) * 10; }
 
-    // Drives the car through one obstacle of a driftkhana or tutorial scene the way each one scores.
-    protected static void DriveThrough(string obstacle)
+    // Drives the car through one obstacle of a driftkhana or tutorial scene the way each one scores (a donut or spin
+    // turning the car by the given degrees a frame).
+    protected static void DriveThrough(string obstacle, float turn = 2f)
     {
         GameObject piece = GameObject.Find(obstacle);
         Car.transform.position = piece.transform.position;
@@ -112,9 +113,9 @@ public abstract class EventTest : GameTest
             default:
                 // A slide through the trigger, turning round (donuts and spins) as it goes.
                 piece.SendMessage("OnTriggerEnter", CarBody);
-                for (int angle = 0; angle <= 720; angle += 2)
+                for (int step = 0; step <= 360; step++)
                 {
-                    Car.transform.rotation = Quaternion.Euler(0f, angle, 0f);
+                    Car.transform.rotation = Quaternion.Euler(0f, step * turn, 0f);
                     Slide(obstacle == "ChallengePack/Donut" ? 17f : 8f, 5f);
                     piece.SendMessage("OnTriggerStay", CarBody);
                 }
@@ -340,21 +341,8 @@ public class EventTests : EventTest
     public void J17_ASlideThroughADonutOrSpinZoneWithoutTurningScoresNothing(string obstacle, string stat)
     {
         StartRun(11);
-        GameObject piece = GameObject.Find(obstacle);
-        Car.transform.position = piece.transform.position;
-        foreach (Wheel wheel in Car.GetComponent<Axles>().allWheels)
-        {
-            wheel.slipVelo = 4f;
-        }
 
-        piece.SendMessage("OnTriggerEnter", CarBody);
-        for (int i = 0; i <= 360; i++)
-        {
-            Slide(17f, 5f);
-            piece.SendMessage("OnTriggerStay", CarBody);
-        }
-        piece.SendMessage("OnTriggerExit", CarBody);
-        Slide(0f, 0f);
+        DriveThrough(obstacle, 0f);
         Engine.RunFrames(1);
 
         Assert.Equal(0, (int)Points.totalPoints + (int)Points.currentNewDriftPoints);

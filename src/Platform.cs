@@ -38,7 +38,7 @@ public class Platform
 		GameObject go = new GameObject("Platform");
 		GameObject.DontDestroyOnLoad(go);
 
-        thePlatform = (IPlatform)go.AddComponent<PlatformGOG>();
+        thePlatform = go.AddComponent<PlatformGOG>();
 
 		if (thePlatform != null)
         {

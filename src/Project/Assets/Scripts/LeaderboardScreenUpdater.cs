@@ -12,9 +12,9 @@ public class LeaderboardScreenUpdater : MonoBehaviour
 
 	public static bool LeaderboardScreenIsActive = false;
 
-	private static int[]                       m_KnownRankPerLeaderboard          = new int[33];
-	private static int[]                       m_KnownCountPerLeaderboard         = new int[33];
-	private static int[]                       m_KnownBestScoresPerLeaderboard    = new int[33];
+	private static int[]                       m_KnownRankPerLeaderboard          = new int[LeaderboardTypes.k_LeaderboardNames.Length];
+	private static int[]                       m_KnownCountPerLeaderboard         = new int[LeaderboardTypes.k_LeaderboardNames.Length];
+	private static int[]                       m_KnownBestScoresPerLeaderboard    = new int[LeaderboardTypes.k_LeaderboardNames.Length];
 
 	private class LeaderboardEntryCache
 	{

@@ -20,7 +20,7 @@ public class MenuItemDriftTutorial : LevelMenuItem
 			SavePlayerSpawn();
 			
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(6,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.TUTORIAL_TRACK_1,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -45,7 +45,7 @@ public class MenuItemDonutTutorial : LevelMenuItem
 			SavePlayerSpawn();
 			
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(9,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFTKHANA_TUTORIAL_2_1,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -70,7 +70,7 @@ public class MenuItemSpinTutorial : LevelMenuItem
 			SavePlayerSpawn();
 			
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(10,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFTKHANA_TUTORIAL_2_2,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -95,7 +95,7 @@ public class MenuItemBonusBlockTutorial : LevelMenuItem
 			SavePlayerSpawn();
 			
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(7,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.TUTORIAL_TRACK_2,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -120,7 +120,7 @@ public class MenuItemClippingPoints : LevelMenuItem
 			SavePlayerSpawn();
 			
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(8,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.TUTORIAL_TRACK_3,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -145,7 +145,7 @@ public class MenuItem_Gymkhana6 : LevelMenuItem
 			SavePlayerSpawn();
 			
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(16,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFTKHANA_TRACK_6,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -170,7 +170,7 @@ public class MenuItem_Gymkhana7 : LevelMenuItem
 			SavePlayerSpawn();
 			
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(17,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFTKHANA_TRACK_7,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -195,7 +195,7 @@ public class MenuItem_Gymkhana8 : LevelMenuItem
 			SavePlayerSpawn();
 			
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(18,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFTKHANA_TRACK_8,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -220,7 +220,7 @@ public class MenuItem_Gymkhana9 : LevelMenuItem
 			SavePlayerSpawn();
 			
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(19,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFTKHANA_TRACK_9,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -245,7 +245,7 @@ public class MenuItemDriftTrack1 : LevelMenuItem
 			SavePlayerSpawn();
 			
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(20,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFT_TRACK_WORLD_1,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -269,7 +269,7 @@ public class MenuItemDriftTrack2 : LevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(21,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFT_TRACK_WORLD_2,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -293,7 +293,7 @@ public class MenuItemDriftTrack3 : LevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(22,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFT_TRACK_WORLD_3,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -317,7 +317,7 @@ public class MenuItemDriftTrack4 : LevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(23,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFT_TRACK_WORLD_4,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -341,7 +341,7 @@ public class MenuItemDriftTrack5 : LevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(24,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFT_TRACK_WORLD_5,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -365,7 +365,7 @@ public class MenuItemDriftTrack6 : LevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(25,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFT_TRACK_WORLD_6,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -389,7 +389,7 @@ public class MenuItemDriftTrack7 : LevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(26,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFT_TRACK_WORLD_7,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -413,7 +413,7 @@ public class MenuItemDriftTrack8 : LevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(27,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFT_TRACK_WORLD_8,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -437,7 +437,7 @@ public class MenuItemDriftTrack9 : LevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(28,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFT_TRACK_WORLD_9,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -461,7 +461,7 @@ public class MenuItemDriftTrack10 : LevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(29,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFT_TRACK_WORLD_10,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -485,7 +485,7 @@ public class MenuItemMountainDriftTrack1 : LevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(30,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.MTN_DRIFT_1,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -510,7 +510,7 @@ public class MenuItemMountainDriftTrack2 : LevelMenuItem
 			SavePlayerSpawn();
 			
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(31,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.MTN_DRIFT_2,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -534,7 +534,7 @@ public class MenuItemMountainDriftTrack3 : LevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(32,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.MTN_DRIFT_3,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -558,7 +558,7 @@ public class MenuItemMountainDriftTrack4 : LevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(33,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.MTN_DRIFT_4,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -583,7 +583,7 @@ public class MenuItemMountainDriftTrackNight1 : NightLevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(34,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.NEON_DRIFT_WORLD_1,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -608,7 +608,7 @@ public class MenuItemMountainDriftTrackNight2 : NightLevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(35,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.NEON_DRIFT_WORLD_2,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -633,7 +633,7 @@ public class MenuItemMountainDriftTrackNight3 : NightLevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(36,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.NEON_DRIFT_WORLD_3,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -658,7 +658,7 @@ public class MenuItemMountainDriftTrackNight4 : NightLevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(37,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.NEON_DRIFT_WORLD_4,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -683,7 +683,7 @@ public class MenuItemMountainDriftTrackNight5 : NightLevelMenuItem
 			
 			SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(38, 0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.NEON_DRIFT_WORLD_5, 0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -700,7 +700,7 @@ public class TutorialMenuItemDriftkhana1 : MonoBehaviour
 			SaveGame.Save();
 			
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(11,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFTKHANA_TRACK_1,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }
@@ -717,7 +717,7 @@ public class TutorialMenuItemDriftTrack1 : MonoBehaviour
 			SaveGame.Save();
 			
 			VibrationSingleton.instance.ClearVibration();
-			AutoFade.LoadLevel(20,0.9f, 1.0f, Color.white);	
+			AutoFade.LoadLevel((int)SceneIndexes.DRIFT_TRACK_WORLD_1,0.9f, 1.0f, Color.white);	
 		}		
 	}
 }

@@ -21,7 +21,7 @@ public class MenuItem_Gymkhana2 : LevelMenuItem
 
 			SavePlayerSpawn();
             VibrationSingleton.instance.ClearVibration();
-            AutoFade.LoadLevel(12, 0.9f, 1f, Color.white);
+            AutoFade.LoadLevel((int)SceneIndexes.DRIFTKHANA_TRACK_2, 0.9f, 1f, Color.white);
         }
 	}
     #endregion Scene Change

@@ -21,7 +21,7 @@ public class MenuItem_Gymkhana3 : LevelMenuItem
 
 			SavePlayerSpawn();
             VibrationSingleton.instance.ClearVibration();
-            AutoFade.LoadLevel(13, 0.9f, 1f, Color.white);
+            AutoFade.LoadLevel((int)SceneIndexes.DRIFTKHANA_TRACK_3, 0.9f, 1f, Color.white);
         }
 	}
     #endregion Scene Change Triggers

@@ -22,7 +22,7 @@ public class MenuItem_Gymkhana4 : LevelMenuItem
 
 			SavePlayerSpawn();
             VibrationSingleton.instance.ClearVibration();
-            AutoFade.LoadLevel(14, 0.9f, 1f, Color.white);
+            AutoFade.LoadLevel((int)SceneIndexes.DRIFTKHANA_TRACK_4, 0.9f, 1f, Color.white);
         }
 	}
     #endregion Scene Change

@@ -61,7 +61,7 @@ public class OutOfBoundsReset : MonoBehaviour
 	{
         if(this.playSplashSound)
         {
-			AudioSingleton.instance.PlaySoundEffect(8);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.WATERSPLASH);
 			UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Particles/WaterSplash"), other.transform.position, Quaternion.identity);
         }
         AutoFade.FadeForFun(999, 1f, 0f, Color.white);

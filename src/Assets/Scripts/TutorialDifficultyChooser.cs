@@ -26,7 +26,7 @@ public class TutorialDifficultyChooser : MonoBehaviour
 			WorldManager.playerManager.LoadDifficulty();
 
 			// play difficulty confirmation
-			AudioSingleton.instance.PlaySoundEffect(23);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.CAR_SELECT1);
 
 			CheckDifficulty();
 

@@ -38,7 +38,7 @@ public class WorldUnlockingAnimation : MonoBehaviour
         yield return base.StartCoroutine(this.MoveCameraToBridge(GameObject.Find("Camera Main").transform.position, this.BridgeTarget, 3f));
         base.transform.gameObject.GetComponent<WorldUnlocker>().PlayAnimation();
         VibrationSingleton.instance.VibrateRightMotor(2.5f, 0.6f);
-        AudioSingleton.instance.PlaySoundEffect(17);
+        AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.WORLD_UNLOCKED);
         yield return new WaitForSeconds(1.5f);
         yield return base.StartCoroutine(this.MoveCameraToCar(GameObject.Find("Camera Main").transform.position, this.CameraStartPosition, 3f));
         GameObject.Find("Camera Main").GetComponent<CameraFollowIsometric>().enabled = true;

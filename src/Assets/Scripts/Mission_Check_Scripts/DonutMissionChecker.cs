@@ -211,7 +211,7 @@ public class DonutMissionChecker : MissionChecker
 
 	public override void UnlockingAction()
 	{
-        AudioSingleton.instance.PlaySoundEffect(10);
+        AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.MISSION_COMPLETE);
 
 		switch (WORLD_CONSTANT)
 		{

@@ -21,7 +21,7 @@ public class DriftMissionChecker : MissionChecker
 
     public override void UnlockingAction()
 	{
-        AudioSingleton.instance.PlaySoundEffect(10);
+        AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.MISSION_COMPLETE);
 
 		switch (WORLD_CONSTANT)
 		{

@@ -15,7 +15,7 @@ public class JumpMissionChecker : MissionChecker
 
 	public override void UnlockingAction()
 	{
-        AudioSingleton.instance.PlaySoundEffect(10);
+        AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.MISSION_COMPLETE);
 
 		switch (WORLD_CONSTANT)
 		{

@@ -216,7 +216,7 @@ public class SpinMissionChecker : MissionChecker
 
     public override void UnlockingAction()
     {
-        AudioSingleton.instance.PlaySoundEffect(10);
+        AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.MISSION_COMPLETE);
         switch (WORLD_CONSTANT)
         {
             

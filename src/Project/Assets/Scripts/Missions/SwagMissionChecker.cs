@@ -27,7 +27,7 @@ public class SwagMissionChecker : MissionChecker
 
     public override void UnlockingAction()
     {
-        AudioSingleton.instance.PlaySoundEffect(11);
+        AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_2);
         VibrationSingleton.instance.VibrateRightMotor(0.15f, 2.0f);
 
         WorldMissionManager world_mission_manager = null;

@@ -6,7 +6,7 @@ public class World1_Jump_Mission_2 : JumpMissionChecker
     // Use this for initialization
     public override void Start()
     {
-        WORLD_CONSTANT = 1;
+        WORLD_CONSTANT = Constants.WORLD_1_CONSTANT;
         MISSION_CONSTANT = PlayerPrefsConstants.WORLD_1_MISSION_JUMP_2;
        base.Start();
     }

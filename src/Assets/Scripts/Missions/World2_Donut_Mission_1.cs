@@ -6,7 +6,7 @@ public class World2_Donut_Mission_1 : DonutMissionChecker
     // Use this for initialization
     public override void Start()
     {
-        WORLD_CONSTANT = 2;
+        WORLD_CONSTANT = Constants.WORLD_2_CONSTANT;
         MISSION_CONSTANT = PlayerPrefsConstants.WORLD_2_MISSION_DONUT_1;
        base.Start();
     }

@@ -4,7 +4,7 @@ public class World2_Donut_Mission_5 : DonutMissionChecker
 {
     public override void Start()
     {
-        WORLD_CONSTANT = 2;
+        WORLD_CONSTANT = Constants.WORLD_2_CONSTANT;
         MISSION_CONSTANT = PlayerPrefsConstants.WORLD_2_MISSION_DONUT_5;
         base.Start();
     }

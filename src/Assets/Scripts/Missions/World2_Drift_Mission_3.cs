@@ -5,7 +5,7 @@ public class World2_Drift_Mission_3 : DriftMissionChecker
 
     public override void Start()
     {
-        WORLD_CONSTANT = 2;
+        WORLD_CONSTANT = Constants.WORLD_2_CONSTANT;
         MISSION_CONSTANT = PlayerPrefsConstants.WORLD_2_MISSION_DRIFT_3;
         base.Start();
     }

@@ -5,7 +5,7 @@ public class World3_Drift_Mission_3 : DriftMissionChecker
 
     public override void Start()
     {
-        WORLD_CONSTANT = 3;
+        WORLD_CONSTANT = Constants.WORLD_3_CONSTANT;
         MISSION_CONSTANT = PlayerPrefsConstants.WORLD_3_MISSION_DRIFT_3;
         base.Start();
     }

@@ -6,7 +6,7 @@ public class World3_Drift_Mission_6 : DriftMissionChecker
     
     public override void Start()
     {
-        WORLD_CONSTANT = 3;
+        WORLD_CONSTANT = Constants.WORLD_3_CONSTANT;
         MISSION_CONSTANT = PlayerPrefsConstants.WORLD_3_MISSION_DRIFT_6;
         base.Start();
     }

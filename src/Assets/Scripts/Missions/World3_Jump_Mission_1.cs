@@ -6,7 +6,7 @@ public class World3_Jump_Mission_1 : JumpMissionChecker
     // Use this for initialization
     public override void Start()
     {
-        WORLD_CONSTANT = 3;
+        WORLD_CONSTANT = Constants.WORLD_3_CONSTANT;
         MISSION_CONSTANT = PlayerPrefsConstants.WORLD_3_MISSION_JUMP_1;
         base.Start();
     }

@@ -8,7 +8,7 @@ public class World_2_MissionManager : WorldMissionManager
 
 		TOTAL_NUMBER_OF_MISSIONS = getNumMissions ();
 
-		CURRENT_WORLD_CONSTANT = 2;
+		CURRENT_WORLD_CONSTANT = Constants.WORLD_2_CONSTANT;
 
 		completedMissions = SaveGame.GetInt (PlayerPrefsConstants.WORLD_2_COMPLETED_MISSIONS, 0);
 

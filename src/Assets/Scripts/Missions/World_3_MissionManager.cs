@@ -8,7 +8,7 @@ public class World_3_MissionManager : WorldMissionManager
 
 		TOTAL_NUMBER_OF_MISSIONS = getNumMissions ();
 
-		CURRENT_WORLD_CONSTANT = 3;
+		CURRENT_WORLD_CONSTANT = Constants.WORLD_3_CONSTANT;
 
 		completedMissions = SaveGame.GetInt (PlayerPrefsConstants.WORLD_3_COMPLETED_MISSIONS, 0);
 

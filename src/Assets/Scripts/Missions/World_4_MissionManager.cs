@@ -8,7 +8,7 @@ public class World_4_MissionManager : WorldMissionManager
 
 		TOTAL_NUMBER_OF_MISSIONS = getNumMissions ();
 
-		CURRENT_WORLD_CONSTANT = 4;
+		CURRENT_WORLD_CONSTANT = Constants.WORLD_4_CONSTANT;
 
 		completedMissions = SaveGame.GetInt (PlayerPrefsConstants.WORLD_4_COMPLETED_MISSIONS, 0);
 

@@ -8,7 +8,7 @@ public class World_5_MissionManager : WorldMissionManager
 
 		TOTAL_NUMBER_OF_MISSIONS = getNumMissions ();
 
-		CURRENT_WORLD_CONSTANT = 5;
+		CURRENT_WORLD_CONSTANT = Constants.WORLD_5_CONSTANT;
 
 		completedMissions = SaveGame.GetInt (PlayerPrefsConstants.WORLD_5_COMPLETED_MISSIONS, 0);
 

@@ -220,19 +220,19 @@ public class SpinMissionChecker : MissionChecker
         switch (WORLD_CONSTANT)
         {
             
-            case 1:
+            case Constants.WORLD_1_CONSTANT:
                 WorldManager.missionManager.world_1_MissionManager.UnlockSpinMission(MISSION_CONSTANT);
                 break;
-            case 2:
+            case Constants.WORLD_2_CONSTANT:
                 WorldManager.missionManager.world_2_MissionManager.UnlockSpinMission(MISSION_CONSTANT);
                 break;
-            case 3:
+            case Constants.WORLD_3_CONSTANT:
                 WorldManager.missionManager.world_3_MissionManager.UnlockSpinMission(MISSION_CONSTANT);
                 break;
-            case 4:
+            case Constants.WORLD_4_CONSTANT:
                 WorldManager.missionManager.world_4_MissionManager.UnlockSpinMission(MISSION_CONSTANT);
                 break;
-            case 5:
+            case Constants.WORLD_5_CONSTANT:
                 WorldManager.missionManager.world_5_MissionManager.UnlockSpinMission(MISSION_CONSTANT);
                 break;
             default:
@@ -246,19 +246,19 @@ public class SpinMissionChecker : MissionChecker
     {
         switch (WORLD_CONSTANT)
         {
-            case 1:
+            case Constants.WORLD_1_CONSTANT:
                 return WorldManager.missionManager.world_1_MissionManager.isSpinMissionUnlocked(MISSION_CONSTANT);
                 
-            case 2:
+            case Constants.WORLD_2_CONSTANT:
                 return WorldManager.missionManager.world_2_MissionManager.isSpinMissionUnlocked(MISSION_CONSTANT);
                 
-            case 3:
+            case Constants.WORLD_3_CONSTANT:
                 return WorldManager.missionManager.world_3_MissionManager.isSpinMissionUnlocked(MISSION_CONSTANT);
                 
-            case 4:
+            case Constants.WORLD_4_CONSTANT:
                 return WorldManager.missionManager.world_4_MissionManager.isSpinMissionUnlocked(MISSION_CONSTANT);
                 
-            case 5:
+            case Constants.WORLD_5_CONSTANT:
                 return WorldManager.missionManager.world_5_MissionManager.isSpinMissionUnlocked(MISSION_CONSTANT);
                 
             default:

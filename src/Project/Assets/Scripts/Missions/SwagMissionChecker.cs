@@ -33,19 +33,19 @@ public class SwagMissionChecker : MissionChecker
         WorldMissionManager world_mission_manager = null;
         switch (WORLD_CONSTANT)
         {
-            case 1:
+            case Constants.WORLD_1_CONSTANT:
                 world_mission_manager = WorldManager.missionManager.world_1_MissionManager;
                 break;
-            case 2:
+            case Constants.WORLD_2_CONSTANT:
                 world_mission_manager = WorldManager.missionManager.world_2_MissionManager;
                 break;
-            case 3:
+            case Constants.WORLD_3_CONSTANT:
                 world_mission_manager = WorldManager.missionManager.world_3_MissionManager;
                 break;
-            case 4:
+            case Constants.WORLD_4_CONSTANT:
                 world_mission_manager = WorldManager.missionManager.world_4_MissionManager;
                 break;
-            case 5:
+            case Constants.WORLD_5_CONSTANT:
                 world_mission_manager = WorldManager.missionManager.world_5_MissionManager;
                 break;
             default:
@@ -81,19 +81,19 @@ public class SwagMissionChecker : MissionChecker
     {
         switch (WORLD_CONSTANT)
         {
-            case 1:
+            case Constants.WORLD_1_CONSTANT:
                 return WorldManager.missionManager.world_1_MissionManager.isSwagMissionUnlocked(MISSION_CONSTANT);
                 
-            case 2:
+            case Constants.WORLD_2_CONSTANT:
                 return WorldManager.missionManager.world_2_MissionManager.isSwagMissionUnlocked(MISSION_CONSTANT);
                 
-            case 3:
+            case Constants.WORLD_3_CONSTANT:
                 return WorldManager.missionManager.world_3_MissionManager.isSwagMissionUnlocked(MISSION_CONSTANT);
                 
-            case 4:
+            case Constants.WORLD_4_CONSTANT:
                 return WorldManager.missionManager.world_4_MissionManager.isSwagMissionUnlocked(MISSION_CONSTANT);
                 
-            case 5:
+            case Constants.WORLD_5_CONSTANT:
                 return WorldManager.missionManager.world_5_MissionManager.isSwagMissionUnlocked(MISSION_CONSTANT);
                 
             default:

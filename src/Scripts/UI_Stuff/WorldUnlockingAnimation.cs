@@ -35,12 +35,12 @@ public class WorldUnlockingAnimation : MonoBehaviour
         WorldManager.playerManager.MuteAllAudioSources(); // Mute all audio sources
         GameObject.Find("CameraAnimationOverlay").GetComponent<LetterboxingAnimation>().Show();
         yield return new WaitForSeconds(1.7f);
-        yield return base.StartCoroutine(this.MoveCameraToBridge(GameObject.Find("Camera Main").transform.position, this.BridgeTarget, 3f));
+        yield return base.StartCoroutine(this.MoveCameraToBridge(GameObject.Find("Camera Main").transform.position, this.BridgeTarget, CAMERA_MOVE_TIME));
         base.transform.gameObject.GetComponent<WorldUnlocker>().PlayAnimation();
         VibrationSingleton.instance.VibrateRightMotor(2.5f, 0.6f);
         AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.WORLD_UNLOCKED);
         yield return new WaitForSeconds(1.5f);
-        yield return base.StartCoroutine(this.MoveCameraToCar(GameObject.Find("Camera Main").transform.position, this.CameraStartPosition, 3f));
+        yield return base.StartCoroutine(this.MoveCameraToCar(GameObject.Find("Camera Main").transform.position, this.CameraStartPosition, CAMERA_MOVE_TIME));
         GameObject.Find("Camera Main").GetComponent<CameraFollowIsometric>().enabled = true;
         GameObject.Find("CameraAnimationOverlay").GetComponent<LetterboxingAnimation>().Hide();
         WorldManager.isAnimationOrCutsceneRunning = false;

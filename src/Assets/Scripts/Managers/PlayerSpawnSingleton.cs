@@ -72,7 +72,7 @@ public class PlayerSpawnSingleton : MonoBehaviour
 		currentWorldIndex = SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_WORLD_INDEX, PlayerSpawnSingleton.WORLD_TUTORIAL_1);
 		if(!CheckWorldUnlocked(currentWorldIndex)) //if the world is locked because of some random issue, spawn the player back at the FIRST world
 		{
-			currentWorldIndex = 0;
+			currentWorldIndex = WORLD_1;
 		}
 		Debug.Log("Current World: " + currentWorldIndex); //dont comment out ever, if people report a player spawned in the wrong place, this is the only way to figure out the internal used index value
 
@@ -116,23 +116,23 @@ public class PlayerSpawnSingleton : MonoBehaviour
 
 	private bool CheckWorldUnlocked(int worldIndex)
 	{
-		if(worldIndex == 1 && SaveGame.GetInt(PlayerPrefsConstants.WORLD_2_IS_UNLOCKED, 0) == 0)
+		if(worldIndex == WORLD_2 && SaveGame.GetInt(PlayerPrefsConstants.WORLD_2_IS_UNLOCKED, 0) == 0)
 		{
 			return false;
 		}
-		if (worldIndex == 2 && SaveGame.GetInt(PlayerPrefsConstants.WORLD_3_IS_UNLOCKED, 0) == 0)
+		if (worldIndex == WORLD_3 && SaveGame.GetInt(PlayerPrefsConstants.WORLD_3_IS_UNLOCKED, 0) == 0)
 		{
 			return false;
 		}
-		if (worldIndex == 3 && SaveGame.GetInt(PlayerPrefsConstants.WORLD_4_IS_UNLOCKED, 0) == 0)
+		if (worldIndex == WORLD_4 && SaveGame.GetInt(PlayerPrefsConstants.WORLD_4_IS_UNLOCKED, 0) == 0)
 		{
 			return false;
 		}
-		if (worldIndex == 4 && SaveGame.GetInt(PlayerPrefsConstants.WORLD_5_IS_UNLOCKED, 0) == 0)
+		if (worldIndex == WORLD_5 && SaveGame.GetInt(PlayerPrefsConstants.WORLD_5_IS_UNLOCKED, 0) == 0)
 		{
 			return false;
 		}
-		if (worldIndex == 5 && SaveGame.GetInt(PlayerPrefsConstants.WORLD_6_IS_UNLOCKED, 0) == 0)
+		if (worldIndex == WORLD_6 && SaveGame.GetInt(PlayerPrefsConstants.WORLD_6_IS_UNLOCKED, 0) == 0)
 		{
 			return false;
 		}

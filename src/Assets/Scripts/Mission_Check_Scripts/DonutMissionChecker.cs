@@ -68,8 +68,7 @@ public class DonutMissionChecker : MissionChecker
         
         if(carIsSlipping && totalDriftVelocity > 12.0f)
         {
-            float newAngleDifference = 0.0f;
-            newAngleDifference = ComputeRotation(other);
+            float newAngleDifference = ComputeRotation(other);
             lastFwd = other.transform.forward;
             curAngleY += newAngleDifference;
             UpdateProgressAudio(newAngleDifference);
@@ -85,8 +84,7 @@ public class DonutMissionChecker : MissionChecker
             }
         }
         
-        string newText = string.Empty + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
-        textDisplay.text = newText;
+        textDisplay.text = string.Empty + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
     }
 
     public void UpdateFading() 
@@ -104,8 +102,7 @@ public class DonutMissionChecker : MissionChecker
                     Debug.Log("idle");
                 }
                 fadingDeltaTime = 0.0f;
-                string newText = string.Empty + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
-                textDisplay.text = newText;
+                textDisplay.text = string.Empty + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
             }
         }
         else 

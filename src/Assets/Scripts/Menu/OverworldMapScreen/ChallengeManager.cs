@@ -76,13 +76,11 @@ public class ChallengeManager
 
 	public string GetChallengeString(Leaderboard leaderboardEntry)
 	{
-		string keyString = leaderboardEntry.ToString();
-		return keyString + "_IS_PASSED";
+		return leaderboardEntry.ToString() + "_IS_PASSED";
 	}
 
 	public static string GetChallengeUnlockedString(Leaderboard leaderboardEntry)
 	{
-		string keyString = leaderboardEntry.ToString();
-		return keyString + "_IS_UNLOCKED";
+		return leaderboardEntry.ToString() + "_IS_UNLOCKED";
 	}
 }

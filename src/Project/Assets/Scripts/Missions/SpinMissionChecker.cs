@@ -63,9 +63,7 @@ public class SpinMissionChecker : MissionChecker
         if (isSliding)
         {
             
-            float deltaAngleY = 0.0f;
-            
-            deltaAngleY = ComputeRotation(other);
+            float deltaAngleY = ComputeRotation(other);
             lastFwd = other.transform.forward;
             curAngleY += deltaAngleY;
 
@@ -84,8 +82,7 @@ public class SpinMissionChecker : MissionChecker
                 return;
             }
         }
-        string percentageText =  "" + (int)(100 * (curAngleY / ONE_SPIN))+"%";
-        textDisplay.text = percentageText;
+        textDisplay.text = "" + (int)(100 * (curAngleY / ONE_SPIN))+"%";
     }
 
     public void UpdateFading()
@@ -106,8 +103,7 @@ public class SpinMissionChecker : MissionChecker
 
                 }
                 fadingDeltaTime = 0.0f;
-                string percentageText = "" + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
-                textDisplay.text = percentageText;
+                textDisplay.text = "" + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
             }
             
         }
@@ -201,8 +197,7 @@ public class SpinMissionChecker : MissionChecker
         {
             Debug.Log("One spin completed");
             UnlockingAction();
-            string text = "100%";
-            textDisplay.text = text;
+            textDisplay.text = "100%";
             StartCoroutine(FadeOutText());
             return true;
         }

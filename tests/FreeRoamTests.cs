@@ -5,12 +5,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J22–J25, J34, J35, J37, J38: free roam (scene 5): worlds and their missions, bridges, signs and gates, the overworld
+// Free roam (scene 5): worlds and their missions, bridges, signs and gates, the overworld
 // pause screen, airtime, the tutorial area and the landing boxes, and the mission rules they rest on. The tests drive
 // the car as the physics would: velocity, wheel slip, rotation and trigger messages.
 public class FreeRoamTests : GameTest
 {
-    // J22: every world's missions and signs loaded, the car in the saved world, the cutscene on the first visit only.
+    // Every world's missions and signs loaded, the car in the saved world, the cutscene on the first visit only.
     [Fact]
     public void EnteringLoadsEveryWorldSpawnsInTheSavedWorldPlaysTheCutsceneOnceAndBoundariesFollowUnlocks()
     {
@@ -50,7 +50,7 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
-    // J23, with the five missions nothing registered (GAPS.md section 3): drift 5 and jump 2 of world 1, spin 3
+    // With the five missions nothing registered: drift 5 and jump 2 of world 1, spin 3
     // and donuts 3 and 9 of world 2.
     [Fact]
     public void DriftJumpDonutSpinAndSwagMissionsCompleteSaveAndCount()
@@ -91,7 +91,7 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
-    // J24: the world's message kept (GAPS.md section 3), the bridge comes down, a new car is announced.
+    // The world's message kept, the bridge comes down, a new car is announced.
     [Fact]
     public void TheLastMissionOfAWorldUnlocksTheNextBehindItsBridgeAndTheBridgeStaysDownAfterAReload()
     {
@@ -131,7 +131,7 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
-    // J24, the last world: its last mission completes the game, saved, with Master Drifter on GOG; the garage then
+    // The last world: its last mission completes the game, saved, with Master Drifter on GOG; the garage then
     // offers the sixth car, the minivan.
     [Fact]
     public void TheLastMissionOfWorld5CompletesTheGame()
@@ -154,7 +154,6 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
-    // J25.
     [Fact]
     public void SignsShowChallengesAndNightLocksAGateOpensAfterOneChallengeAndASignTakesTheCarToItsEventAndBack()
     {
@@ -188,7 +187,7 @@ public class FreeRoamTests : GameTest
     }
 
     // Each kind of sign, from the tutorials to the night events and the garage, with its scene and the mode and board
-    // the event runs with (the sign's, or the one the level initializer sets: mountain 2, night 5); J37: the tutorial
+    // the event runs with (the sign's, or the one the level initializer sets: mountain 2, night 5); the tutorial
     // area's signs to the first drift track and driftkhana.
     [Theory]
     [InlineData("TutorialArea/TutorialMenuItemDriftTrack1/Trigger", 20, (int)GameMode.DRIFT_TRACK, (int)Leaderboard.Drift_Track_1)]
@@ -232,7 +231,7 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
-    // J34: time in the air counts toward Hoon Airlines; the camera's high-pass filter comes on 0.4 s after take-off and
+    // Time in the air counts toward Hoon Airlines; the camera's high-pass filter comes on 0.4 s after take-off and
     // goes off on landing; an arrow key turns the car in the air only. An event car's controller is off.
     [Fact]
     public void AirtimeFiltersTheSoundLetsTheArrowsTurnTheCarAndEarnsHoonAirlinesOnlyInFreeRoam()
@@ -276,7 +275,7 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
-    // J35: the tutorial area's difficulty choosers, of which only the car sets one.
+    // The tutorial area's difficulty choosers, of which only the car sets one.
     [Fact]
     public void DrivingThroughADifficultySavesItGivesTheCarItsDrivetrainAndUnderlinesIt()
     {
@@ -297,7 +296,7 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
-    // J38: each landing box plays its material's sound.
+    // Each landing box plays its material's sound.
     [Fact]
     public void EachLandingBoxPlaysItsMaterialsSound()
     {
@@ -339,7 +338,7 @@ public class FreeRoamTests : GameTest
         AssertNoErrors();
     }
 
-    // J19, free roam: the overworld pause screen.
+    // Free roam: the overworld pause screen.
     [Fact]
     public void PauseShowsTheWorldsProgressPutsTheCarBackAtTheWorldsStartAndGoesToTheMainMenu()
     {

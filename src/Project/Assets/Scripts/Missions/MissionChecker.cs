@@ -63,19 +63,19 @@ public abstract class MissionChecker : MonoBehaviour
         if (textMeshes != null)
         {
             float time = 50.0f;
-            float index = 1.0f;
+            float alpha = 1.0f;
             float rate = 1.0f / time;
 
-            while (index >= 0)
+            while (alpha >= 0)
             {
-                index -= rate;
+                alpha -= rate;
                 foreach (TextMesh t in textMeshes)
-                    t.GetComponent<Renderer>().material.color = new Color(t.GetComponent<Renderer>().material.color.r, t.GetComponent<Renderer>().material.color.g, t.GetComponent<Renderer>().material.color.b, index);
+                    t.GetComponent<Renderer>().material.color = new Color(t.GetComponent<Renderer>().material.color.r, t.GetComponent<Renderer>().material.color.g, t.GetComponent<Renderer>().material.color.b, alpha);
                 foreach (MeshRenderer meshRender in containerMeshes)
                 {
                     foreach (Material mat in meshRender.materials)
                     {
-                            mat.color =  Color.Lerp(redMaterial.color, Color.white,1-index);
+                            mat.color =  Color.Lerp(redMaterial.color, Color.white,1-alpha);
                     }
 
                 }

@@ -222,8 +222,8 @@ public abstract class WorldMissionManager {
         foreach (SwagMission swagMission in swagMissionList) {
             if (missionConstant == swagMission.playerPrefsKey) {
                 if (swagMission.playerPrefsValue == LOCKED) {
-                    bool isComplete = swagMission.IncrementProgress();
-                    if (!isComplete) {
+                    bool isStillCounting = swagMission.IncrementProgress();
+                    if (!isStillCounting) {
                         UnlockSwagMission(missionConstant);
                     } else {
                         BonusDisplay.MissionComplete("found " + swagMission.playerPrefsValue_Progress + "|" + swagMission.GOAL);

@@ -39,7 +39,7 @@ public class OutOfBoundsReset : MonoBehaviour
             }
 			if (!this.player.GetComponent<Rigidbody>().isKinematic)
 			{
-				base.StartCoroutine(Wait(other));
+				base.StartCoroutine(PutPlayerBack(other));
 			}
             if (this.playSplashSound)
             {
@@ -57,7 +57,7 @@ public class OutOfBoundsReset : MonoBehaviour
         }
     }
 
-	private IEnumerator Wait(Collider other)
+	private IEnumerator PutPlayerBack(Collider other)
 	{
         if(this.playSplashSound)
         {

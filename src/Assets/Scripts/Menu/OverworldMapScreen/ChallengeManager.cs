@@ -51,13 +51,13 @@ public class ChallengeManager
 	{
 		challengeGameObjects = new List<GameObject>();
 
-		challengeGameObjects.Add(GameObject.Find("World1").gameObject.transform.Find("Levels").gameObject.transform.Find("MenuItemChallenge1").gameObject);
+		challengeGameObjects.Add(GameObject.Find("World1").transform.Find("Levels").Find("MenuItemChallenge1").gameObject);
 		challengeGameObjects[0].SetActive(isChallengeUnlocked(Constants.WORLD_1_CONSTANT));
 
-		challengeGameObjects.Add(GameObject.Find("World2").gameObject.transform.Find("Levels").gameObject.transform.Find("MenuItemChallenge1").gameObject);
+		challengeGameObjects.Add(GameObject.Find("World2").transform.Find("Levels").Find("MenuItemChallenge1").gameObject);
 		challengeGameObjects[1].SetActive(isChallengeUnlocked(Constants.WORLD_2_CONSTANT));
 
-		challengeGameObjects.Add(GameObject.Find("World3").gameObject.transform.Find("Levels").gameObject.transform.Find("MenuItemChallenge1").gameObject);
+		challengeGameObjects.Add(GameObject.Find("World3").transform.Find("Levels").Find("MenuItemChallenge1").gameObject);
 		challengeGameObjects[2].SetActive(isChallengeUnlocked(Constants.WORLD_3_CONSTANT));
 	}
 

@@ -86,7 +86,7 @@ public abstract class MissionChecker : MonoBehaviour
         {
             Debug.Log("Text Meshes are null");
         }
-        gameObject.transform.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     public IEnumerator FadeToWhite()

@@ -36,7 +36,7 @@ public class WorldUnlockingAnimation : MonoBehaviour
         GameObject.Find("CameraAnimationOverlay").GetComponent<LetterboxingAnimation>().Show();
         yield return new WaitForSeconds(1.7f);
         yield return base.StartCoroutine(this.MoveCameraToBridge(GameObject.Find("Camera Main").transform.position, this.BridgeTarget, CAMERA_MOVE_TIME));
-        base.transform.gameObject.GetComponent<WorldUnlocker>().PlayAnimation();
+        base.GetComponent<WorldUnlocker>().PlayAnimation();
         VibrationSingleton.instance.VibrateRightMotor(2.5f, 0.6f);
         AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.WORLD_UNLOCKED);
         yield return new WaitForSeconds(1.5f);

@@ -9,7 +9,7 @@ public class SwagMissionChecker : MissionChecker
     public override void Start()
     {
         if (!isCurrentSwagVisible())
-            transform.gameObject.SetActive(false);
+            gameObject.SetActive(false);
     }
 
     public override void OnTriggerEnter(Collider other)

@@ -63,9 +63,7 @@ public class SpinMissionChecker : MissionChecker
         if (isSliding)
         {
             
-            float deltaAngleY = 0.0f;
-            
-            deltaAngleY = ComputeRotation(other);
+            float deltaAngleY = ComputeRotation(other);
             lastFwd = other.transform.forward;
             curAngleY += deltaAngleY;
 
@@ -84,8 +82,7 @@ public class SpinMissionChecker : MissionChecker
                 return;
             }
         }
-        string percentageText =  "" + (int)(100 * (curAngleY / ONE_SPIN))+"%";
-        textDisplay.text = percentageText;
+        textDisplay.text = "" + (int)(100 * (curAngleY / ONE_SPIN))+"%";
     }
 
     public void UpdateFading()
@@ -106,8 +103,7 @@ public class SpinMissionChecker : MissionChecker
 
                 }
                 fadingDeltaTime = 0.0f;
-                string percentageText = "" + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
-                textDisplay.text = percentageText;
+                textDisplay.text = "" + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
             }
             
         }
@@ -201,8 +197,7 @@ public class SpinMissionChecker : MissionChecker
         {
             Debug.Log("One spin completed");
             UnlockingAction();
-            string text = "100%";
-            textDisplay.text = text;
+            textDisplay.text = "100%";
             StartCoroutine(FadeOutText());
             return true;
         }
@@ -216,23 +211,23 @@ public class SpinMissionChecker : MissionChecker
 
     public override void UnlockingAction()
     {
-        AudioSingleton.instance.PlaySoundEffect(10);
+        AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.MISSION_COMPLETE);
         switch (WORLD_CONSTANT)
         {
             
-            case 1:
+            case Constants.WORLD_1_CONSTANT:
                 WorldManager.missionManager.world_1_MissionManager.UnlockSpinMission(MISSION_CONSTANT);
                 break;
-            case 2:
+            case Constants.WORLD_2_CONSTANT:
                 WorldManager.missionManager.world_2_MissionManager.UnlockSpinMission(MISSION_CONSTANT);
                 break;
-            case 3:
+            case Constants.WORLD_3_CONSTANT:
                 WorldManager.missionManager.world_3_MissionManager.UnlockSpinMission(MISSION_CONSTANT);
                 break;
-            case 4:
+            case Constants.WORLD_4_CONSTANT:
                 WorldManager.missionManager.world_4_MissionManager.UnlockSpinMission(MISSION_CONSTANT);
                 break;
-            case 5:
+            case Constants.WORLD_5_CONSTANT:
                 WorldManager.missionManager.world_5_MissionManager.UnlockSpinMission(MISSION_CONSTANT);
                 break;
             default:
@@ -246,19 +241,19 @@ public class SpinMissionChecker : MissionChecker
     {
         switch (WORLD_CONSTANT)
         {
-            case 1:
+            case Constants.WORLD_1_CONSTANT:
                 return WorldManager.missionManager.world_1_MissionManager.isSpinMissionUnlocked(MISSION_CONSTANT);
                 
-            case 2:
+            case Constants.WORLD_2_CONSTANT:
                 return WorldManager.missionManager.world_2_MissionManager.isSpinMissionUnlocked(MISSION_CONSTANT);
                 
-            case 3:
+            case Constants.WORLD_3_CONSTANT:
                 return WorldManager.missionManager.world_3_MissionManager.isSpinMissionUnlocked(MISSION_CONSTANT);
                 
-            case 4:
+            case Constants.WORLD_4_CONSTANT:
                 return WorldManager.missionManager.world_4_MissionManager.isSpinMissionUnlocked(MISSION_CONSTANT);
                 
-            case 5:
+            case Constants.WORLD_5_CONSTANT:
                 return WorldManager.missionManager.world_5_MissionManager.isSpinMissionUnlocked(MISSION_CONSTANT);
                 
             default:

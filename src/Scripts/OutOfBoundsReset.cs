@@ -39,7 +39,7 @@ public class OutOfBoundsReset : MonoBehaviour
             }
 			if (!this.player.GetComponent<Rigidbody>().isKinematic)
 			{
-				base.StartCoroutine(Wait(other));
+				base.StartCoroutine(PutPlayerBack(other));
 			}
             if (this.playSplashSound)
             {
@@ -57,11 +57,11 @@ public class OutOfBoundsReset : MonoBehaviour
         }
     }
 
-	private IEnumerator Wait(Collider other)
+	private IEnumerator PutPlayerBack(Collider other)
 	{
         if(this.playSplashSound)
         {
-			AudioSingleton.instance.PlaySoundEffect(8);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.WATERSPLASH);
 			UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Particles/WaterSplash"), other.transform.position, Quaternion.identity);
         }
         AutoFade.FadeForFun(999, 1f, 0f, Color.white);

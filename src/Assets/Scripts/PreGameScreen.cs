@@ -177,7 +177,7 @@ public class PreGameScreen : MonoBehaviour {
 
 		cameraBlur.enabled = true;
 		
-		AudioSingleton.instance.PlaySoundEffectOverrideGameState(14);
+		AudioSingleton.instance.PlaySoundEffectOverrideGameState(SoundEffectConstants.UI_BASS_DROP);
 
 		Time.timeScale = 0.2f;
 

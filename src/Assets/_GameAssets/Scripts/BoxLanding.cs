@@ -8,15 +8,15 @@ public class BoxLanding : MonoBehaviour
     {
         if (soundIndex == 1)
         {
-            AudioSingleton.instance.PlaySoundEffect(4);
+            AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_LOW);
         }
         else if (soundIndex == 2)
         {
-            AudioSingleton.instance.PlaySoundEffect(5);
+            AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_MED);
         }
         else if (soundIndex == 3)
         {
-            AudioSingleton.instance.PlaySoundEffect(6);
+            AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_HIGH);
         }
     }
 }

@@ -44,7 +44,7 @@ public class PauseAnimation : MonoBehaviour {
 
     public IEnumerator Show()
     {
-        AudioSingleton.instance.PlaySoundEffectOverrideGameState(3);
+        AudioSingleton.instance.PlaySoundEffectOverrideGameState(SoundEffectConstants.BOOM);
         leftOverlay.SetActive(true);
         rightOverlay.SetActive(true);
         yield return StartCoroutine(SlideIn());

@@ -13,7 +13,7 @@ public class GarageMenuNavigation : MonoBehaviour {
 
     public void GoToFreeRoam()
     {
-        AudioSingleton.instance.PlaySoundEffect(1);
+        AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.UI_SELECT);
         AutoFade.LoadLevel(5, 0.9f, 1f, Color.white);
     }
 }

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-#if !NO_UNITY
-using UnityEngine;
 
 [RequireComponent (typeof(AudioSource))]
 public class MusicAudioManager : MonoBehaviour
@@ -296,4 +294,3 @@ public class MusicAudioManager : MonoBehaviour
         get { return audio1.isPlaying; }
     }
 }
-#endif

@@ -74,11 +74,11 @@ public class PreGameScreen : MonoBehaviour {
 
 		eventChallengeDisplayer = new EventChallengeDisplayer();
 
-		ScoreText = (Text)transform.Find("ScoreInfo/Score/Value").GetComponent<Text>();
-		PersonalBestText = (Text)transform.Find("ScoreInfo/PersonalBest/Value").GetComponent<Text>();
-		RankText = (Text)transform.Find("ScoreInfo/Rank/Value").GetComponent<Text>();
+		ScoreText = transform.Find("ScoreInfo/Score/Value").GetComponent<Text>();
+		PersonalBestText = transform.Find("ScoreInfo/PersonalBest/Value").GetComponent<Text>();
+		RankText = transform.Find("ScoreInfo/Rank/Value").GetComponent<Text>();
 
-		showGhostDownloadStatus = transform.GetComponent<ShowGhostDownloadStatus>() as ShowGhostDownloadStatus;
+		showGhostDownloadStatus = transform.GetComponent<ShowGhostDownloadStatus>();
 
 		ScoreText.text =
 		PersonalBestText.text =
@@ -86,7 +86,7 @@ public class PreGameScreen : MonoBehaviour {
 
 		isActive = false;
 
-		cameraBlur = Camera.main.GetComponent<BlurOptimized>() as BlurOptimized;
+		cameraBlur = Camera.main.GetComponent<BlurOptimized>();
 		cameraBlur.enabled = false;
 
 		currentLeaderboard = (Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0);
@@ -254,14 +254,14 @@ public class PreGameScreen : MonoBehaviour {
 	}
 
 	public void Update() {
-		int r = leaderboard.GetRank(currentLeaderboard);
-		int c = leaderboard.GetKnownLeaderboardNumEntries(currentLeaderboard);
-		int b = GameEntryPoint.levelManager.pointsManager.GetPersonalBest();
+		int rank = leaderboard.GetRank(currentLeaderboard);
+		int count = leaderboard.GetKnownLeaderboardNumEntries(currentLeaderboard);
+		int best = GameEntryPoint.levelManager.pointsManager.GetPersonalBest();
 
-		if ( r != GlobalLeaderboardRank || c != GlobalLeaderboardCount || b != GlobalBestScore) {
-			GlobalLeaderboardRank = r;
-			GlobalLeaderboardCount = c;
-			GlobalBestScore = b;
+		if ( rank != GlobalLeaderboardRank || count != GlobalLeaderboardCount || best != GlobalBestScore) {
+			GlobalLeaderboardRank = rank;
+			GlobalLeaderboardCount = count;
+			GlobalBestScore = best;
 
 			SetScores();
 		}
@@ -298,17 +298,14 @@ public class PreGameScreen : MonoBehaviour {
 			LastPlayScore = 0;
 		}
 
-		int p = GlobalBestScore;
-		if( p == 0 ) {
+		if( GlobalBestScore == 0 ) {
 			PersonalBestText.text = "-";
 		} else {
-			PersonalBestText.text = string.Empty + p.ToString("#,#") + " pts";
+			PersonalBestText.text = string.Empty + GlobalBestScore.ToString("#,#") + " pts";
 		}
 
 		float percent = 0.0f;
-		int total = 0;
-
-		total = GlobalLeaderboardCount;
+		int total = GlobalLeaderboardCount;
 		if( total != 0 && total > 20 && GlobalLeaderboardRank != 0) {
 			percent = 100.0f * ((float)GlobalLeaderboardRank / (float)total);
 

@@ -43,21 +43,21 @@ public class ResolutionList
         r_res1152864.width = 1152;
         r_res1152864.height = 864;
 
-        Resolution r_res12080 = new Resolution();   //1280x720
-        r_res12080.width = 1280;
-        r_res12080.height = 720;
+        Resolution r_res1280720 = new Resolution();   //1280x720
+        r_res1280720.width = 1280;
+        r_res1280720.height = 720;
 
-        Resolution r_res128800 = new Resolution();  //1280x800
-        r_res128800.width = 1280;
-        r_res128800.height = 800;
+        Resolution r_res1280800 = new Resolution();  //1280x800
+        r_res1280800.width = 1280;
+        r_res1280800.height = 800;
 
-        Resolution r_res128960 = new Resolution();  //1280x960
-        r_res128960.width = 1280;
-        r_res128960.height = 960;
+        Resolution r_res1280960 = new Resolution();  //1280x960
+        r_res1280960.width = 1280;
+        r_res1280960.height = 960;
 
-        Resolution r_res1281024 = new Resolution();  //1280x1024
-        r_res1281024.width = 1280;
-        r_res1281024.height = 1024;
+        Resolution r_res12801024 = new Resolution();  //1280x1024
+        r_res12801024.width = 1280;
+        r_res12801024.height = 1024;
 
         Resolution r_res1360768 = new Resolution();     //1360x768
         r_res1360768.width = 1360;
@@ -110,10 +110,10 @@ public class ResolutionList
         resolutionList.Add(r_auto);
         resolutionList.Add(r_res1024768);
         resolutionList.Add(r_res1152864);
-        resolutionList.Add(r_res12080);
-        resolutionList.Add(r_res128800);
-        resolutionList.Add(r_res128960);
-        resolutionList.Add(r_res1281024);
+        resolutionList.Add(r_res1280720);
+        resolutionList.Add(r_res1280800);
+        resolutionList.Add(r_res1280960);
+        resolutionList.Add(r_res12801024);
         resolutionList.Add(r_res1360768);
         resolutionList.Add(r_res1366768);
         resolutionList.Add(r_res14001050);

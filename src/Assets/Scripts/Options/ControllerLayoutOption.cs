@@ -9,7 +9,6 @@ public class ControllerLayoutOption : Option
 
     public override void Start()
     {
-        index = 0;
         index = SaveGame.GetInt(PlayerPrefsConstants.GAME_SETTINGS_CONTROLLER_LAYOUT, 0);
         
         stringList = new List<string>();

@@ -29,7 +29,7 @@ public class SettingsManager : MonoBehaviour
 
         MusicObject = transform.GetComponent<MusicAudioManager>();
 
-        GameObject dj = transform.Find("SongDisplayer").gameObject; // --> footer UI
+        GameObject songDisplayer = transform.Find("SongDisplayer").gameObject; // --> footer UI
 
         if (MusicObject != null) 
         { 
@@ -43,7 +43,7 @@ public class SettingsManager : MonoBehaviour
                 MusicObject.KillAllMusic();
             }
 
-            dj.SetActive(isMusicOn);
+            songDisplayer.SetActive(isMusicOn);
         }
     }
 

@@ -12,9 +12,9 @@ public class LetterboxingAnimation : MonoBehaviour
 
     void Awake()
     {
-        topInPosition = (Vector3) GameObject.Find("CameraAnimationOverlay/SafeRegionScale/Topbar").GetComponent<RectTransform>().anchoredPosition;
+        topInPosition = GameObject.Find("CameraAnimationOverlay/SafeRegionScale/Topbar").GetComponent<RectTransform>().anchoredPosition;
         topOutPosition = new Vector3(topInPosition.x, topInPosition.y + 300f, topInPosition.z);
-        bottomInPosition = (Vector3) GameObject.Find("CameraAnimationOverlay/SafeRegionScale/Bottombar").GetComponent<RectTransform>().anchoredPosition;
+        bottomInPosition = GameObject.Find("CameraAnimationOverlay/SafeRegionScale/Bottombar").GetComponent<RectTransform>().anchoredPosition;
         bottomOutPosition = new Vector3(bottomInPosition.x, bottomInPosition.y - 300f, bottomInPosition.z);
         topOverlay.transform.GetComponent<RectTransform>().anchoredPosition = topOutPosition;
         bottomOverlay.transform.GetComponent<RectTransform>().anchoredPosition = new Vector3(bottomOutPosition.x, bottomOutPosition.y, bottomOutPosition.z);

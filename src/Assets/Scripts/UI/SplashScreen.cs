@@ -27,10 +27,10 @@ namespace AbsoluteDriftGame {
             fadeInHack.transform.position = new Vector3(Screen.width / 2, Screen.height / 2, -5);
             fadeInHack.rectTransform.sizeDelta = new Vector2(Screen.width, Screen.height);
 
-            StartCoroutine(TheWay());
+            StartCoroutine(PlaySplash());
         }
 
-        IEnumerator TheWay() {
+        IEnumerator PlaySplash() {
             yield return StartCoroutine(FadeIn());
             print("Splash Screen Fade In");
             yield return StartCoroutine(SlideInControl());
@@ -45,12 +45,12 @@ namespace AbsoluteDriftGame {
             yield return new WaitForSeconds(1.4f);
 
             float time = 80f;
-            float index = 1; ;
+            float alpha = 1;
             float rate = 1f / time;
-            while (index >= 0f)
+            while (alpha >= 0f)
             {
-                index -= rate;
-                fadeInHack.color = new Color(fadeInHack.color.r, fadeInHack.color.g, fadeInHack.color.b, index);
+                alpha -= rate;
+                fadeInHack.color = new Color(fadeInHack.color.r, fadeInHack.color.g, fadeInHack.color.b, alpha);
                 yield return null;
             }
         }

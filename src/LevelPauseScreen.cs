@@ -63,7 +63,7 @@ public class LevelPauseScreen : MonoBehaviour
 
 	public IEnumerator Show()
 	{
-		if (!this.isActive && this.timeOut > 0.45f)
+		if (!this.isActive && this.timeOut > TIME_OUT_TIME)
 		{
 			GameEntryPoint.levelManager.screenManager.pregameScreen.eventChallengeDisplayer.Refresh(true);
 			this.ResetTimeOutTime();
@@ -83,7 +83,7 @@ public class LevelPauseScreen : MonoBehaviour
 
 	public IEnumerator Hide()
 	{
-		if (this.isActive && this.timeOut > 0.45f)
+		if (this.isActive && this.timeOut > TIME_OUT_TIME)
 		{
 			this.ResetTimeOutTime();
 			this.ResetSelectedObject();

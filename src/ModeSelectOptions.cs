@@ -44,23 +44,23 @@ public class ModeSelectOptions : Option
 	private void InitModes()
 	{
 		this.stringList.Add("Tutorial");
-		this.unlockedModes.Add(0);
+		this.unlockedModes.Add(Tutorial);
 		this.stringList.Add("Drift Track");
-		this.unlockedModes.Add(1);
+		this.unlockedModes.Add(Drift_Track);
 		if (SaveGame.GetInt(PlayerPrefsConstants.WORLD_2_IS_UNLOCKED, 0) == 1 || SaveGame.GetInt(PlayerPrefsConstants.HAS_COMPLETED_GAME, 0) == 1)
 		{
 			this.stringList.Add("Driftkhana");
-			this.unlockedModes.Add(2);
+			this.unlockedModes.Add(Driftkhana);
 		}
 		if (SaveGame.GetInt(PlayerPrefsConstants.WORLD_4_IS_UNLOCKED, 0) == 1 || SaveGame.GetInt(PlayerPrefsConstants.HAS_COMPLETED_GAME, 0) == 1)
 		{
 			this.stringList.Add("Mtn Drift");
-			this.unlockedModes.Add(3);
+			this.unlockedModes.Add(Mtn_Drift);
 		}
 		if (SaveGame.GetInt(PlayerPrefsConstants.WORLD_1_NIGHT_EVENT_UNLOCKED, 0) == 1 || SaveGame.GetInt(PlayerPrefsConstants.WORLD_2_NIGHT_EVENT_UNLOCKED, 0) == 1 || SaveGame.GetInt(PlayerPrefsConstants.WORLD_3_NIGHT_EVENT_UNLOCKED, 0) == 1 || SaveGame.GetInt(PlayerPrefsConstants.WORLD_4_NIGHT_EVENT_UNLOCKED, 0) == 1 || SaveGame.GetInt(PlayerPrefsConstants.WORLD_5_NIGHT_EVENT_UNLOCKED, 0) == 1)
 		{
 			this.stringList.Add("Midnight Drift");
-			this.unlockedModes.Add(4);
+			this.unlockedModes.Add(Night_Drift);
 		}
 	}
 

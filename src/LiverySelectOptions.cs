@@ -85,8 +85,7 @@ public class LiverySelectOptions : Option
 
 	public override void UpdateOptionTextAndArrows()
 	{
-		string text = string.Empty;
-		text = this.liveryStrings[PlayerManager.GetCarConstant()][this.index];
+		string text = this.liveryStrings[PlayerManager.GetCarConstant()][this.index];
 		this.parentGameobject.transform.Find("Selected/Label").GetComponent<Text>().text = text;
 		this.parentGameobject.transform.Find("DeSelected/Label").GetComponent<Text>().text = text;
 		this.UpdateArrows();

@@ -51,7 +51,6 @@ public class GameMessageDisplay : MonoBehaviour
 		StopAllCoroutines();
 		ResetPositions();
 		messageLabel.text = message;
-		messageLabel.text = message;
 		StartCoroutine(Animation(duration));
 	}
 	

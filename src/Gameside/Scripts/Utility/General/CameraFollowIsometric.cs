@@ -84,15 +84,15 @@ public class CameraFollowIsometric : MonoBehaviour
 
 	private void CalculateCameraTargetLead()
 	{
-		Vector3 temp = currentTransform.InverseTransformDirection(currentTransform.GetComponent<Rigidbody>().velocity);
-		float distanceWeight = temp.z / MAX_VELOCITY;
-        float distance = distanceWeight * MAX_CAMERA_TARGET_DISTANCE;
+		Vector3 localVelocity = currentTransform.InverseTransformDirection(currentTransform.GetComponent<Rigidbody>().velocity);
+		float distanceWeight = localVelocity.z / MAX_VELOCITY;
+        float leadDistance = distanceWeight * MAX_CAMERA_TARGET_DISTANCE;
         float fov = GetComponent<Camera>().fieldOfView;
 
         // take into account what the FOV is
         if (fov < defaultFOV)
         {
-            distance *= (fov / defaultFOV);
+            leadDistance *= (fov / defaultFOV);
         }
 
         float angularWeight = 1;
@@ -100,9 +100,9 @@ public class CameraFollowIsometric : MonoBehaviour
         {
             angularWeight = Mathf.Abs(currentTransform.GetComponent<Rigidbody>().angularVelocity.magnitude / 3);
         }
-        distance = distance * (2 - angularWeight);
+        leadDistance = leadDistance * (2 - angularWeight);
 
-        distance = Mathf.Clamp(distance, -MAX_CAMERA_TARGET_DISTANCE, MAX_CAMERA_TARGET_DISTANCE);
-        cameraTarget.localPosition = new Vector3(0, 0, distance);
+        leadDistance = Mathf.Clamp(leadDistance, -MAX_CAMERA_TARGET_DISTANCE, MAX_CAMERA_TARGET_DISTANCE);
+        cameraTarget.localPosition = new Vector3(0, 0, leadDistance);
 	}
 }

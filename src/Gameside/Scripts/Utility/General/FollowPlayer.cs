@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Followz : MonoBehaviour {
+public class FollowPlayer : MonoBehaviour {
 
 	Transform target;
 	Vector3 offset ;

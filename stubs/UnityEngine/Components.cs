@@ -283,15 +283,11 @@ namespace UnityEngine
         internal bool emissionEnabled = true;
         internal MinMaxCurve emissionRate = new MinMaxCurve(10f);
 
-        // Stand-in only.
-        public int emitted;
-        public bool isPlaying;
-
         public EmissionModule emission { get { return new EmissionModule { system = this }; } }
         public int maxParticles { get; set; } = 1000;
 
-        public void Emit(int count) { emitted += count; }
-        public void Play() { isPlaying = true; }
+        public void Emit(int count) { }
+        public void Play() { }
     }
 
     public class Camera : Behaviour

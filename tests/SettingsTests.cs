@@ -124,7 +124,7 @@ public class SettingsTests : GameTest
     private static string[] JoystickMaps(Joystick pad)
     {
         System.Collections.Generic.List<string> maps = new System.Collections.Generic.List<string>();
-        foreach (MapRecord map in ReInput.players.GetPlayer(0).controllers.maps.loadedMaps)
+        foreach (ControllerMap map in ReInput.players.GetPlayer(0).controllers.maps.loadedMaps)
         {
             if (map.controllerType == ControllerType.Joystick && map.controllerId == pad.id && map.enabled)
             {

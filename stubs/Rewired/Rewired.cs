@@ -69,8 +69,8 @@ namespace Rewired
         }
     }
 
-    // Stand-in only: one controller map a player loaded, as LoadMap was asked for it.
-    public class MapRecord
+    // One controller map a player loaded, as LoadMap was asked for it.
+    public class ControllerMap
     {
         public ControllerType controllerType { get; internal set; }
         public int controllerId { get; internal set; }
@@ -186,14 +186,14 @@ namespace Rewired
 
             public class MapHelper
             {
-                private readonly List<MapRecord> loaded = new List<MapRecord>();
+                private readonly List<ControllerMap> loaded = new List<ControllerMap>();
 
                 internal MapHelper()
                 {
                 }
 
                 // Stand-in only: the maps loaded so far, in load order.
-                public IList<MapRecord> loadedMaps
+                public IList<ControllerMap> loadedMaps
                 {
                     get { return loaded.AsReadOnly(); }
                 }
@@ -203,7 +203,7 @@ namespace Rewired
                 {
                     loaded.RemoveAll(m => m.controllerType == controllerType && m.controllerId == controllerId
                         && m.categoryId == categoryId && m.layoutId == layoutId);
-                    loaded.Add(new MapRecord
+                    loaded.Add(new ControllerMap
                     {
                         controllerType = controllerType,
                         controllerId = controllerId,
@@ -215,7 +215,7 @@ namespace Rewired
 
                 public void SetMapsEnabled(bool state, int categoryId)
                 {
-                    foreach (MapRecord map in loaded)
+                    foreach (ControllerMap map in loaded)
                     {
                         if (map.categoryId == categoryId)
                         {
@@ -226,7 +226,7 @@ namespace Rewired
 
                 public void SetAllMapsEnabled(bool state)
                 {
-                    foreach (MapRecord map in loaded)
+                    foreach (ControllerMap map in loaded)
                     {
                         map.enabled = state;
                     }

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// J3, J4, J8–J12: splash, consent, reset, the main menu's screens, event and car choice (menu, garage, overworld
+// Splash, consent, reset, the main menu's screens, event and car choice (menu, garage, overworld
 // pads) and the loading-screen hint, driven through the scripts' own handlers, keys and frames.
 public class FrontEndTests : GameTest
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J32 messages and J33 music: the persistent displays and the music manager that scene 0 sets up.
+// Messages and music: the persistent displays and the music manager that scene 0 sets up.
 public class MessageAndSoundTests : GameTest
 {
     [Fact]

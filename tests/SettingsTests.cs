@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// J5–J7: the settings screens of the main menu: each option's arrows save its key and apply its effect, now or on
+// The settings screens of the main menu: each option's arrows save its key and apply its effect, now or on
 // the car and camera the next scene spawns.
 public class SettingsTests : GameTest
 {

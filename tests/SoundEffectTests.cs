@@ -2,7 +2,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// J33 sound effects: AudioSingleton plays an effect by its index only in the game states its code allows. Nothing is
+// Sound effects: AudioSingleton plays an effect by its index only in the game states its code allows. Nothing is
 // heard here; each effect's AudioSource keeps the clips it played.
 public class SoundEffectTests : EventTest
 {
@@ -16,7 +16,7 @@ public class SoundEffectTests : EventTest
     }
 
     [Fact]
-    public void J33_EffectsPlayInTheCountdownAndTheRun_PauseAndGameOverPlayOnlyTheirOwn()
+    public void EffectsPlayInTheCountdownAndTheRun_PauseAndGameOverPlayOnlyTheirOwn()
     {
         OpenEvent(20);
         HitATyre();

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J1: the entry point creates the platform, loads the save, wakes the singletons and hands on to the first screen.
+// The entry point creates the platform, loads the save, wakes the singletons and hands on to the first screen.
 public class StartTests : GameTest
 {
     [Theory]

@@ -11,7 +11,7 @@ public class ShakeText : MonoBehaviour
 
     private float timeToShakeFor;
     private float timeLeft;
-    private Vector3 originalTransform;
+    private Vector3 originalPosition;
 
     private bool isShaking;
     private bool isMovingLeft;
@@ -19,14 +19,14 @@ public class ShakeText : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        originalTransform = transform.position;
+        originalPosition = transform.position;
         Reset();
     }
 
     private void Reset()
     {
         currentSpeed = timeToShakeFor = timeLeft = currentLerpTime = 0f;
-        transform.position = originalTransform;
+        transform.position = originalPosition;
         isShaking = isMovingLeft = false;
     }
 
@@ -65,22 +65,22 @@ public class ShakeText : MonoBehaviour
 
             currentSpeed = Mathf.Lerp(0f, 5f, lerpRate);
 
-            transform.position = new Vector3(originalTransform.x + (currentSpeed * Mathf.Sin(Time.time * MAX_SPEED)),
-                originalTransform.y + (currentSpeed * Mathf.Sin(Time.time * MAX_AMOUNT)), originalTransform.z);
+            transform.position = new Vector3(originalPosition.x + (currentSpeed * Mathf.Sin(Time.time * MAX_SPEED)),
+                originalPosition.y + (currentSpeed * Mathf.Sin(Time.time * MAX_AMOUNT)), originalPosition.z);
 
             timeLeft -= Time.deltaTime;
 
             if (timeLeft < 0f)
             {
                 isShaking = false;
-                transform.position = originalTransform;
+                transform.position = originalPosition;
             }
         }
         else if (isMovingLeft)
         {
             transform.position = new Vector3(transform.position.x - (Time.deltaTime * 222.0f), transform.position.y, transform.position.z);
 
-            if (transform.position.x < originalTransform.x - 220f)
+            if (transform.position.x < originalPosition.x - 220f)
             {
                 Reset();
             }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// J5–J7: the settings screens of the main menu: each option's arrows save its key and apply its effect, now or on
+// The settings screens of the main menu: each option's arrows save its key and apply its effect, now or on
 // the car and camera the next scene spawns.
 public class SettingsTests : GameTest
 {
@@ -124,7 +124,7 @@ public class SettingsTests : GameTest
     private static string[] JoystickMaps(Joystick pad)
     {
         System.Collections.Generic.List<string> maps = new System.Collections.Generic.List<string>();
-        foreach (MapRecord map in ReInput.players.GetPlayer(0).controllers.maps.loadedMaps)
+        foreach (ControllerMap map in ReInput.players.GetPlayer(0).controllers.maps.loadedMaps)
         {
             if (map.controllerType == ControllerType.Joystick && map.controllerId == pad.id && map.enabled)
             {

@@ -19,7 +19,7 @@ public class BlockChallenge : MonoBehaviour
 			isActive = false;
 			GetComponent<Collider>().enabled = false;
 
-			AudioSingleton.instance.PlaySoundEffect (3);
+			AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.BOOM);
 			if (other.attachedRigidbody.velocity.magnitude < 15.0f) {
 				VibrationSingleton.instance.VibrateRightMotor (0.3f, 0.5f);
 			} else {

@@ -206,7 +206,7 @@ public class DonutChallenge : MonoBehaviour
 			Debug.Log ("One spin completed");
 			BonusDisplay.AddBonus(POINTS, 0f);
 			GameEntryPoint.levelManager.pointsManager.AddPoints (POINTS);
-			AudioSingleton.instance.PlaySoundEffect (3);
+			AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.BOOM);
 			return true;
 		} else {
 			return false;

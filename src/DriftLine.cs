@@ -70,7 +70,7 @@ public class DriftLine : MonoBehaviour
 	public void ChildDrifted (DriftLineDot d)
 	{
 		float soundPitch = Mathf.Lerp (SOUND_PITCH_MIN, SOUND_PITCH_MAX, (float)childrenDriftedCount / (float)childrenDots.Count);
-		AudioSingleton.instance.PlaySoundEffect (5, soundPitch);
+		AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.BELL_MED, soundPitch);
 
 		childrenDriftedCount++;
 		
@@ -120,7 +120,7 @@ public class DriftLine : MonoBehaviour
 			bool perfect = false;
 			if (childrenDriftedCount >= childrenDots.Count) {
 				// Drifted as to complete the line!
-				AudioSingleton.instance.PlaySoundEffect (17);
+				AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.WORLD_UNLOCKED);
 				BonusDisplay.AddBonus ("+" + (earthPoints * multiplier) + " X2", 0);
 				earthPoints *= 2;
 				perfect = true;

@@ -86,7 +86,7 @@ public class SpinChallenge : MonoBehaviour
 			if (hasCompletedOneSpin (curAngleY)) {
 				curAngleY = 0;
 				SetState (CURRENT_STATE.COMPLETE);
-				AudioSingleton.instance.PlaySoundEffect (6);
+				AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.BELL_HIGH);
 				if (curAngleY < 0) {
 					Debug.Log ("error: curAngleY < 0.0f");
 				}
@@ -131,7 +131,7 @@ public class SpinChallenge : MonoBehaviour
 		timeSinceLastProgressSound += Time.deltaTime;
 		if (newAngle > 0.0f && timeSinceLastProgressSound > 0.1f) {
 			timeSinceLastProgressSound = 0;
-			AudioSingleton.instance.PlaySoundEffect (9);
+			AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.UI_POINTS_METER);
 		}
 	}
 	//USE THESE CALLS for detecting first hit , 
@@ -187,7 +187,7 @@ public class SpinChallenge : MonoBehaviour
 		if (curAngleY >= ONE_SPIN) {
 			Debug.Log ("One spin completed");
 			GameEntryPoint.levelManager.pointsManager.AddPoints (POINTS);
-			AudioSingleton.instance.PlaySoundEffect (3);
+			AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.BOOM);
 			return true;
 		} else {
 			return false;

@@ -115,7 +115,7 @@ public abstract class SpinZone : GymkhanaObstacle
 		timeSinceLastProgressSound += Time.deltaTime;
 		if(newAngle > 0.0f && timeSinceLastProgressSound > 0.1f) {
 			timeSinceLastProgressSound = 0.0f;
-			AudioSingleton.instance.PlaySoundEffect(20);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BONUS_DRIFT);
 		}
 	}
 
@@ -176,7 +176,7 @@ public abstract class SpinZone : GymkhanaObstacle
 	private bool hasCompletedOneSpin(float curAngleY) {
 		if (curAngleY >= ONE_SPIN) {
 			OnSpinZoneCompleted();
-			AudioSingleton.instance.PlaySoundEffect(4);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_LOW);
 			return true;
 		}
 

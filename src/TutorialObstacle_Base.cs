@@ -59,7 +59,7 @@ public abstract class TutorialObstacle : MonoBehaviour
 		animator.SetTrigger("Go");
 
 		if (playSoundEffect) {
-			AudioSingleton.instance.PlaySoundEffect(10);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.MISSION_COMPLETE);
 		}
 
 		UnlockThingsHere();

@@ -125,7 +125,7 @@ public class TutorialCutscene : MonoBehaviour {
 		yield return new WaitForSeconds (0.3f);
 
 		// And the poof! sound
-		AudioSingleton.instance.PlaySoundEffect (16);
+		AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.STONE_GRIND);
 
 		yield return new WaitForSeconds (0.2f);
 		yield return StartCoroutine (Move(Buddah.transform, BuddahTargetPosition, 5f));
@@ -138,7 +138,7 @@ public class TutorialCutscene : MonoBehaviour {
 		yield return StartCoroutine (GoThroughText ());
 
 		// and the Poof! sound
-		AudioSingleton.instance.PlaySoundEffect (15);
+		AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.TUTORIAL_OVER);
 
 		// Start the Smoke
 		smoke.Play();
@@ -152,9 +152,9 @@ public class TutorialCutscene : MonoBehaviour {
 		LeftControls.gameObject.SetActive (true);
 		RightControls.gameObject.SetActive (true);
 		yield return StartCoroutine(Move(LeftControls, LeftControlsTargetPosition));
-		AudioSingleton.instance.PlaySoundEffect (3);
+		AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.BOOM);
 		yield return StartCoroutine(Move(RightControls, RightControlsTargetPosition));
-		AudioSingleton.instance.PlaySoundEffect (3);
+		AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.BOOM);
 		yield return new WaitForSeconds (1f);
 
 		// Fade in text
@@ -177,7 +177,7 @@ public class TutorialCutscene : MonoBehaviour {
 		while (true) {
 			if (Input.anyKeyDown || ReInput.players.GetPlayer(0).GetAnyButtonDown()) {
 				textIndex += 1;
-				AudioSingleton.instance.PlaySoundEffect (2);
+				AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.UI_TAP);
 				if (textIndex == textList.Count) {
 					print ("finished");
 					cutsceneText.text = string.Empty;

@@ -67,9 +67,9 @@ public class ClippingPointMono : MonoBehaviour // named apart from the Gymkhana 
             StartCoroutine(ToggleCollider());
 
             if (GetComponent<Collider>().tag == "RedArrow")
-                AudioSingleton.instance.PlaySoundEffect(2);
+                AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.UI_TAP);
             else
-                AudioSingleton.instance.PlaySoundEffect(25);
+                AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BLOW_OFF_VALVE);
 
 
             if (other.rigidbody.velocity.magnitude < 12.0f)

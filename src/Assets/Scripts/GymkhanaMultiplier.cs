@@ -128,7 +128,7 @@ public class GymkhanaMultiplier
                     currentMultiplier--;
                     currentValue = multiplierValues[currentMultiplier];
                     multiplierText.text = string.Empty + (currentMultiplier + 1);
-                   AudioSingleton.instance.PlaySoundEffect(4);
+                   AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_LOW);
                 }
                 else
                 {

@@ -92,13 +92,13 @@ public class PlayerCollider : MonoBehaviour
             
             else if ((other.relativeVelocity.magnitude > 10.0f) && other.gameObject.CompareTag("TracksideTire"))
                 {
-                    AudioSingleton.instance.PlaySoundEffect(7);
+                    AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BONUS_BASSBUMP);
                 }
                 else //clipping
                 {
                 if (!other.gameObject.CompareTag("ClippingPoint"))
                 {
-                        AudioSingleton.instance.PlaySoundEffect(3);
+                        AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BOOM);
 
                         if (other.rigidbody.velocity.magnitude < 15.0f)
                         {

@@ -53,7 +53,7 @@ public class WrongDirectionTimer
 
             if ((int)prevCurrentCountdownTime > (int)currentCountdownTime)
             {
-                AudioSingleton.instance.PlaySoundEffect(12);
+                AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BEEP_LOW);
             }
         }
         else

@@ -110,15 +110,15 @@ public abstract class ClippingPoint : GymkhanaObstacle
                     OnClippingPointCompleted(bestBonus);
                     if (bestBonus > 600)
                     {
-                        AudioSingleton.instance.PlaySoundEffect(6);
+                        AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_HIGH);
                     }
                     else if (bestBonus > 350)
                     {
-                        AudioSingleton.instance.PlaySoundEffect(5);
+                        AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_MED);
                     }
                     else
                     {
-                        AudioSingleton.instance.PlaySoundEffect(4);
+                        AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_LOW);
                     }
 
                     if (GameEntryPoint.levelManager != null) {

@@ -132,7 +132,7 @@ public abstract class Donut : GymkhanaObstacle
 		if (newAngle > 0.0f && timeSinceLastProgressSound > 0.1f)
 		{
 			timeSinceLastProgressSound = 0.0f;
-			AudioSingleton.instance.PlaySoundEffect(9);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.UI_POINTS_METER);
 		}
 	}
 
@@ -141,7 +141,7 @@ public abstract class Donut : GymkhanaObstacle
 		if (collision.relativeVelocity.magnitude > 7 && collision.gameObject.CompareTag("Car"))
 		    {
 			Reset();
-			AudioSingleton.instance.PlaySoundEffect(7);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BONUS_BASSBUMP);
 		}		               
 	}
 
@@ -205,7 +205,7 @@ public abstract class Donut : GymkhanaObstacle
 		if (curAngleY >= ONE_SPIN)
 		{
 			OnDonutCompleted();
-			AudioSingleton.instance.PlaySoundEffect(4);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_LOW);
 			return true;
 		}
 

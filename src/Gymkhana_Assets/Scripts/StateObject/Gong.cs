@@ -53,15 +53,15 @@ public class Gong : MonoBehaviour
     {
         if (songIndex == 1)
         {
-            AudioSingleton.instance.PlaySoundEffect(4);
+            AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_LOW);
         }
         else if (songIndex == 2)
         {
-            AudioSingleton.instance.PlaySoundEffect(5);
+            AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_MED);
         }
         else if (songIndex == 3)
         {
-            AudioSingleton.instance.PlaySoundEffect(6);
+            AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_HIGH);
         }
     }
 }

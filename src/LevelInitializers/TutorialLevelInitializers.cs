@@ -16,7 +16,7 @@ public class Tutorial1LevelInitializer : TutorialLevelInitializer
         SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)LevelDataFile.LEADERBOARD_ENUM.Tutorial1);
 
         base.Awake();
-        SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 3);
+        SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)LevelTypeStates.CURRENT_STATE.TUTORIAL);
     }
 }
 
@@ -52,7 +52,7 @@ public class DriftkhanaTutorial1LevelInitializer : TutorialLevelInitializer
         SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)LevelDataFile.LEADERBOARD_ENUM.GymkhanaTutorial1);
 
         base.Awake();
-        SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 3);
+        SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)LevelTypeStates.CURRENT_STATE.TUTORIAL);
     }
 }
 
@@ -64,6 +64,6 @@ public class DriftkhanaTutorial2LevelInitializer : TutorialLevelInitializer
         SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)LevelDataFile.LEADERBOARD_ENUM.GymkhanaTutorial2);
 
         base.Awake();
-        SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 3);
+        SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)LevelTypeStates.CURRENT_STATE.TUTORIAL);
     }
 }

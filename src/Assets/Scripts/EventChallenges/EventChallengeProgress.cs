@@ -108,15 +108,15 @@ public class EventChallengeProgress
             Init();
 
         if (EventsInWorld1.Contains(eventEnum))
-            return 0;
+            return WORLD_1;
         if (EventsInWorld2.Contains(eventEnum))
-            return 1;
+            return WORLD_2;
         if (EventsInWorld3.Contains(eventEnum))
-            return 2;
+            return WORLD_3;
         if (EventsInWorld4.Contains(eventEnum))
-            return 3;
+            return WORLD_4;
         if (EventsInWorld5.Contains(eventEnum))
-            return 4;
+            return WORLD_5;
 
         return -1;
 
@@ -161,12 +161,12 @@ public class EventChallengeProgress
     
     public static void CheckNightEventUnlock(Leaderboard currentEvent, bool unlockAchievement)
     {
-        int eventIndex = GetWorldIndexForEvent(currentEvent);
+        int worldIndex = GetWorldIndexForEvent(currentEvent);
         
-        if (eventIndex < 0 || eventIndex >= worldSaveConstants.Length)
+        if (worldIndex < 0 || worldIndex >= worldSaveConstants.Length)
             return;
        
-       CheckNightEventUnlock(eventIndex, unlockAchievement);
+       CheckNightEventUnlock(worldIndex, unlockAchievement);
 
     }
 

@@ -74,8 +74,7 @@ public class DonutChallenge : MonoBehaviour
 
 		if (driftX > 16) {
 			//DRIFT OK, BONUS ACTIVE;
-			float newAngle = 0.0f;
-			newAngle = ComputeRotation (other);
+			float newAngle = ComputeRotation (other);
 
 			curAngleY += newAngle;
 			UpdateProgressAudio (newAngle);

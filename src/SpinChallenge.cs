@@ -77,8 +77,7 @@ public class SpinChallenge : MonoBehaviour
 
 		if (driftX < 12f && driftX > 5f && fwd > 0f && fwd < 25f) {
 			//DRIFT OK, BONUS ACTIVE;
-			float newAngle = 0.0f;
-			newAngle = ComputeRotation (other);
+			float newAngle = ComputeRotation (other);
 
 			curAngleY += newAngle;
 			UpdateProgressAudio (newAngle);

@@ -65,8 +65,7 @@ public abstract class SpinZone : GymkhanaObstacle
 		}
 
 		if (didDrift) {
-			float curAngle = 0.0f;
-			curAngle = ComputeRotation(other);
+			float curAngle = ComputeRotation(other);
 
 			lastFwd = other.transform.forward;
 			curAngleY += curAngle;

@@ -65,8 +65,6 @@ public class PlayerCollider : MonoBehaviour
                     // detect crash using stricter conditions
                     if ((other.relativeVelocity.magnitude > 17.0f) && !other.gameObject.CompareTag("BonusBlock"))
                     {
-                        Vector3 contact = other.contacts[0].point;
-
                         if ((GameEntryPoint.levelManager != null) && other.collider.gameObject.layer != LayerMask.NameToLayer("IgnoreCollisions"))
                         {
                             for (int i = 0; i < other.contacts.Length; i++)

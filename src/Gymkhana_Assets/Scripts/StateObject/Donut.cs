@@ -69,9 +69,7 @@ public abstract class Donut : GymkhanaObstacle
 
         if (slipping && totalLocalVelocity > 12.0f)
         {
-            float newAngle = 0.0f;
-
-            newAngle = ComputeRotation (other);
+            float newAngle = ComputeRotation (other);
 
             this.lastFwd = other.transform.forward;
 

@@ -191,14 +191,14 @@ public class TutorialCutscene : MonoBehaviour {
 	}
 
 	IEnumerator FadeTextIn(TextMesh textmesh, float time) {
-		float index = 0;
+		float alpha = 0;
 		float rate = 1.0f / time;
-		while(index <= 1.0f) {
-			index += rate;
+		while(alpha <= 1.0f) {
+			alpha += rate;
 			textmesh.GetComponent<Renderer>().material.color = new Color(textmesh.GetComponent<Renderer>().material.color.r, 
 			                                                                    textmesh.GetComponent<Renderer>().material.color.g, 
 			                                                                    textmesh.GetComponent<Renderer>().material.color.b,
-				index);
+				alpha);
 			yield return null;
 		}
 	}

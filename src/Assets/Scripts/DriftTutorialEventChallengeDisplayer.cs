@@ -100,14 +100,14 @@ public class DriftTutorialEventChallengeDisplayer : MonoBehaviour
         if(textmesh.GetComponent<Renderer>().material.color.a != 1)
             yield break;
 
-        float index = 1;
+        float alpha = 1;
         float rate = 1 / time;
 
-        while(index >= 0.01f)
+        while(alpha >= 0.01f)
         {
-            index -= rate;
+            alpha -= rate;
             textmesh.GetComponent<Renderer>().material.color = new Color(textmesh.GetComponent<Renderer>().material.color.r, textmesh.GetComponent<Renderer>().material.color.g,
-            textmesh.GetComponent<Renderer>().material.color.b, index);
+            textmesh.GetComponent<Renderer>().material.color.b, alpha);
             yield return null;
         }
         

@@ -106,12 +106,12 @@ public abstract class GymkhanaObstacle : MonoBehaviour
 	{
 		if(textMeshes != null) {
 			float time = 20.0f;
-			float index = 0.0f;
+			float alpha = 0.0f;
 			float rate = 1.0f/time;
-			while(index <= 1.0f) {
-				index += rate;
+			while(alpha <= 1.0f) {
+				alpha += rate;
 				foreach (var text in textMeshes) {
-					text.GetComponent<Renderer>().material.color = new Color(text.GetComponent<Renderer>().material.color.r, text.GetComponent<Renderer>().material.color.g, text.GetComponent<Renderer>().material.color.b, index);
+					text.GetComponent<Renderer>().material.color = new Color(text.GetComponent<Renderer>().material.color.r, text.GetComponent<Renderer>().material.color.g, text.GetComponent<Renderer>().material.color.b, alpha);
 				}
 				yield return null;
 			}
@@ -124,12 +124,12 @@ public abstract class GymkhanaObstacle : MonoBehaviour
 	{
 		if(textMeshes != null) {
 			float time = 50.0f;
-			float index = 1.0f;
+			float alpha = 1.0f;
 			float rate = 1.0f/time;
-			while(index >= 0.0f) {
-				index -= rate;
+			while(alpha >= 0.0f) {
+				alpha -= rate;
 				foreach (var text in textMeshes) {
-					text.GetComponent<Renderer>().material.color = new Color(text.GetComponent<Renderer>().material.color.r, text.GetComponent<Renderer>().material.color.g, text.GetComponent<Renderer>().material.color.b, index);
+					text.GetComponent<Renderer>().material.color = new Color(text.GetComponent<Renderer>().material.color.r, text.GetComponent<Renderer>().material.color.g, text.GetComponent<Renderer>().material.color.b, alpha);
 				}
 				yield return null;
 			}

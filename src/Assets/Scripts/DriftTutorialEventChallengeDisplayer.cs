@@ -42,28 +42,28 @@ public class DriftTutorialEventChallengeDisplayer : MonoBehaviour
 
         //get the progress reports for the challenges
         List<string> ProgressReports = EventChallengeManager.Instance().GetChallengeStatusDescriptions();
-        List<bool> _CompletedBools = EventChallengeManager.Instance().GetChallengeCompletionStates((Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0));
+        List<bool> completionStates = EventChallengeManager.Instance().GetChallengeCompletionStates((Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0));
 
-        foreach (string challengeDescriptions in EventChallengeManager.Instance().GetChallengeDescriptions((Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0)))
+        foreach (string challengeDescription in EventChallengeManager.Instance().GetChallengeDescriptions((Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0)))
         {
             if (ProgressReports != null)
             {
-                if (_CompletedBools[i])
+                if (completionStates[i])
                 {
                     ChallengeLabelList[i].gameObject.SetActive(false);
                     ChallengeProgressList[i].gameObject.SetActive(false);
-                    print("finished"+challengeDescriptions);
+                    print("finished"+challengeDescription);
                 }
                 else
                 {
-                    ChallengeLabelList[i].text = challengeDescriptions;
+                    ChallengeLabelList[i].text = challengeDescription;
                     ChallengeProgressList[i].text = ProgressReports[i];
                 }
                 
             }
             else
             {
-                ChallengeLabelList[i].text = challengeDescriptions;
+                ChallengeLabelList[i].text = challengeDescription;
             }
             i++;
 
@@ -73,14 +73,14 @@ public class DriftTutorialEventChallengeDisplayer : MonoBehaviour
     void Update()
     {
         List<string> ProgressReports = EventChallengeManager.Instance().GetChallengeStatusDescriptions();
-        List<bool> _CompletedBools = EventChallengeManager.Instance().GetChallengeCompletionStates((Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0));
+        List<bool> completionStates = EventChallengeManager.Instance().GetChallengeCompletionStates((Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0));
         List<string> ChallengeDescriptions = EventChallengeManager.Instance().GetChallengeDescriptions((Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0));
 
         for (int i = 0; i < ChallengeDescriptions.Count; i++)
         {
             if (ProgressReports != null)
             {
-                if (_CompletedBools[i])
+                if (completionStates[i])
                 {
                     StartCoroutine(FadeTextOut(ChallengeLabelList[i],70f));
                     StartCoroutine(FadeTextOut(ChallengeProgressList[i],70f));

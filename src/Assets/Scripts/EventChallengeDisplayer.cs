@@ -79,9 +79,9 @@ public class EventChallengeDisplayer
 
         if (GameEntryPoint.levelManager == null)
         {
-            foreach (string challengeDescriptions in EventChallengeManager.Instance().GetChallengeDescriptions(LeaderboardScreenUpdater.GetCurrentLeaderboard()))
+            foreach (string challengeDescription in EventChallengeManager.Instance().GetChallengeDescriptions(LeaderboardScreenUpdater.GetCurrentLeaderboard()))
             {
-               ChallengeList[i++].text = challengeDescriptions;
+               ChallengeList[i++].text = challengeDescription;
             }
         }
         else
@@ -90,35 +90,35 @@ public class EventChallengeDisplayer
 
             //get the progress reports for the challenges
             List<string> ProgressReports = isDuringOrAfterEvent ? EventChallengeManager.Instance().GetChallengeStatusDescriptions() : null;
-            List<bool> _CompletedBools = EventChallengeManager.Instance().GetChallengeCompletionStates((Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0));
+            List<bool> completionStates = EventChallengeManager.Instance().GetChallengeCompletionStates((Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0));
 
-            foreach (string challengeDescriptions in EventChallengeManager.Instance().GetChallengeDescriptions((Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0)))
+            foreach (string challengeDescription in EventChallengeManager.Instance().GetChallengeDescriptions((Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0)))
             {
                 if (ProgressReports != null)
                 {
-                    if (_CompletedBools[i])
+                    if (completionStates[i])
                     {
-                        ChallengeList[i].text = challengeDescriptions;
-                        ChallengeListPause[i].text = challengeDescriptions;
+                        ChallengeList[i].text = challengeDescription;
+                        ChallengeListPause[i].text = challengeDescription;
                     }
                     else
                     {
                         if (isMorph)
                         {
-                            ChallengeList[i].text     = challengeDescriptions + " <color=#3B3B3B>| " + ProgressReports[i] + "</color>";
-                            ChallengeListPause[i].text = challengeDescriptions + " <color=grey>| " + ProgressReports[i] + "</color>";
+                            ChallengeList[i].text     = challengeDescription + " <color=#3B3B3B>| " + ProgressReports[i] + "</color>";
+                            ChallengeListPause[i].text = challengeDescription + " <color=grey>| " + ProgressReports[i] + "</color>";
                         }
                         else
                         {
-                            ChallengeList[i].text     = challengeDescriptions + " <color=grey>| " + ProgressReports[i] + "</color>";
-                            ChallengeListPause[i].text = challengeDescriptions + " <color=grey>| " + ProgressReports[i] + "</color>";
+                            ChallengeList[i].text     = challengeDescription + " <color=grey>| " + ProgressReports[i] + "</color>";
+                            ChallengeListPause[i].text = challengeDescription + " <color=grey>| " + ProgressReports[i] + "</color>";
                         }
                     }
                 }
                 else
                 {
-                    ChallengeList[i].text = challengeDescriptions;
-                    ChallengeListPause[i].text = challengeDescriptions;
+                    ChallengeList[i].text = challengeDescription;
+                    ChallengeListPause[i].text = challengeDescription;
                 }
                 i++;
             }
@@ -131,21 +131,21 @@ public class EventChallengeDisplayer
 
         if (GameEntryPoint.levelManager == null)
         {
-            foreach (bool _IsComplete in EventChallengeManager.Instance().GetChallengeCompletionStates(LeaderboardScreenUpdater.GetCurrentLeaderboard()))
+            foreach (bool isComplete in EventChallengeManager.Instance().GetChallengeCompletionStates(LeaderboardScreenUpdater.GetCurrentLeaderboard()))
             {
-                CompletionListON[i  ].SetActive(_IsComplete);
-                CompletionListOFF[i++].SetActive(!_IsComplete);
+                CompletionListON[i  ].SetActive(isComplete);
+                CompletionListOFF[i++].SetActive(!isComplete);
             }
         }
         else
         {
             // Check for completion states
-            foreach (bool _IsComplete in EventChallengeManager.Instance().GetChallengeCompletionStates((Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0)))
+            foreach (bool isComplete in EventChallengeManager.Instance().GetChallengeCompletionStates((Leaderboard)SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0)))
             {
-                CompletionListON[i].SetActive(_IsComplete);
-                CompletionListOFF[i].SetActive(!_IsComplete);
-                CompletionListONPause[i].SetActive(_IsComplete);
-                CompletionListOFFPause[i++].SetActive(!_IsComplete);
+                CompletionListON[i].SetActive(isComplete);
+                CompletionListOFF[i].SetActive(!isComplete);
+                CompletionListONPause[i].SetActive(isComplete);
+                CompletionListOFFPause[i++].SetActive(!isComplete);
             }
         }
     }

@@ -114,31 +114,31 @@ public class DriftLine : MonoBehaviour
 	private void DoPoints ()
 	{
 		if (childrenDriftedCount > 0) {
-			int onesToAdd = childrenDriftedCount - 1;
-			int earthPoints = POINTS_PER_DOT_BASE * childrenDriftedCount + POINTS_PER_DOT_ADD * (onesToAdd * (onesToAdd + 1)) / 2;
+			int extraDots = childrenDriftedCount - 1;
+			int linePoints = POINTS_PER_DOT_BASE * childrenDriftedCount + POINTS_PER_DOT_ADD * (extraDots * (extraDots + 1)) / 2;
 			int multiplier = GameEntryPoint.levelManager.pointsManager.GetMultiplier();
 			bool perfect = false;
 			if (childrenDriftedCount >= childrenDots.Count) {
 				// Drifted as to complete the line!
 				AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.WORLD_UNLOCKED);
-				BonusDisplay.AddBonus ("+" + (earthPoints * multiplier) + " X2", 0);
-				earthPoints *= 2;
+				BonusDisplay.AddBonus ("+" + (linePoints * multiplier) + " X2", 0);
+				linePoints *= 2;
 				perfect = true;
 
 				if (ReplayManager.Instance ().CurrentState != ReplayManager.ReplayState.Playback) {
 					Platform.Get ().IncrementStat (GameStatNames.PerfectDriftLineCount, 1);
 				}
 			} else {
-				BonusDisplay.AddBonus ("+" + (earthPoints * multiplier), 0);
+				BonusDisplay.AddBonus ("+" + (linePoints * multiplier), 0);
 			}
 
 			//send event challenge notification to challenge manager
-			EventChallengeManager.Instance ().NotifyDriftLine (earthPoints*multiplier, perfect);
+			EventChallengeManager.Instance ().NotifyDriftLine (linePoints*multiplier, perfect);
 
 			if (GameEntryPoint.levelManager != null) {
-				GameEntryPoint.levelManager.pointsManager.AddPoints (earthPoints);
+				GameEntryPoint.levelManager.pointsManager.AddPoints (linePoints);
 			} else {
-				BonusDisplay.AddBonus (Mathf.Abs (earthPoints), 0);
+				BonusDisplay.AddBonus (Mathf.Abs (linePoints), 0);
 			}
 		}
 

@@ -171,9 +171,9 @@ public abstract class PointsManager : Manager
             Platform.Get().UnlockAchievement(GameAchievementNames.TheLongDrift);
         }
 
-        var pCon = GameEntryPoint.levelManager.playerManager.PlayerObject.GetComponent<CarController>();
+        var carController = GameEntryPoint.levelManager.playerManager.PlayerObject.GetComponent<CarController>();
 
-        bool newSpinningOut = vecLocalCarVelocity.z < -5 && !pCon.reverse;
+        bool newSpinningOut = vecLocalCarVelocity.z < -5 && !carController.reverse;
         if (newSpinningOut && !spinningOut)
         {
 			if (Debug.isDebugBuild)

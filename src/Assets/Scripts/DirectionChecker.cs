@@ -196,7 +196,7 @@ public class DirectionChecker : MonoBehaviour
      */
     int ClosestWaypoint()
     {
-        int _closestWaypoint = 0;
+        int closestIndex = 0;
         float closestDistance = 0.0f;
 
         for (int i = 0; i < waypoints.Count; i++)
@@ -207,12 +207,12 @@ public class DirectionChecker : MonoBehaviour
             // If the distance is less than the shortest, update the closest index
             if (distance < closestDistance || i == 0)
             {
-                _closestWaypoint = i;
+                closestIndex = i;
                 closestDistance = distance;
             }
         }
 
-        return _closestWaypoint;
+        return closestIndex;
     }
 
     /*

@@ -12,14 +12,14 @@ namespace Host
     // own track layouts are not known: waypoints stand on a ring of WaypointRadius around the origin (the start at
     // waypoint 0), obstacles and bounds well away from it. Driftkhana and tutorial boards have the driftkhana
     // obstacles; the others waypoints and a finish line (at the last waypoint on the one-lap mountain and night
-    // tracks); all have the txacpack_1 pieces.
+    // tracks); all have the challenge pack pieces.
     public static class EventScenes
     {
         public const int FirstBoard = 6;
         public const int WaypointCount = 6;
         public const float WaypointRadius = 100f;
 
-        // The level initializer of each board, in board order (GAPS.md: SceneIndexes).
+        // The level initializer of each board, in board order (as SceneIndexes numbers their scenes).
         static readonly Type[] initializers =
         {
             typeof(Tutorial1LevelInitializer), typeof(Tutorial2LevelInitializer), typeof(Tutorial3LevelInitializer),
@@ -300,7 +300,7 @@ namespace Host
             current = Build.At("CurrentAngle", obstacle);
         }
 
-        // The txacpack_1 pieces: a drift line of five dots, bell, block, donut and spin challenges.
+        // The challenge pack pieces: a drift line of five dots, bell, block, donut and spin challenges.
         static void ChallengePack()
         {
             GameObject line = Build.At("ChallengePack/DriftLine");

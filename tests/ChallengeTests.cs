@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J31 event challenges: the shipped definitions, each challenge type judged during a run from the game's
+// Event challenges: the shipped definitions, each challenge type judged during a run from the game's
 // notifications and the car's state, completion saved, announced and shown on the post-game screen, night events
 // unlocked at their world's threshold, the completionist achievement, and the rules these rest on.
 public class ChallengeTests : EventTest
@@ -88,7 +88,7 @@ public class ChallengeTests : EventTest
         AssertNoErrors();
     }
 
-    // GAPS.md section 3: an event without a definition that follows one with a definition. The game logs that it has
+    // An event without a definition that follows one with a definition. The game logs that it has
     // no data for it; it neither throws nor judges the run by the previous event's data (its no-drifting hint).
     [Fact]
     public void AnEventWithoutDefinitionsAfterOneWithThemEndsCleanlyWithoutThePreviousEventsData()
@@ -224,7 +224,7 @@ public class ChallengeTests : EventTest
         AssertNoErrors();
     }
 
-    // J36: the drift tutorials' board in the world shows the event's five challenges and their progress in the run;
+    // The drift tutorials' board in the world shows the event's five challenges and their progress in the run;
     // a completed one fades out.
     [Fact]
     public void TheDriftTutorialsBoardShowsTheChallengesAndTheirProgressAndFadesACompletedOne()

@@ -126,7 +126,7 @@ public abstract class EventTest : GameTest
     }
 }
 
-// J13-J21: playing an event scene (build index = board + 6) as the host builds it. The test plays the physics:
+// Playing an event scene (build index = board + 6) as the host builds it. The test plays the physics:
 // it sets the car's velocity and position and sends the trigger and collision messages.
 public class EventTests : EventTest
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The scoring rules and branches the event jobs rest on: what counts as a drift, the multiplier threshold of each
+// The scoring rules and branches an event rests on: what counts as a drift, the multiplier threshold of each
 // mode, what a crash does, the timed events' limit, direction, repeat hits, and what game over saves and unlocks.
 public class ScoringTests : EventTest
 {

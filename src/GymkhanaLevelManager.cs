@@ -61,7 +61,7 @@ public class GymkhanaLevelManager : LevelManager
         string time = string.Format("{0:0}:{1:00}", t.Minutes, t.Seconds);
         time = time.PadLeft(time.Length);
 
-        GameEntryPoint.levelManager.scoreHUD.UpdateLapsTimeText(string.Empty + time);
+        GameEntryPoint.levelManager.scoreHUD.UpdateLapsTimeText(time);
 		GameEntryPoint.levelManager.scoreHUD.lapsAndTimeLabelText.text = "time";
     }
 }

@@ -35,7 +35,7 @@ public class EventNotification : MonoBehaviour {
 
     void Init()
     {
-        OutPosition = (Vector3)GetComponent<RectTransform> ().anchoredPosition;
+        OutPosition = GetComponent<RectTransform> ().anchoredPosition;
         InPosition = new Vector3 (OutPosition.x, -150f, OutPosition.z);
 
         challengeLabel = transform.Find("Label").GetComponent<Text>();

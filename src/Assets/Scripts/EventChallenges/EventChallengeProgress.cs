@@ -86,20 +86,20 @@ public class EventChallengeProgress
 
         World_1_Num_Event_Challenges = World_2_Num_Event_Challenges = World_3_Num_Event_Challenges = World_4_Num_Event_Challenges = World_5_Num_Event_Challenges = 0;
     
-        foreach (Leaderboard leader in EventsInWorld1)
-            World_1_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(leader);
+        foreach (Leaderboard board in EventsInWorld1)
+            World_1_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(board);
 
-        foreach (Leaderboard leader in EventsInWorld2)
-            World_2_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(leader);
+        foreach (Leaderboard board in EventsInWorld2)
+            World_2_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(board);
 
-        foreach (Leaderboard leader in EventsInWorld3)
-            World_3_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(leader);
+        foreach (Leaderboard board in EventsInWorld3)
+            World_3_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(board);
 
-        foreach (Leaderboard leader in EventsInWorld4)
-            World_4_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(leader);
+        foreach (Leaderboard board in EventsInWorld4)
+            World_4_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(board);
 
-        foreach (Leaderboard leader in EventsInWorld5)
-            World_5_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(leader);
+        foreach (Leaderboard board in EventsInWorld5)
+            World_5_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(board);
     }
 
     public static int GetWorldIndexForEvent(Leaderboard eventEnum)
@@ -263,8 +263,8 @@ public class EventChallengeProgress
 
         int numChallengesComplete = 0;
 
-        foreach (Leaderboard leader in EventsInCurrentWorld)
-            numChallengesComplete += EventChallengeManager.Instance().GetNumChallengesComplete(leader);
+        foreach (Leaderboard board in EventsInCurrentWorld)
+            numChallengesComplete += EventChallengeManager.Instance().GetNumChallengesComplete(board);
 
         return numChallengesComplete;
     }
@@ -300,8 +300,8 @@ public class EventChallengeProgress
                 break;
         }
 
-        foreach (Leaderboard leader in EventInCurrentWorld)
-            numChallengesComplete += EventChallengeManager.Instance().GetNumChallengesComplete(leader);
+        foreach (Leaderboard board in EventInCurrentWorld)
+            numChallengesComplete += EventChallengeManager.Instance().GetNumChallengesComplete(board);
 
         return numChallengesComplete;
     }

@@ -67,14 +67,14 @@ public class TutorialCutscene : MonoBehaviour {
 		Buddah.transform.position = BuddahInitialPosition;
 
 		// hide and set to transparent the words on cutscene
-		Material colorStart = Instruction1.GetComponent<Renderer>().material;
+		Material instructionMaterial = Instruction1.GetComponent<Renderer>().material;
 		Color newColor = new Color (Instruction1.GetComponent<Renderer>().material.color.r,
 									Instruction1.GetComponent<Renderer>().material.color.g,
 									Instruction1.GetComponent<Renderer>().material.color.b,
 									0f);
 		Instruction1.GetComponent<Renderer>().material.color = newColor;
 		Instruction2.GetComponent<Renderer>().material.color = newColor;
-		colorStart.color = newColor;
+		instructionMaterial.color = newColor;
 
 		isAnimating = true;
 		StartCoroutine (FSM ());

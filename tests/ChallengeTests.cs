@@ -51,7 +51,7 @@ public class ChallengeTests : EventTest
     }
 
     [Fact]
-    public void J31_ARunCompletesChallengesThatAreAnnouncedSavedShownAfterTheEventAndUnlockTheWorldsNightEvent()
+    public void ARunCompletesChallengesThatAreAnnouncedSavedShownAfterTheEventAndUnlockTheWorldsNightEvent()
     {
         // World 4 opens its night event at 15 event challenges: 12 are done.
         Complete("Drift_Track_7", 5);

@@ -136,7 +136,7 @@ public class EventTests : EventTest
     [InlineData(20, typeof(DriftLevelManager), 3, "drift", "Hamamatsu", "DriftTracksPlayed")]
     [InlineData(31, typeof(DriftLevelManager), 1, "mtn drift", "Mount Haruna", "MtnLevelsPlayed")]
     [InlineData(38, typeof(DriftLevelManager), 1, "midnight drift", "Mount Hotakadake", null)]
-    public void J13_EachModePicksItsManagerCarAndPreGameTexts(int scene, System.Type manager, int laps, string mode, string track, string stat)
+    public void EachModePicksItsManagerCarAndPreGameTexts(int scene, System.Type manager, int laps, string mode, string track, string stat)
     {
         SaveGame.SetInt(PlayerPrefsConstants.SELECTED_CAR, PlayerManager.SUPRA);
         OpenEvent(scene);
@@ -159,7 +159,7 @@ public class EventTests : EventTest
     }
 
     [Fact]
-    public void J14_PlayCountsDownThreeTwoOneGoThenRuns()
+    public void PlayCountsDownThreeTwoOneGoThenRuns()
     {
         OpenEvent(20);
         Text timer = GameObject.Find("CountdownOverlay").GetComponent<CountdownTimer>().timerDisplay;
@@ -186,7 +186,7 @@ public class EventTests : EventTest
     }
 
     [Fact]
-    public void J15_ADriftBuildsACombo_BankedAfterSixSecondsWithoutPointsAndOnACrash()
+    public void ADriftBuildsACombo_BankedAfterSixSecondsWithoutPointsAndOnACrash()
     {
         StartRun(11);
         Slide(20f, 10f);
@@ -218,7 +218,7 @@ public class EventTests : EventTest
     // The car's proximity sensor slows time while the car slides past a solid object fast; once out of it and
     // slowed down, time runs at full speed again, however soon it left.
     [Fact]
-    public void J15_TimeSlowsPastASolidObjectAndRunsFullSpeedAgainAfterIt()
+    public void TimeSlowsPastASolidObjectAndRunsFullSpeedAgainAfterIt()
     {
         StartRun(11);
         Car.AddComponent<ProximitySensor>();
@@ -241,7 +241,7 @@ public class EventTests : EventTest
     }
 
     [Fact]
-    public void J16_LapsCountAtTheFinishLineAfterAllWaypointsAndTheLastLapEndsTheEvent()
+    public void LapsCountAtTheFinishLineAfterAllWaypointsAndTheLastLapEndsTheEvent()
     {
         StartRun(20);
         CrossFinishLine();
@@ -265,7 +265,7 @@ public class EventTests : EventTest
     }
 
     [Fact]
-    public void J16_DrivingTheWrongWayShowsATimerThatEndsTheEvent()
+    public void DrivingTheWrongWayShowsATimerThatEndsTheEvent()
     {
         StartRun(20);
         DriveTo(1, 0);
@@ -292,7 +292,7 @@ public class EventTests : EventTest
     [InlineData("ChallengePack/Block", 1, null)]
     [InlineData("ChallengePack/Donut", 100, null)]
     [InlineData("ChallengePack/Spin", 100, null)]
-    public void J17_EachObstacleScoresAsItsCodeSays(string obstacle, int points, string stat)
+    public void EachObstacleScoresAsItsCodeSays(string obstacle, int points, string stat)
     {
         StartRun(11);
 
@@ -309,7 +309,7 @@ public class EventTests : EventTest
 
     // Half a donut, then the car drives out: the angle holds for five seconds, then winds down to idle.
     [Fact]
-    public void J17_AHalfDoneDonutChallengeFadesBackToIdleAfterTheCarLeaves()
+    public void AHalfDoneDonutChallengeFadesBackToIdleAfterTheCarLeaves()
     {
         StartRun(11);
         GameObject piece = GameObject.Find("ChallengePack/Donut");
@@ -338,7 +338,7 @@ public class EventTests : EventTest
     [Theory]
     [InlineData("Obstacles/Donut/Trigger", "DonutCount")]
     [InlineData("Obstacles/SpinZone/Trigger", "SpinZoneCount")]
-    public void J17_ASlideThroughADonutOrSpinZoneWithoutTurningScoresNothing(string obstacle, string stat)
+    public void ASlideThroughADonutOrSpinZoneWithoutTurningScoresNothing(string obstacle, string stat)
     {
         StartRun(11);
 
@@ -351,7 +351,7 @@ public class EventTests : EventTest
     }
 
     [Fact]
-    public void J18_GameOverBanksTheComboSavesTheBestUploadsAndShowsThePostGameScreen_RetryReloads()
+    public void GameOverBanksTheComboSavesTheBestUploadsAndShowsThePostGameScreen_RetryReloads()
     {
         StartRun(30);
         Slide(20f, 10f);
@@ -380,7 +380,7 @@ public class EventTests : EventTest
     }
 
     [Fact]
-    public void J19_EscPausesTheEventAndStartResumesItWithTheRumble()
+    public void EscPausesTheEventAndStartResumesItWithTheRumble()
     {
         Rewired.Joystick pad = ConnectPad();
         StartRun(20);
@@ -408,7 +408,7 @@ public class EventTests : EventTest
     [InlineData("Continue", GameStates.CURRENT_STATE.RUNNING, 0)]
     [InlineData("Restart", GameStates.CURRENT_STATE.RUNNING, 2)]
     [InlineData("Finish", GameStates.CURRENT_STATE.GAME_OVER, 0)]
-    public void J19_PauseScreenButtons(string button, GameStates.CURRENT_STATE after, int scenesLoaded)
+    public void PauseScreenButtons(string button, GameStates.CURRENT_STATE after, int scenesLoaded)
     {
         StartRun(20);
         int loaded = ScenesLoaded.Count;
@@ -427,7 +427,7 @@ public class EventTests : EventTest
     }
 
     [Fact]
-    public void J20_OutOfBoundsResetPutsTheCarBackAfterASecond()
+    public void OutOfBoundsResetPutsTheCarBackAfterASecond()
     {
         StartRun(11);
         Car.transform.rotation = Quaternion.Euler(30f, 90f, 10f);
@@ -450,7 +450,7 @@ public class EventTests : EventTest
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void J20_LeavingTheLevelEndsTheEvent(bool falling)
+    public void LeavingTheLevelEndsTheEvent(bool falling)
     {
         StartRun(11);
         if (falling)
@@ -471,7 +471,7 @@ public class EventTests : EventTest
     }
 
     [Fact]
-    public void J21_RumbleFollowsItsSourcesAtTheChosenStrengthAndStopsWithTheGame()
+    public void RumbleFollowsItsSourcesAtTheChosenStrengthAndStopsWithTheGame()
     {
         SaveGame.SetInt(PlayerPrefsConstants.GAME_SETTINGS_VIBRATION, 5);
         Rewired.Joystick pad = ConnectPad();

@@ -65,8 +65,7 @@ public abstract class SpinZone : GymkhanaObstacle
 		}
 
 		if (didDrift) {
-			float curAngle = 0.0f;
-			curAngle = ComputeRotation(other);
+			float curAngle = ComputeRotation(other);
 
 			lastFwd = other.transform.forward;
 			curAngleY += curAngle;
@@ -115,7 +114,7 @@ public abstract class SpinZone : GymkhanaObstacle
 		timeSinceLastProgressSound += Time.deltaTime;
 		if(newAngle > 0.0f && timeSinceLastProgressSound > 0.1f) {
 			timeSinceLastProgressSound = 0.0f;
-			AudioSingleton.instance.PlaySoundEffect(20);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BONUS_DRIFT);
 		}
 	}
 
@@ -176,7 +175,7 @@ public abstract class SpinZone : GymkhanaObstacle
 	private bool hasCompletedOneSpin(float curAngleY) {
 		if (curAngleY >= ONE_SPIN) {
 			OnSpinZoneCompleted();
-			AudioSingleton.instance.PlaySoundEffect(4);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_LOW);
 			return true;
 		}
 

@@ -67,14 +67,14 @@ public class TutorialCutscene : MonoBehaviour {
 		Buddah.transform.position = BuddahInitialPosition;
 
 		// hide and set to transparent the words on cutscene
-		Material colorStart = Instruction1.GetComponent<Renderer>().material;
+		Material instructionMaterial = Instruction1.GetComponent<Renderer>().material;
 		Color newColor = new Color (Instruction1.GetComponent<Renderer>().material.color.r,
 									Instruction1.GetComponent<Renderer>().material.color.g,
 									Instruction1.GetComponent<Renderer>().material.color.b,
 									0f);
 		Instruction1.GetComponent<Renderer>().material.color = newColor;
 		Instruction2.GetComponent<Renderer>().material.color = newColor;
-		colorStart.color = newColor;
+		instructionMaterial.color = newColor;
 
 		isAnimating = true;
 		StartCoroutine (FSM ());
@@ -125,7 +125,7 @@ public class TutorialCutscene : MonoBehaviour {
 		yield return new WaitForSeconds (0.3f);
 
 		// And the poof! sound
-		AudioSingleton.instance.PlaySoundEffect (16);
+		AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.STONE_GRIND);
 
 		yield return new WaitForSeconds (0.2f);
 		yield return StartCoroutine (Move(Buddah.transform, BuddahTargetPosition, 5f));
@@ -138,7 +138,7 @@ public class TutorialCutscene : MonoBehaviour {
 		yield return StartCoroutine (GoThroughText ());
 
 		// and the Poof! sound
-		AudioSingleton.instance.PlaySoundEffect (15);
+		AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.TUTORIAL_OVER);
 
 		// Start the Smoke
 		smoke.Play();
@@ -152,9 +152,9 @@ public class TutorialCutscene : MonoBehaviour {
 		LeftControls.gameObject.SetActive (true);
 		RightControls.gameObject.SetActive (true);
 		yield return StartCoroutine(Move(LeftControls, LeftControlsTargetPosition));
-		AudioSingleton.instance.PlaySoundEffect (3);
+		AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.BOOM);
 		yield return StartCoroutine(Move(RightControls, RightControlsTargetPosition));
-		AudioSingleton.instance.PlaySoundEffect (3);
+		AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.BOOM);
 		yield return new WaitForSeconds (1f);
 
 		// Fade in text
@@ -177,7 +177,7 @@ public class TutorialCutscene : MonoBehaviour {
 		while (true) {
 			if (Input.anyKeyDown || ReInput.players.GetPlayer(0).GetAnyButtonDown()) {
 				textIndex += 1;
-				AudioSingleton.instance.PlaySoundEffect (2);
+				AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.UI_TAP);
 				if (textIndex == textList.Count) {
 					print ("finished");
 					cutsceneText.text = string.Empty;
@@ -191,14 +191,14 @@ public class TutorialCutscene : MonoBehaviour {
 	}
 
 	IEnumerator FadeTextIn(TextMesh textmesh, float time) {
-		float index = 0;
+		float alpha = 0;
 		float rate = 1.0f / time;
-		while(index <= 1.0f) {
-			index += rate;
+		while(alpha <= 1.0f) {
+			alpha += rate;
 			textmesh.GetComponent<Renderer>().material.color = new Color(textmesh.GetComponent<Renderer>().material.color.r, 
 			                                                                    textmesh.GetComponent<Renderer>().material.color.g, 
 			                                                                    textmesh.GetComponent<Renderer>().material.color.b,
-				index);
+				alpha);
 			yield return null;
 		}
 	}

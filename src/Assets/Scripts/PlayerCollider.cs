@@ -65,8 +65,6 @@ public class PlayerCollider : MonoBehaviour
                     // detect crash using stricter conditions
                     if ((other.relativeVelocity.magnitude > 17.0f) && !other.gameObject.CompareTag("BonusBlock"))
                     {
-                        Vector3 contact = other.contacts[0].point;
-
                         if ((GameEntryPoint.levelManager != null) && other.collider.gameObject.layer != LayerMask.NameToLayer("IgnoreCollisions"))
                         {
                             for (int i = 0; i < other.contacts.Length; i++)
@@ -92,13 +90,13 @@ public class PlayerCollider : MonoBehaviour
             
             else if ((other.relativeVelocity.magnitude > 10.0f) && other.gameObject.CompareTag("TracksideTire"))
                 {
-                    AudioSingleton.instance.PlaySoundEffect(7);
+                    AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BONUS_BASSBUMP);
                 }
                 else //clipping
                 {
                 if (!other.gameObject.CompareTag("ClippingPoint"))
                 {
-                        AudioSingleton.instance.PlaySoundEffect(3);
+                        AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BOOM);
 
                         if (other.rigidbody.velocity.magnitude < 15.0f)
                         {

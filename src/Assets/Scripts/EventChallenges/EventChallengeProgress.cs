@@ -86,20 +86,20 @@ public class EventChallengeProgress
 
         World_1_Num_Event_Challenges = World_2_Num_Event_Challenges = World_3_Num_Event_Challenges = World_4_Num_Event_Challenges = World_5_Num_Event_Challenges = 0;
     
-        foreach (Leaderboard leader in EventsInWorld1)
-            World_1_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(leader);
+        foreach (Leaderboard board in EventsInWorld1)
+            World_1_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(board);
 
-        foreach (Leaderboard leader in EventsInWorld2)
-            World_2_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(leader);
+        foreach (Leaderboard board in EventsInWorld2)
+            World_2_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(board);
 
-        foreach (Leaderboard leader in EventsInWorld3)
-            World_3_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(leader);
+        foreach (Leaderboard board in EventsInWorld3)
+            World_3_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(board);
 
-        foreach (Leaderboard leader in EventsInWorld4)
-            World_4_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(leader);
+        foreach (Leaderboard board in EventsInWorld4)
+            World_4_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(board);
 
-        foreach (Leaderboard leader in EventsInWorld5)
-            World_5_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(leader);
+        foreach (Leaderboard board in EventsInWorld5)
+            World_5_Num_Event_Challenges += EventChallengeManager.Instance().GetNumChallenges(board);
     }
 
     public static int GetWorldIndexForEvent(Leaderboard eventEnum)
@@ -108,15 +108,15 @@ public class EventChallengeProgress
             Init();
 
         if (EventsInWorld1.Contains(eventEnum))
-            return 0;
+            return WORLD_1;
         if (EventsInWorld2.Contains(eventEnum))
-            return 1;
+            return WORLD_2;
         if (EventsInWorld3.Contains(eventEnum))
-            return 2;
+            return WORLD_3;
         if (EventsInWorld4.Contains(eventEnum))
-            return 3;
+            return WORLD_4;
         if (EventsInWorld5.Contains(eventEnum))
-            return 4;
+            return WORLD_5;
 
         return -1;
 
@@ -161,12 +161,12 @@ public class EventChallengeProgress
     
     public static void CheckNightEventUnlock(Leaderboard currentEvent, bool unlockAchievement)
     {
-        int eventIndex = GetWorldIndexForEvent(currentEvent);
+        int worldIndex = GetWorldIndexForEvent(currentEvent);
         
-        if (eventIndex < 0 || eventIndex >= worldSaveConstants.Length)
+        if (worldIndex < 0 || worldIndex >= worldSaveConstants.Length)
             return;
        
-       CheckNightEventUnlock(eventIndex, unlockAchievement);
+       CheckNightEventUnlock(worldIndex, unlockAchievement);
 
     }
 
@@ -263,8 +263,8 @@ public class EventChallengeProgress
 
         int numChallengesComplete = 0;
 
-        foreach (Leaderboard leader in EventsInCurrentWorld)
-            numChallengesComplete += EventChallengeManager.Instance().GetNumChallengesComplete(leader);
+        foreach (Leaderboard board in EventsInCurrentWorld)
+            numChallengesComplete += EventChallengeManager.Instance().GetNumChallengesComplete(board);
 
         return numChallengesComplete;
     }
@@ -300,8 +300,8 @@ public class EventChallengeProgress
                 break;
         }
 
-        foreach (Leaderboard leader in EventInCurrentWorld)
-            numChallengesComplete += EventChallengeManager.Instance().GetNumChallengesComplete(leader);
+        foreach (Leaderboard board in EventInCurrentWorld)
+            numChallengesComplete += EventChallengeManager.Instance().GetNumChallengesComplete(board);
 
         return numChallengesComplete;
     }

@@ -69,9 +69,7 @@ public abstract class Donut : GymkhanaObstacle
 
         if (slipping && totalLocalVelocity > 12.0f)
         {
-            float newAngle = 0.0f;
-
-            newAngle = ComputeRotation (other);
+            float newAngle = ComputeRotation (other);
 
             this.lastFwd = other.transform.forward;
 
@@ -132,7 +130,7 @@ public abstract class Donut : GymkhanaObstacle
 		if (newAngle > 0.0f && timeSinceLastProgressSound > 0.1f)
 		{
 			timeSinceLastProgressSound = 0.0f;
-			AudioSingleton.instance.PlaySoundEffect(9);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.UI_POINTS_METER);
 		}
 	}
 
@@ -141,7 +139,7 @@ public abstract class Donut : GymkhanaObstacle
 		if (collision.relativeVelocity.magnitude > 7 && collision.gameObject.CompareTag("Car"))
 		    {
 			Reset();
-			AudioSingleton.instance.PlaySoundEffect(7);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BONUS_BASSBUMP);
 		}		               
 	}
 
@@ -205,7 +203,7 @@ public abstract class Donut : GymkhanaObstacle
 		if (curAngleY >= ONE_SPIN)
 		{
 			OnDonutCompleted();
-			AudioSingleton.instance.PlaySoundEffect(4);
+			AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.BELL_LOW);
 			return true;
 		}
 

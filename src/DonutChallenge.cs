@@ -1,14 +1,13 @@
 using System.Collections;
 using UnityEngine;
 
-public class SpinChallenge : MonoBehaviour
+public class DonutChallenge : MonoBehaviour
 {
 	private const float ONE_SPIN = 360.0f;
 	private const int POINTS = 100;
 	private Vector3 lastFwd;
 	private float curAngleY;
 	public TextMesh textDisplay;
-
 	public GameObject TargetGameObject;
 	public GameObject CurrentAngleGameObject;
 
@@ -16,9 +15,7 @@ public class SpinChallenge : MonoBehaviour
 
 	public float fadeWaitTime;
 	public float fadingDeltaTime;
-
 	private AngleVisualizer angleVisualizer;
-
 	public float timeSinceLastProgressSound;
 
 	public enum CURRENT_STATE
@@ -29,22 +26,18 @@ public class SpinChallenge : MonoBehaviour
 		COMPLETE
 	};
 
-	public void Start ()
+	private void Start ()
 	{
-		angleVisualizer = new AngleVisualizer (TargetGameObject, CurrentAngleGameObject, ONE_SPIN);
 		SetState (CURRENT_STATE.IDLE);
-		fadingDeltaTime = 0f;
+
+		fadingDeltaTime = 0;
 		fadeWaitTime = 0;
 
-		
+		angleVisualizer = new AngleVisualizer (TargetGameObject, CurrentAngleGameObject, ONE_SPIN);
+		timeSinceLastProgressSound = 0f;
 	}
 
-	public void SetState (CURRENT_STATE newState)
-	{
-		currentState = newState;
-	}
-
-	public void Update ()
+	private void Update ()
 	{
 		switch (currentState) {
 		case CURRENT_STATE.IDLE:
@@ -53,7 +46,7 @@ public class SpinChallenge : MonoBehaviour
 		case CURRENT_STATE.ACTIVE:
 			break;
 		case CURRENT_STATE.FADING:
-			UpdateFading();
+			UpdateFading ();
 			break;
 		case CURRENT_STATE.COMPLETE:
 			UpdateComplete ();
@@ -61,6 +54,11 @@ public class SpinChallenge : MonoBehaviour
 		default:
 			break;
 		}
+	}
+
+	public void SetState (CURRENT_STATE newState)
+	{
+		currentState = newState;
 	}
 
 	public void UpdateIdle ()
@@ -73,12 +71,10 @@ public class SpinChallenge : MonoBehaviour
 		Vector3 v = GameEntryPoint.levelManager.playerManager.PlayerObject.transform.InverseTransformDirection (GameEntryPoint.levelManager.playerManager.PlayerObject.GetComponent<Rigidbody> ().velocity);
 
 		float driftX = Mathf.Abs (v.x);
-		float fwd = v.z;
 
-		if (driftX < 12f && driftX > 5f && fwd > 0f && fwd < 25f) {
+		if (driftX > 16) {
 			//DRIFT OK, BONUS ACTIVE;
-			float newAngle = 0.0f;
-			newAngle = ComputeRotation (other);
+			float newAngle = ComputeRotation (other);
 
 			curAngleY += newAngle;
 			UpdateProgressAudio (newAngle);
@@ -86,7 +82,7 @@ public class SpinChallenge : MonoBehaviour
 			if (hasCompletedOneSpin (curAngleY)) {
 				curAngleY = 0;
 				SetState (CURRENT_STATE.COMPLETE);
-				AudioSingleton.instance.PlaySoundEffect (6);
+
 				if (curAngleY < 0) {
 					Debug.Log ("error: curAngleY < 0.0f");
 				}
@@ -96,6 +92,8 @@ public class SpinChallenge : MonoBehaviour
 		}
 
 		angleVisualizer.Update (curAngleY);
+
+
 		textDisplay.text = "" + (int)curAngleY + "°";
 	}
 
@@ -119,11 +117,16 @@ public class SpinChallenge : MonoBehaviour
 		}
 	}
 
+
 	public void UpdateComplete ()
 	{
 		StartCoroutine (Wait (3.0f));
 		SetState (CURRENT_STATE.IDLE);
-		Debug.Log ("updating complete");
+	}
+
+	IEnumerator Wait (float duration)
+	{
+		yield return new WaitForSeconds (duration);
 	}
 
 	public void UpdateProgressAudio (float newAngle)
@@ -131,11 +134,25 @@ public class SpinChallenge : MonoBehaviour
 		timeSinceLastProgressSound += Time.deltaTime;
 		if (newAngle > 0.0f && timeSinceLastProgressSound > 0.1f) {
 			timeSinceLastProgressSound = 0;
-			AudioSingleton.instance.PlaySoundEffect (9);
 		}
 	}
+
+	private void OnCollisionEnter (Collision collision)
+	{
+		if (collision.relativeVelocity.magnitude > 7.0f) {
+			Reset ();
+			Debug.Log ("Donut Collision " + collision.relativeVelocity.magnitude);
+		}
+	}
+
+	private void Reset ()
+	{
+		curAngleY = 0.0f;
+		timeSinceLastProgressSound = 0.0f;
+	}
+
 	//USE THESE CALLS for detecting first hit , 
-	private void OnTriggerEnter (Collider other)
+	public void OnTriggerEnter (Collider other)
 	{
 		if (other.CompareTag ("Car")) {
 			lastFwd = other.transform.forward;
@@ -143,7 +160,7 @@ public class SpinChallenge : MonoBehaviour
 		}
 	}
 
-	private void OnTriggerStay (Collider other)
+	void OnTriggerStay (Collider other)
 	{
 		switch (currentState) {
 		case CURRENT_STATE.ACTIVE:
@@ -186,16 +203,12 @@ public class SpinChallenge : MonoBehaviour
 	{
 		if (curAngleY >= ONE_SPIN) {
 			Debug.Log ("One spin completed");
+			BonusDisplay.AddBonus(POINTS, 0f);
 			GameEntryPoint.levelManager.pointsManager.AddPoints (POINTS);
-			AudioSingleton.instance.PlaySoundEffect (3);
+			AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.BOOM);
 			return true;
 		} else {
 			return false;
 		}
-	}
-
-	IEnumerator Wait (float duration)
-	{
-		yield return new WaitForSeconds (duration);
 	}
 }

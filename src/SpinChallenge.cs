@@ -1,13 +1,14 @@
 using System.Collections;
 using UnityEngine;
 
-public class DonutChallenge : MonoBehaviour
+public class SpinChallenge : MonoBehaviour
 {
 	private const float ONE_SPIN = 360.0f;
 	private const int POINTS = 100;
 	private Vector3 lastFwd;
 	private float curAngleY;
 	public TextMesh textDisplay;
+
 	public GameObject TargetGameObject;
 	public GameObject CurrentAngleGameObject;
 
@@ -15,7 +16,9 @@ public class DonutChallenge : MonoBehaviour
 
 	public float fadeWaitTime;
 	public float fadingDeltaTime;
+
 	private AngleVisualizer angleVisualizer;
+
 	public float timeSinceLastProgressSound;
 
 	public enum CURRENT_STATE
@@ -26,18 +29,22 @@ public class DonutChallenge : MonoBehaviour
 		COMPLETE
 	};
 
-	private void Start ()
+	public void Start ()
 	{
+		angleVisualizer = new AngleVisualizer (TargetGameObject, CurrentAngleGameObject, ONE_SPIN);
 		SetState (CURRENT_STATE.IDLE);
-
-		fadingDeltaTime = 0;
+		fadingDeltaTime = 0f;
 		fadeWaitTime = 0;
 
-		angleVisualizer = new AngleVisualizer (TargetGameObject, CurrentAngleGameObject, ONE_SPIN);
-		timeSinceLastProgressSound = 0f;
+		
 	}
 
-	private void Update ()
+	public void SetState (CURRENT_STATE newState)
+	{
+		currentState = newState;
+	}
+
+	public void Update ()
 	{
 		switch (currentState) {
 		case CURRENT_STATE.IDLE:
@@ -46,7 +53,7 @@ public class DonutChallenge : MonoBehaviour
 		case CURRENT_STATE.ACTIVE:
 			break;
 		case CURRENT_STATE.FADING:
-			UpdateFading ();
+			UpdateFading();
 			break;
 		case CURRENT_STATE.COMPLETE:
 			UpdateComplete ();
@@ -54,11 +61,6 @@ public class DonutChallenge : MonoBehaviour
 		default:
 			break;
 		}
-	}
-
-	public void SetState (CURRENT_STATE newState)
-	{
-		currentState = newState;
 	}
 
 	public void UpdateIdle ()
@@ -71,11 +73,11 @@ public class DonutChallenge : MonoBehaviour
 		Vector3 v = GameEntryPoint.levelManager.playerManager.PlayerObject.transform.InverseTransformDirection (GameEntryPoint.levelManager.playerManager.PlayerObject.GetComponent<Rigidbody> ().velocity);
 
 		float driftX = Mathf.Abs (v.x);
+		float fwd = v.z;
 
-		if (driftX > 16) {
+		if (driftX < 12f && driftX > 5f && fwd > 0f && fwd < 25f) {
 			//DRIFT OK, BONUS ACTIVE;
-			float newAngle = 0.0f;
-			newAngle = ComputeRotation (other);
+			float newAngle = ComputeRotation (other);
 
 			curAngleY += newAngle;
 			UpdateProgressAudio (newAngle);
@@ -83,7 +85,7 @@ public class DonutChallenge : MonoBehaviour
 			if (hasCompletedOneSpin (curAngleY)) {
 				curAngleY = 0;
 				SetState (CURRENT_STATE.COMPLETE);
-
+				AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.BELL_HIGH);
 				if (curAngleY < 0) {
 					Debug.Log ("error: curAngleY < 0.0f");
 				}
@@ -93,8 +95,6 @@ public class DonutChallenge : MonoBehaviour
 		}
 
 		angleVisualizer.Update (curAngleY);
-
-
 		textDisplay.text = "" + (int)curAngleY + "°";
 	}
 
@@ -118,16 +118,11 @@ public class DonutChallenge : MonoBehaviour
 		}
 	}
 
-
 	public void UpdateComplete ()
 	{
 		StartCoroutine (Wait (3.0f));
 		SetState (CURRENT_STATE.IDLE);
-	}
-
-	IEnumerator Wait (float duration)
-	{
-		yield return new WaitForSeconds (duration);
+		Debug.Log ("updating complete");
 	}
 
 	public void UpdateProgressAudio (float newAngle)
@@ -135,25 +130,11 @@ public class DonutChallenge : MonoBehaviour
 		timeSinceLastProgressSound += Time.deltaTime;
 		if (newAngle > 0.0f && timeSinceLastProgressSound > 0.1f) {
 			timeSinceLastProgressSound = 0;
+			AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.UI_POINTS_METER);
 		}
 	}
-
-	private void OnCollisionEnter (Collision collision)
-	{
-		if (collision.relativeVelocity.magnitude > 7.0f) {
-			Reset ();
-			Debug.Log ("Donut Collision " + collision.relativeVelocity.magnitude);
-		}
-	}
-
-	private void Reset ()
-	{
-		curAngleY = 0.0f;
-		timeSinceLastProgressSound = 0.0f;
-	}
-
 	//USE THESE CALLS for detecting first hit , 
-	public void OnTriggerEnter (Collider other)
+	private void OnTriggerEnter (Collider other)
 	{
 		if (other.CompareTag ("Car")) {
 			lastFwd = other.transform.forward;
@@ -161,7 +142,7 @@ public class DonutChallenge : MonoBehaviour
 		}
 	}
 
-	void OnTriggerStay (Collider other)
+	private void OnTriggerStay (Collider other)
 	{
 		switch (currentState) {
 		case CURRENT_STATE.ACTIVE:
@@ -204,12 +185,16 @@ public class DonutChallenge : MonoBehaviour
 	{
 		if (curAngleY >= ONE_SPIN) {
 			Debug.Log ("One spin completed");
-			BonusDisplay.AddBonus(POINTS, 0f);
 			GameEntryPoint.levelManager.pointsManager.AddPoints (POINTS);
-			AudioSingleton.instance.PlaySoundEffect (3);
+			AudioSingleton.instance.PlaySoundEffect (SoundEffectConstants.BOOM);
 			return true;
 		} else {
 			return false;
 		}
+	}
+
+	IEnumerator Wait (float duration)
+	{
+		yield return new WaitForSeconds (duration);
 	}
 }

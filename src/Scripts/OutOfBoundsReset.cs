@@ -1,9 +1,4 @@
-using Galaxy;
-
-using System;
-
 using System.Collections;
-using System.Runtime.CompilerServices;
 
 using UnityEngine;
 
@@ -66,7 +61,7 @@ public class OutOfBoundsReset : MonoBehaviour
         }
         AutoFade.FadeForFun(999, 1f, 0f, Color.white);
 		yield return new WaitForSeconds(1f);
-		this.player.transform.position = new Vector3(this.placeToPutPlayer.transform.position.x, this.placeToPutPlayer.transform.position.y + 0.5f, this.placeToPutPlayer.transform.position.z);
+		this.player.transform.position = new Vector3(this.placeToPutPlayer.position.x, this.placeToPutPlayer.position.y + 0.5f, this.placeToPutPlayer.position.z);
 		this.player.transform.eulerAngles = new Vector3(0f, this.player.transform.eulerAngles.y, 0f);
 		this.player.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 		this.player.GetComponent<Rigidbody>().velocity = Vector3.zero;

@@ -24,11 +24,11 @@ public class LevelPauseScreen : MonoBehaviour
 
 	private void Start()
 	{
-		this.PauseScreen = base.transform.GetComponentInChildren<Canvas>();
-		this.pauseScreenAnimation = base.transform.GetComponent<PauseAnimation>();
+		this.PauseScreen = transform.GetComponentInChildren<Canvas>();
+		this.pauseScreenAnimation = transform.GetComponent<PauseAnimation>();
 		this.pauseScreenAnimation.Init();
 		this.InitText();
-		this.FirstSelectedObject = base.transform.Find("Canvas/SafeRegionScale/Screens/Continue").gameObject;
+		this.FirstSelectedObject = transform.Find("Canvas/SafeRegionScale/Screens/Continue").gameObject;
 		this.PauseScreen.gameObject.SetActive(false);
 		this.isActive = false;
 		this.timeOut = 0f;
@@ -39,8 +39,8 @@ public class LevelPauseScreen : MonoBehaviour
 
 	private void InitText()
 	{
-		this.GameModeText = base.transform.Find("Canvas/SafeRegionScale/LevelInfo/GameModeLabel").GetComponent<Text>();
-		this.LevelTypeText = base.transform.Find("Canvas/SafeRegionScale/LevelInfo/LevelLabel").GetComponent<Text>();
+		this.GameModeText = transform.Find("Canvas/SafeRegionScale/LevelInfo/GameModeLabel").GetComponent<Text>();
+		this.LevelTypeText = transform.Find("Canvas/SafeRegionScale/LevelInfo/LevelLabel").GetComponent<Text>();
 	}
 
 	private void Update()
@@ -75,7 +75,7 @@ public class LevelPauseScreen : MonoBehaviour
 			this.PauseScreen.gameObject.SetActive(true);
 			EventSystem.current.SetSelectedGameObject(this.FirstSelectedObject, null);
 			this.isActive = true;
-			yield return base.StartCoroutine(this.pauseScreenAnimation.Show());
+			yield return StartCoroutine(this.pauseScreenAnimation.Show());
 			Time.timeScale = 0.001f;
 		}
 		yield break;
@@ -87,7 +87,7 @@ public class LevelPauseScreen : MonoBehaviour
 		{
 			this.ResetTimeOutTime();
 			this.ResetSelectedObject();
-			yield return base.StartCoroutine(this.pauseScreenAnimation.Hide());
+			yield return StartCoroutine(this.pauseScreenAnimation.Hide());
 			GameStates.SetState(GameStates.CURRENT_STATE.RUNNING);
 			this.PauseScreen.gameObject.SetActive(false);
 			ControlSchemeManager.EnableDefaultMap(true);
@@ -114,17 +114,17 @@ public class LevelPauseScreen : MonoBehaviour
 		base.StopAllCoroutines();
 		if (this.isActive)
 		{
-			base.StartCoroutine(this.Hide());
+			StartCoroutine(this.Hide());
 		}
 		else
 		{
-			base.StartCoroutine(this.Show());
+			StartCoroutine(this.Show());
 		}
 	}
 
 	public void Continue()
 	{
-		base.StartCoroutine(this.Hide());
+		StartCoroutine(this.Hide());
 		VibrationSingleton.instance.UnPause();
 	}
 

@@ -69,7 +69,7 @@ public class LiverySelectOptions : Option
 			this.UpdateOptionTextAndArrows();
 			this.Save();
 		}
-		base.StartCoroutine(this.WaitToSetSelectedGameObject());
+		StartCoroutine(this.WaitToSetSelectedGameObject());
 	}
 
 	public override void Next()
@@ -80,7 +80,7 @@ public class LiverySelectOptions : Option
 			this.UpdateOptionTextAndArrows();
 			this.Save();
 		}
-		base.StartCoroutine(this.WaitToSetSelectedGameObject());
+		StartCoroutine(this.WaitToSetSelectedGameObject());
 	}
 
 	public override void UpdateOptionTextAndArrows()

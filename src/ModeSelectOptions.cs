@@ -74,7 +74,7 @@ public class ModeSelectOptions : Option
 			this.levelSelectOption.ModeChanged();
 		}
 		UIStateCache.EventScreenModeIndex = this.index;
-		base.StartCoroutine(this.WaitToSetSelectedGameObject());
+		StartCoroutine(this.WaitToSetSelectedGameObject());
 	}
 
 	public override void Next()
@@ -87,7 +87,7 @@ public class ModeSelectOptions : Option
 			this.levelSelectOption.ModeChanged();
 		}
 		UIStateCache.EventScreenModeIndex = this.index;
-		base.StartCoroutine(this.WaitToSetSelectedGameObject());
+		StartCoroutine(this.WaitToSetSelectedGameObject());
 	}
 
 	public override void Save()

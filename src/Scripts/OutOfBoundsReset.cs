@@ -12,9 +12,9 @@ public class OutOfBoundsReset : MonoBehaviour
 
 	private void Start()
 	{
-		if (base.transform.childCount >= 1)
+		if (transform.childCount >= 1)
 		{
-			this.placeToPutPlayer = base.transform.GetChild(0);
+			this.placeToPutPlayer = transform.GetChild(0);
 		}
 		else
 		{
@@ -34,7 +34,7 @@ public class OutOfBoundsReset : MonoBehaviour
             }
 			if (!this.player.GetComponent<Rigidbody>().isKinematic)
 			{
-				base.StartCoroutine(PutPlayerBack(other));
+				StartCoroutine(PutPlayerBack(other));
 			}
             if (this.playSplashSound)
             {

@@ -18,14 +18,14 @@ public class WorldUnlockingAnimation : MonoBehaviour
 
     private void Start()
     {
-        this.BridgeTarget = base.transform.Find("CameraTarget").position;
+        this.BridgeTarget = transform.Find("CameraTarget").position;
     }
 
     public void Begin()
     {
         this.CameraStartPosition = Camera.main.transform.position;
         GameObject.Find("Camera Main").GetComponent<CameraFollowIsometric>().enabled = false;
-        base.StartCoroutine(this.CameraAnimation());
+        StartCoroutine(this.CameraAnimation());
     }
 
     private IEnumerator CameraAnimation()
@@ -35,12 +35,12 @@ public class WorldUnlockingAnimation : MonoBehaviour
         WorldManager.playerManager.MuteAllAudioSources(); // Mute all audio sources
         GameObject.Find("CameraAnimationOverlay").GetComponent<LetterboxingAnimation>().Show();
         yield return new WaitForSeconds(1.7f);
-        yield return base.StartCoroutine(this.MoveCameraToBridge(GameObject.Find("Camera Main").transform.position, this.BridgeTarget, CAMERA_MOVE_TIME));
-        base.GetComponent<WorldUnlocker>().PlayAnimation();
+        yield return StartCoroutine(this.MoveCameraToBridge(GameObject.Find("Camera Main").transform.position, this.BridgeTarget, CAMERA_MOVE_TIME));
+        GetComponent<WorldUnlocker>().PlayAnimation();
         VibrationSingleton.instance.VibrateRightMotor(2.5f, 0.6f);
         AudioSingleton.instance.PlaySoundEffect(SoundEffectConstants.WORLD_UNLOCKED);
         yield return new WaitForSeconds(1.5f);
-        yield return base.StartCoroutine(this.MoveCameraToCar(GameObject.Find("Camera Main").transform.position, this.CameraStartPosition, CAMERA_MOVE_TIME));
+        yield return StartCoroutine(this.MoveCameraToCar(GameObject.Find("Camera Main").transform.position, this.CameraStartPosition, CAMERA_MOVE_TIME));
         GameObject.Find("Camera Main").GetComponent<CameraFollowIsometric>().enabled = true;
         GameObject.Find("CameraAnimationOverlay").GetComponent<LetterboxingAnimation>().Hide();
         WorldManager.isAnimationOrCutsceneRunning = false;

@@ -11,14 +11,14 @@ public class DriftkhanaUnlocker : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        this.animator = base.transform.GetComponentInChildren<Animator>();
+        this.animator = transform.GetComponentInChildren<Animator>();
 
         // If not unlocked
         if (SaveGame.GetInt (PlayerPrefsConstants.PLAYER_PREFS_COMPLETED_DRIFTKHANA_TUTORIAL, LOCKED) == LOCKED) {
             // Do nothing... animation does not play, and platform is solid.
         } else {
             this.PlayAnimation ();
-            this.Collider = base.transform.Find ("Collider").gameObject;
+            this.Collider = transform.Find ("Collider").gameObject;
             this.Collider.SetActive (false);
         }
     }

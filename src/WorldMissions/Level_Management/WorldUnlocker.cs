@@ -29,7 +29,7 @@ public abstract class WorldUnlocker : MonoBehaviour {
 	private GameObject Collider;
 
 	public virtual void Start() {
-		this.animator = base.transform.GetComponentInChildren<Animator>();
+		this.animator = transform.GetComponentInChildren<Animator>();
 
 		// If not unlocked
 		if (SaveGame.GetInt (UNLOCK_WORLD_CONSTANT, LOCKED) == LOCKED &&
@@ -47,7 +47,7 @@ public abstract class WorldUnlocker : MonoBehaviour {
 	/// </summary>
 	public void PlayAnimation() {
 		this.animator.SetTrigger ("Go");
-		this.Collider = base.transform.Find ("Collider").gameObject;
+		this.Collider = transform.Find ("Collider").gameObject;
 		this.Collider.SetActive (false);
     }
 
@@ -57,7 +57,7 @@ public abstract class WorldUnlocker : MonoBehaviour {
     private void SkipToEndOfAnimation() {
 		int animationState = Animator.StringToHash ("BridgeDown");
         this.animator.Play(animationState, 0, 1f);
-		this.Collider = base.transform.Find ("Collider").gameObject;
+		this.Collider = transform.Find ("Collider").gameObject;
 		this.Collider.SetActive (false);
 	}
 }
